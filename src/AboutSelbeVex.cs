@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Page with the "about us" title. Update forwards the Android back button every frame.
+/// </summary>
+public class AboutSelbeVex : YXPage {
+
+		public override void OnOpen (Dictionary<string, object> data = null)
+		{
+				AddTopBarChild("TopBtnBack");
+				AddTopBarChild("TopTitle").GetComponent<TopTitle>().SetTitle("关于我们");
+		}
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+			YXFrame.Instanse().AndroidButtonBack();
+		
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty class with no fields or members.
+/// </summary>
+public class DetailsModel {
+
+}

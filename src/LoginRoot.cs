@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class LoginRoot : MonoBehaviour
+{
+    public GameObject loginPanel;
+    private GameObject loginInstance;
+
+    public LoginRoot()
+    {
+    }
+
+    // Use this for initialization
+    private void Start()
+    {
+        this.loginInstance = NGUITools.AddChild(this.gameObject, this.loginPanel);
+        Debug.Log("LoginRoot");
+    }
+
+    // Update is called once per frame
+    private void Update()
+    {
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+public class MianfeitiyanModel : ResultModel {
+
+	public List<Mianfeitiyan> rows;
+
+	#region 子item
+
+	public class Mianfeitiyan{
+		public long id ;
+		public string title ;
+		public string img ;
+	
+
+
+		public Nullable<int> labelStar;
+
+	public long startTime ;
+	public long endTime;
+	public long click;
+	public double longitude;
+	/// <summary>
+	/// latitude is a long while longitude is a double, so fractional latitude values are cut off.
+	/// </summary>
+	public long latitude;
+		public string orgName;
+		public Nullable<int> labelVip ;
+	}
+	
+	#endregion
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Preview page that only sets up the top bar.
+/// </summary>
+public class OrgAdvice2 : YXPage
+{
+
+    public override void OnOpen(Dictionary<string, object> data = null)
+    {
+        AddTopBarChild("TopBtnBack");
+        AddTopBarChild("TopTitle").GetComponent<TopTitle>().SetTitle("建议信息预览");
+    }
+
+    void Update()
+    {
+
+        YXFrame.Instanse().AndroidButtonBack();
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class YXBar : MonoBehaviour
+{
+	public virtual GameObject AddChild(GameObject prefab)
+    {
+        return NGUITools.AddChild(this.gameObject, prefab);
+    }
+
+	public virtual float InitShow(YXPageInfo info)
+    {
+        return 0f;
+    }
+}

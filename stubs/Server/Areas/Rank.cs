@@ -1,0 +1,23 @@
+// Stand-in for the app's backend: the practice ranking (persons by this week's practice time, in ms).
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Server.Areas
+{
+	public static class Rank
+	{
+		public static void Map(Api api)
+		{
+			api.Post("person/findRank.do", req =>
+			{
+				var ranked = req.Store.Rows("persons").OrderByDescending(p => p.Long("duration") ?? 0).ThenBy(p => p.Long("id"))
+					.Select((p, i) => new JsonObject
+					{
+						["Id"] = p.Long("id"), ["personId"] = p.Long("id"), ["img"] = p.Str("img"), ["name"] = p.Str("name"),
+						["yiAge"] = p.Str("yiAge"), ["speciality"] = p.Str("speciality"), ["rank"] = i + 1, ["duration"] = p.Long("duration") ?? 0
+					}).ToList();
+				return new { result = 1, total = ranked.Count, hasNext = req.PageNo * req.PageSize(ranked.Count) < ranked.Count ? 1 : 0, rows = req.Page(ranked, ranked.Count) };
+			});
+		}
+	}
+}

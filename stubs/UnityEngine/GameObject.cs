@@ -1,0 +1,143 @@
+// Stands in for UnityEngine.GameObject: components, activation, component searches, messages by name,
+// and the placeholder rule that a component asked for on a placeholder object is made blank.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> comps = new List<Component>();
+		internal bool selfActive = true, inScene, placeholder, keep;
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, true) { }
+		internal GameObject(string name, bool inScene)
+		{
+			this.name = name;
+			comps.Add(new Transform { go = this });
+			this.inScene = inScene;
+			if (inScene) Loop.Register(this);
+		}
+
+		internal GameObject Alive()
+		{
+			if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+			return this;
+		}
+
+		public Transform transform => (Transform)Alive().comps[0];
+		public GameObject gameObject => Alive();
+		public bool activeSelf => selfActive;
+		public bool activeInHierarchy => selfActive && (((Transform)comps[0]).parentT?.go.activeInHierarchy ?? true);
+		[Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
+
+		public void SetActive(bool value)
+		{
+			if (Alive().selfActive == value) return;
+			selfActive = value;
+			Loop.Refresh(this);
+		}
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+		public Component AddComponent(Type type)
+		{
+			if (type == typeof(Transform)) return Alive().transform;
+			var c = (Component)Activator.CreateInstance(type, true);
+			c.go = Alive();
+			comps.Add(c);
+			if (inScene && c is MonoBehaviour m)
+			{
+				Loop.scripts.Add(m);
+				Loop.Refresh(m);
+			}
+			return c;
+		}
+
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+		public Component GetComponent(Type type)
+		{
+			foreach (var c in Alive().comps) if (type.IsInstanceOfType(c)) return c;
+			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			return null;
+		}
+		public Component GetComponent(string type)
+		{
+			foreach (var c in Alive().comps) if (c.GetType().Name == type) return c;
+			return null;
+		}
+		public T[] GetComponents<T>()
+		{
+			var list = new List<T>();
+			foreach (var c in Alive().comps) if (c is T t) list.Add(t);
+			return list.ToArray();
+		}
+
+		public T GetComponentInChildren<T>() { foreach (var c in Below(typeof(T), false)) return (T)(object)c; return default; }
+		public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			var list = new List<T>();
+			foreach (var c in Below(typeof(T), includeInactive)) list.Add((T)(object)c);
+			return list.ToArray();
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (var t = transform; t != null; t = t.parentT)
+				if (t.go.activeInHierarchy)
+					foreach (var c in t.go.comps) if (c is T found) return found;
+			return default;
+		}
+
+		// Depth first over this object and its children; inactive objects only when asked for.
+		internal IEnumerable<Component> Below(Type type, bool includeInactive)
+		{
+			if (!includeInactive && !Alive().activeInHierarchy) yield break;
+			foreach (var c in comps.ToArray()) if (type.IsInstanceOfType(c)) yield return c;
+			foreach (var child in transform.children.ToArray())
+				foreach (var c in child.go.Below(type, includeInactive)) yield return c;
+		}
+
+		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			if (!Loop.Send(Alive(), methodName, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+		}
+		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
+		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			if (!Broadcast(Alive(), methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + name);
+		}
+		static bool Broadcast(GameObject g, string methodName, object parameter)
+		{
+			bool any = Loop.Send(g, methodName, parameter);
+			foreach (var child in g.transform.children.ToArray())
+				if (child.go.activeInHierarchy) any |= Broadcast(child.go, methodName, parameter);
+			return any;
+		}
+
+		// Active objects only; "a/b" matches an object b whose parent is a.
+		public static GameObject Find(string name)
+		{
+			var parts = name.Split('/', StringSplitOptions.RemoveEmptyEntries);
+			foreach (var g in Loop.ActiveObjects())
+				if (g.PathEndsWith(parts) && (!name.StartsWith("/") || g.transform.Depth == parts.Length - 1)) return g;
+			return null;
+		}
+
+		internal bool PathEndsWith(string[] parts)
+		{
+			var t = (Transform)comps[0];
+			for (int i = parts.Length - 1; i >= 0; i--, t = t.parentT)
+				if (t == null || t.go.name != parts[i]) return false;
+			return parts.Length > 0;
+		}
+	}
+
+	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+}

@@ -1,0 +1,245 @@
+// Stands in for the device and its user: the player program's API (folders, scenes, start) and the typed
+// commands (show, tap, type, call, send, back, wait, quit), answered after running frames until idle.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	// Text that `show` prints after the object's name for this component (null or "" = nothing).
+	public interface IShown { string Shown(); }
+	// What `type NAME TEXT` calls on the named object's component.
+	public interface ITypeTarget { void TypeText(string text); }
+
+	public static class Host
+	{
+		public const string Prompt = "> ";
+		// The user's screen: command answers, device lines, what the app shows. Logs go to stderr.
+		public static TextWriter Out = Console.Out;
+
+		public static void SetFolders(string dataFolder, string assetsFolder)
+		{
+			if (dataFolder != null) Application.persistentDataPath = dataFolder;
+			if (assetsFolder != null) Application.dataPath = assetsFolder;
+		}
+
+		public static void AddScene(int index, string name, Action build)
+		{
+			Loop.scenes.RemoveAll(s => s.index == index);
+			Loop.scenes.Add(new Loop.Scene { index = index, name = name, build = build });
+		}
+
+		// A request in flight (a task that ends when its reply is in); the loop waits for it in real time.
+		public static void Track(Task request) => Loop.Track(request);
+		public static void Print(string line) { Out.WriteLine(line); Out.Flush(); }
+		public static bool Quitting => Loop.quit;
+
+		// Loads scene 0, runs it until idle, then answers commands from input until quit or end of input.
+		public static void Run(TextReader input, TextWriter output)
+		{
+			Boot(output);
+			string line;
+			while (!Loop.quit && (line = input.ReadLine()) != null && Command(line)) { }
+		}
+
+		public static void Boot(TextWriter output = null)
+		{
+			Out = output ?? Console.Out;
+			Loop.Reset();
+			PlayerPrefs.Reload();
+			Resources.Reset();
+			var first = Loop.scenes.OrderBy(s => s.index).FirstOrDefault();
+			if (first != null) Loop.LoadScene(first);
+			RunUntilIdle(0);
+			if (!Loop.quit) Print(Prompt);
+		}
+
+		// One command line; false once the run has stopped.
+		public static bool Command(string line)
+		{
+			line = line.Trim();
+			int sp = line.IndexOf(' ');
+			string cmd = sp < 0 ? line : line.Substring(0, sp), rest = sp < 0 ? "" : line.Substring(sp + 1).Trim();
+			try
+			{
+				switch (cmd)
+				{
+					case "": case "#": break;
+					case "show": Show(); break;
+					case "tap": Tap(rest); RunUntilIdle(0); break;
+					case "type": TypeInto(rest); RunUntilIdle(0); break;
+					case "call": CallMethod(rest); RunUntilIdle(0); break;
+					case "send": SendNative(rest); RunUntilIdle(0); break;
+					case "back": Loop.escapeFrame = Loop.frame + 1; RunUntilIdle(0); break;
+					case "wait":
+						if (float.TryParse(rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var s)) RunUntilIdle(s);
+						else Print("error: wait needs a number of seconds");
+						break;
+					case "quit": Loop.quit = true; break;
+					default: if (!cmd.StartsWith("#")) Print("error: unknown command " + cmd + " (show, tap, type, call, send, back, wait, quit)"); break;
+				}
+			}
+			catch (Exception e) { Debug.LogException(e); Print("error: " + e.Message); }
+			if (Loop.quit) return false;
+			Print(Prompt);
+			return true;
+		}
+
+		// Frames until no request is in flight and none starts for 1 simulated second; at most 30 s more.
+		static void RunUntilIdle(double seconds)
+		{
+			double start = Loop.time, lastBusy = start + seconds, cap = lastBusy + 30;
+			while (!Loop.quit && Loop.time < cap)
+			{
+				Loop.Frame();
+				if (Loop.Busy) lastBusy = Loop.time;
+				else if (Loop.time >= lastBusy + 1 - 1e-6) break;
+			}
+		}
+
+		// ---- show ----
+		static void Show()
+		{
+			var lines = new List<string>();
+			foreach (var g in Loop.objects.ToArray())
+				if (!g.destroyed && g.transform.parentT == null) Shown(g, 0, lines, null);
+			foreach (var l in lines) Out.WriteLine(l);
+			Out.Flush();
+		}
+
+		// Adds g's line and its children's when the branch shows a text or a tappable object.
+		static bool Shown(GameObject g, int depth, List<string> lines, HashSet<GameObject> set)
+		{
+			if (!g.selfActive) return false;
+			var texts = new StringBuilder();
+			foreach (var c in g.comps.ToArray())
+			{
+				if (!(c is IShown s) || c is Behaviour b && !b.enabled) continue;
+				string t = null;
+				try { t = s.Shown(); } catch (Exception e) { Debug.LogException(e); }
+				if (!string.IsNullOrEmpty(t)) texts.Append(" \"").Append(t.Replace("\r", "").Replace("\n", "\\n")).Append('"');
+			}
+			bool tap = Tappable(g);
+			var sub = new List<string>();
+			bool any = false;
+			foreach (var child in g.transform.children.ToArray()) any |= Shown(child.go, depth + 1, sub, set);
+			if (texts.Length == 0 && !tap && !any) return false;
+			set?.Add(g);
+			lines?.Add(new string(' ', depth * 2) + g.name + (tap ? " [tap]" : "") + texts);
+			lines?.AddRange(sub);
+			return true;
+		}
+
+		// A receiver of NGUI's OnClick/OnPress whose collider (if any) is enabled.
+		static bool Tappable(GameObject g)
+		{
+			foreach (var c in g.comps) if (c is Collider col && !col.enabled) return false;
+			foreach (var c in g.comps) if (c is MonoBehaviour m && Receives(m)) return true;
+			return false;
+		}
+
+		static bool Receives(MonoBehaviour m)
+		{
+			var t = m.GetType();
+			bool hasHooks = false, set = false;
+			foreach (var hook in new[] { "onClick", "onPress" })
+			{
+				object v;
+				var f = t.GetField(hook, BindingFlags.Instance | BindingFlags.Public);
+				var p = f == null ? t.GetProperty(hook, BindingFlags.Instance | BindingFlags.Public) : null;
+				if (f != null) v = f.GetValue(m); else if (p != null && p.CanRead) v = p.GetValue(m); else continue;
+				hasHooks = true;
+				set |= v != null && !(v is System.Collections.ICollection col && col.Count == 0);
+			}
+			return hasHooks ? set : Loop.FindMethod(t, "OnClick", 0) != null || Loop.FindMethod(t, "OnPress", 1) != null;
+		}
+
+		// ---- NAME lookup: a name or a path a/b/c matched against the end of active objects' paths ----
+		static GameObject Find(string path)
+		{
+			var parts = path.Trim().Trim('"').Split('/', StringSplitOptions.RemoveEmptyEntries);
+			var matches = Loop.ActiveObjects().Where(g => g.PathEndsWith(parts)).ToList();
+			if (matches.Count == 0) { Print("error: no active object " + path); return null; }
+			var shown = new HashSet<GameObject>();
+			foreach (var g in Loop.objects.ToArray())
+				if (!g.destroyed && g.transform.parentT == null) Shown(g, 0, null, shown);
+			var ordered = matches.Where(shown.Contains).Concat(matches.Where(g => !shown.Contains(g))).ToList();
+			if (ordered.Count > 1) Debug.Log(ordered.Count + " objects match " + path + "; taking " + PathOf(ordered[0]));
+			return ordered[0];
+		}
+
+		static string PathOf(GameObject g) => g.transform.parentT == null ? g.name : PathOf(g.transform.parentT.go) + "/" + g.name;
+
+		// "NAME rest" where NAME may be quoted when it holds spaces.
+		static (string, string) Split(string s)
+		{
+			int end = s.StartsWith("\"") ? s.IndexOf('"', 1) + 1 : s.IndexOf(' ');
+			if (end <= 0) return (s, "");
+			return (s.Substring(0, end).Trim('"'), s.Substring(end).Trim());
+		}
+
+		static void Tap(string name)
+		{
+			var g = Find(name);
+			if (g == null) return;
+			foreach (var c in g.comps) if (c is Collider col && !col.enabled) { Print("error: " + name + " cannot be tapped now (its collider is off)"); return; }
+			Loop.Send(g, "OnPress", true);
+			if (!g.destroyed) Loop.Send(g, "OnPress", false);
+			if (!g.destroyed) Loop.Send(g, "OnClick", null);
+		}
+
+		static void TypeInto(string args)
+		{
+			var (name, text) = Split(args);
+			var g = Find(name);
+			if (g == null) return;
+			var target = g.GetComponents<ITypeTarget>().FirstOrDefault() ?? g.GetComponentInChildren<ITypeTarget>();
+			if (target == null) { Print("error: " + name + " takes no typing"); return; }
+			target.TypeText(text);
+		}
+
+		static void CallMethod(string args)
+		{
+			var (what, arg) = Split(args);
+			int dot = what.LastIndexOf('.');
+			if (dot <= 0) { Print("error: call needs Component.Method"); return; }
+			string type = what.Substring(0, dot), method = what.Substring(dot + 1);
+			var target = Loop.ActiveObjects().SelectMany(g => g.comps.ToArray()).FirstOrDefault(c => IsNamed(c.GetType(), type));
+			if (target == null) { Print("error: no active component " + type); return; }
+			var mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
+				.Where(m => m.Name == method && m.GetParameters().Length == (arg == "" ? 0 : 1)).FirstOrDefault();
+			if (mi == null) { Print("error: " + type + " has no public method " + method + (arg == "" ? "()" : "(arg)")); return; }
+			object[] values = null;
+			if (arg != "") values = new[] { Convert(arg, mi.GetParameters()[0].ParameterType) };
+			Loop.Invoke(target, mi, values);
+		}
+
+		static bool IsNamed(Type t, string name)
+		{
+			for (; t != null; t = t.BaseType) if (t.Name == name || t.FullName == name) return true;
+			return false;
+		}
+
+		internal static object Convert(string s, Type t)
+		{
+			t = Nullable.GetUnderlyingType(t) ?? t;
+			if (t == typeof(string) || t == typeof(object)) return s;
+			if (t.IsEnum) return Enum.Parse(t, s, true);
+			return System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		// The native side's UnitySendMessage(object, method, argument).
+		static void SendNative(string args)
+		{
+			var (obj, rest) = Split(args);
+			var (method, arg) = Split(rest);
+			var g = GameObject.Find(obj);
+			if (g == null) { Print("error: no active object " + obj); return; }
+			if (method == "" || !Loop.Send(g, method, arg)) Print("error: " + obj + " has no receiver for " + method);
+		}
+	}
+}

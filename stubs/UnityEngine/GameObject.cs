@@ -26,10 +26,11 @@ namespace UnityEngine
 			return this;
 		}
 
-		public Transform transform => (Transform)Alive().comps[0];
+		public Transform transform => Alive().tr;
+		internal Transform tr => (Transform)comps[0];
 		public GameObject gameObject => Alive();
 		public bool activeSelf => selfActive;
-		public bool activeInHierarchy => selfActive && (((Transform)comps[0]).parentT?.go.activeInHierarchy ?? true);
+		public bool activeInHierarchy => selfActive && (tr.parentT?.go.activeInHierarchy ?? true);
 		[Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
 
 		public void SetActive(bool value)
@@ -132,7 +133,7 @@ namespace UnityEngine
 
 		internal bool PathEndsWith(string[] parts)
 		{
-			var t = (Transform)comps[0];
+			var t = tr;
 			for (int i = parts.Length - 1; i >= 0; i--, t = t.parentT)
 				if (t == null || t.go.name != parts[i]) return false;
 			return parts.Length > 0;

@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			var lines = new List<string>();
 			foreach (var g in Loop.objects.ToArray())
-				if (!g.destroyed && g.transform.parentT == null) Shown(g, 0, lines, null);
+				if (!g.destroyed && g.tr.parentT == null) Shown(g, 0, lines, null);
 			foreach (var l in lines) Out.WriteLine(l);
 			Out.Flush();
 		}
@@ -126,7 +126,7 @@ namespace UnityEngine
 			bool tap = Tappable(g);
 			var sub = new List<string>();
 			bool any = false;
-			foreach (var child in g.transform.children.ToArray()) any |= Shown(child.go, depth + 1, sub, set);
+			foreach (var child in g.tr.children.ToArray()) any |= Shown(child.go, depth + 1, sub, set);
 			if (texts.Length == 0 && !tap && !any) return false;
 			set?.Add(g);
 			lines?.Add(new string(' ', depth * 2) + g.name + (tap ? " [tap]" : "") + texts);
@@ -166,13 +166,13 @@ namespace UnityEngine
 			if (matches.Count == 0) { Print("error: no active object " + path); return null; }
 			var shown = new HashSet<GameObject>();
 			foreach (var g in Loop.objects.ToArray())
-				if (!g.destroyed && g.transform.parentT == null) Shown(g, 0, null, shown);
+				if (!g.destroyed && g.tr.parentT == null) Shown(g, 0, null, shown);
 			var ordered = matches.Where(shown.Contains).Concat(matches.Where(g => !shown.Contains(g))).ToList();
 			if (ordered.Count > 1) Debug.Log(ordered.Count + " objects match " + path + "; taking " + PathOf(ordered[0]));
 			return ordered[0];
 		}
 
-		static string PathOf(GameObject g) => g.transform.parentT == null ? g.name : PathOf(g.transform.parentT.go) + "/" + g.name;
+		static string PathOf(GameObject g) => g.tr.parentT == null ? g.name : PathOf(g.tr.parentT.go) + "/" + g.name;
 
 		// "NAME rest" where NAME may be quoted when it holds spaces.
 		static (string, string) Split(string s)

@@ -48,14 +48,14 @@ namespace UnityEngine
 		internal static IEnumerable<GameObject> ActiveObjects()
 		{
 			foreach (var g in objects.ToArray())
-				if (!g.destroyed && ((Transform)g.comps[0]).parentT == null)
+				if (!g.destroyed && g.tr.parentT == null)
 					foreach (var a in Active(g)) yield return a;
 		}
 		static IEnumerable<GameObject> Active(GameObject g)
 		{
 			if (!g.selfActive || g.destroyed) yield break;
 			yield return g;
-			foreach (var c in g.transform.children.ToArray())
+			foreach (var c in g.tr.children.ToArray())
 				foreach (var a in Active(c.go)) yield return a;
 		}
 		internal static IEnumerable<Component> ActiveComponents(Type type)
@@ -69,7 +69,7 @@ namespace UnityEngine
 		{
 			if (g.destroyed || !g.inScene || suspended > 0) return;
 			foreach (var c in g.comps.ToArray()) if (c is MonoBehaviour m) Refresh(m);
-			foreach (var child in g.transform.children.ToArray()) Refresh(child.go);
+			foreach (var child in g.tr.children.ToArray()) Refresh(child.go);
 		}
 		internal static void Refresh(MonoBehaviour m)
 		{
@@ -94,7 +94,7 @@ namespace UnityEngine
 				foreach (var x in tree) foreach (var c in x.comps.ToArray()) if (c is MonoBehaviour m && m.live) { m.live = false; Call(m, "OnDisable"); }
 				foreach (var x in tree) foreach (var c in x.comps.ToArray()) if (c is MonoBehaviour m && m.awoken) Call(m, "OnDestroy");
 				foreach (var x in tree) { x.destroyed = true; foreach (var c in x.comps) c.destroyed = true; }
-				g.transform.parentT?.children.Remove(g.transform);
+				g.tr.parentT?.children.Remove(g.tr);
 			}
 			else if (o is Component c && !(c is Transform))
 			{
@@ -111,7 +111,7 @@ namespace UnityEngine
 		static void Collect(GameObject g, List<GameObject> into)
 		{
 			into.Add(g);
-			foreach (var c in g.transform.children) Collect(c.go, into);
+			foreach (var c in g.tr.children) Collect(c.go, into);
 		}
 
 		// ---- one frame ----
@@ -143,13 +143,13 @@ namespace UnityEngine
 		internal static void LoadScene(Scene s)
 		{
 			foreach (var g in objects.ToArray())
-				if (!g.destroyed && !g.keep && g.transform.parentT == null) DestroyNow(g);
+				if (!g.destroyed && !g.keep && g.tr.parentT == null) DestroyNow(g);
 			doomed.RemoveAll(d => !d.obj);
 			suspended++;
 			try { s.build?.Invoke(); }
 			catch (Exception e) { Debug.LogException(e); }
 			finally { suspended--; }
-			foreach (var g in objects.ToArray()) if (!g.destroyed && g.transform.parentT == null) Refresh(g);
+			foreach (var g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null) Refresh(g);
 			Application.loadedLevel = s.index;
 			Application.loadedLevelName = s.name;
 		}

@@ -37,7 +37,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			var go = target as GameObject ?? (target as Component)?.go;
-			if (go != null) go.transform.root.go.keep = true;
+			if (go != null) go.tr.root.go.keep = true;
 		}
 
 		public static Object Instantiate(Object original) => Cloner.Instantiate(original, null);
@@ -86,7 +86,7 @@ namespace UnityEngine
 				if (pair.Key is Component from) CopyFields(from, pair.Value, map);
 			var root = (GameObject)map[src];
 			root.name = src.name + "(Clone)";
-			var t = root.transform;
+			var t = root.tr;
 			t.parentT = null;
 			place?.Invoke(t);
 			if (inScene)
@@ -110,7 +110,7 @@ namespace UnityEngine
 				d.comps.Add(c);
 				map[s.comps[i]] = c;
 			}
-			foreach (var child in s.transform.children) Make(child.go, map, made);
+			foreach (var child in s.tr.children) Make(child.go, map, made);
 		}
 
 		static object Create(Type t)

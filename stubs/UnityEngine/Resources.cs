@@ -20,10 +20,7 @@ namespace UnityEngine
 			if (loaded.TryGetValue(key, out var found) && found) return found;
 			string last = path.Substring(path.LastIndexOf('/') + 1);
 			if (texture) return loaded[key] = new Texture2D(64, 64) { name = last };
-			var go = new GameObject(last, false) { placeholder = true };
-			loaded[key] = go;
-			PrefabList.Build(path, go);
-			return go;
+			return PrefabList.Load(path, go => loaded[key] = go);
 		}
 
 		public static void UnloadAsset(Object assetToUnload)

@@ -96,8 +96,8 @@ namespace UnityEngine
 				{
 					if (!t.go.placeholder) return null;
 					var g = new GameObject(part, t.go.inScene) { placeholder = true };
-					g.transform.SetParent(t);
-					next = g.transform;
+					g.tr.SetParent(t);
+					next = g.tr;
 				}
 				t = next;
 			}

@@ -59,9 +59,9 @@ namespace UnityEngine
 	}
 
 	// Instantiate's deep copy. Fields are copied the way Unity serializes them (public or [SerializeField],
-	// not [NonSerialized], no delegates); in the stand-in assemblies (UnityEngine, NGUI, Plugins) every
-	// field is copied, since their widgets keep their state in private fields. References to objects inside
-	// the copied tree point at the copies; arrays, lists and [Serializable] classes are copied by value.
+	// not readonly or [NonSerialized], no delegates; the engine's own classes copy all their state).
+	// References to objects inside the copied tree point at the copies; arrays, lists and [Serializable]
+	// classes are copied by value; other objects in lists are shared, other fields keep their initial value.
 	static class Cloner
 	{
 		internal static Object Instantiate(Object original, Action<Transform> place)
@@ -133,12 +133,10 @@ namespace UnityEngine
 
 		static readonly object Skip = new object();
 
-		internal static bool IsStandIn(Assembly a) => a.GetName().Name is "UnityEngine" or "NGUI" or "Plugins";
-
 		internal static bool Serialized(FieldInfo f)
 		{
 			if (f.IsStatic || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
-			if (IsStandIn(f.DeclaringType.Assembly)) return true;
+			if (f.DeclaringType.Assembly == typeof(Object).Assembly) return true;
 			return !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField)));
 		}
 

@@ -166,6 +166,7 @@ namespace UnityEngine
 			throw new FormatException("cannot read a " + t.Name + " from the list");
 		}
 
+		static bool IsStandIn(Assembly a) => a.GetName().Name is "UnityEngine" or "NGUI" or "Plugins";
 		static bool IsRef(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
 
 		static object Target(Object o, Type t)
@@ -196,7 +197,7 @@ namespace UnityEngine
 			var made = new HashSet<GameObject>();
 			if (depth < 3)
 				foreach (var c in g.comps.ToArray())
-					for (var t = c.GetType(); t != null && !Cloner.IsStandIn(t.Assembly); t = t.BaseType)
+					for (var t = c.GetType(); t != null && !IsStandIn(t.Assembly); t = t.BaseType)
 						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 						{
 							if (!IsRef(f.FieldType) || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector))) continue;
@@ -225,7 +226,7 @@ namespace UnityEngine
 						try { Add(Assembly.Load(r)); } catch (Exception) { }
 				}
 				foreach (var a in AppDomain.CurrentDomain.GetAssemblies()) Add(a);
-				foreach (var a in seen.Values.OrderBy(a => Cloner.IsStandIn(a) ? 1 : 0))
+				foreach (var a in seen.Values.OrderBy(a => IsStandIn(a) ? 1 : 0))
 				{
 					Type[] all;
 					try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }

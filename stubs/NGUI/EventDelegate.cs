@@ -1,0 +1,61 @@
+// Stand-in for NGUI's EventDelegate: a callback kept in a list (a tween's onFinished, an input's
+// onSubmit), either a C# delegate or a method of a MonoBehaviour found by name (private ones too).
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+	public delegate void Callback();
+
+	MonoBehaviour mTarget;
+	string mMethodName;
+	Callback mCallback;
+
+	public EventDelegate(Callback call) { mCallback = call; }
+
+	public EventDelegate(MonoBehaviour target, string methodName)
+	{
+		mTarget = target;
+		mMethodName = methodName;
+	}
+
+	public MonoBehaviour target { get { return mTarget; } }
+	public string methodName { get { return mMethodName; } }
+
+	public bool Execute()
+	{
+		if (mCallback != null) { mCallback(); return true; }
+		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
+		{
+			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
+				| BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+			if (m != null) { m.Invoke(m.IsStatic ? null : mTarget, null); return true; }
+		}
+		Debug.LogError("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);
+		return false;
+	}
+
+	public static void Execute(List<EventDelegate> list)
+	{
+		if (list == null) return;
+		foreach (EventDelegate del in list.ToArray())
+			if (del != null) del.Execute();
+	}
+
+	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+	{
+		list.Clear();
+		return Add(list, callback);
+	}
+
+	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	{
+		foreach (EventDelegate del in list)
+			if (del.mCallback != null && del.mCallback.Equals(callback)) return del;
+		EventDelegate added = new EventDelegate(callback);
+		list.Add(added);
+		return added;
+	}
+}

@@ -1,0 +1,51 @@
+// Stand-in for the ShareSDK for Unity plug-in (sign-in with and sharing to social platforms). No
+// platform is reachable here: sign-in (getUserInfo) answers Fail; a share is printed as a device
+// action and answered Success, as when the user completes it.
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace cn.sharesdk.unity3d
+{
+	public enum PlatformType { SinaWeibo, TencentWeibo, QZone, WeChat, WeChatMoments, QQ }
+
+	public enum ContentType { Text, Image, News }
+
+	public enum MenuArrowDirection { Up, Down, Left, Right }
+
+	public enum ResponseState { Success, Fail, Cancel }
+
+	public delegate void ShareResultEvent(ResponseState state, PlatformType type, Hashtable shareInfo, Hashtable error, bool end);
+
+	public delegate void GetUserInfoResultEvent(ResponseState state, PlatformType type, Hashtable user, Hashtable error);
+
+	public class ShareSDK : MonoBehaviour
+	{
+		static readonly Dictionary<PlatformType, Hashtable> configs = new Dictionary<PlatformType, Hashtable>();
+		static string appKey;
+		static string callbackObjectName;
+
+		public static void open(string appKey) { ShareSDK.appKey = appKey; }
+
+		public static void setCallbackObjectName(string objectName) { callbackObjectName = objectName; }
+
+		public static void setPlatformConfig(PlatformType type, Hashtable configInfo) { configs[type] = configInfo; }
+
+		public static void showShareMenu(PlatformType[] types, Hashtable content, int x, int y, MenuArrowDirection direction, ShareResultEvent resultHandler)
+		{
+			Host.Print("device: share " + content["title"] + " " + content["url"]);
+			PlatformType chosen = types != null && types.Length > 0 ? types[0] : PlatformType.WeChat;
+			if (resultHandler != null) resultHandler(ResponseState.Success, chosen, content, null, true);
+		}
+
+		public static void getUserInfo(PlatformType type, GetUserInfoResultEvent resultHandler)
+		{
+			Host.Print("device: getUserInfo " + type);
+			Hashtable error = new Hashtable();
+			error["error_msg"] = "sign-in with " + type + " is not available";
+			if (resultHandler != null) resultHandler(ResponseState.Fail, type, null, error);
+		}
+
+		public static void cancelAuthorie(PlatformType type) { Host.Print("device: cancelAuthorie " + type); }
+	}
+}

@@ -41,7 +41,7 @@ public class UIToggle : UIWidgetContainer, IShown
 	{
 		if (state && group != 0)
 			foreach (UIToggle t in list.ToArray())
-				if (t != this && t.group == group && t.mIsActive) t.Set(false);
+				if (t != null && t != this && t.group == group && t.mIsActive) t.Set(false);
 		mIsActive = state;
 	}
 

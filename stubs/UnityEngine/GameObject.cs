@@ -41,12 +41,15 @@ namespace UnityEngine
 		}
 
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-		public Component AddComponent(Type type)
+		public Component AddComponent(Type type) => Add(type, false);
+		// A component made blank on a placeholder also gets blank children for its missing references.
+		Component Add(Type type, bool blank)
 		{
 			if (type == typeof(Transform)) return Alive().transform;
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.go = Alive();
 			comps.Add(c);
+			if (blank) PrefabList.FillRefs(c);
 			if (inScene && c is MonoBehaviour m)
 			{
 				Loop.scripts.Add(m);
@@ -59,7 +62,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (var c in Alive().comps) if (type.IsInstanceOfType(c)) return c;
-			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Add(type, true);
 			return null;
 		}
 		public Component GetComponent(string type)

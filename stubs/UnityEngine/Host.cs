@@ -33,6 +33,15 @@ namespace UnityEngine
 			Loop.scenes.Add(new Loop.Scene { index = index, name = name, build = build });
 		}
 
+		// A scene written in the prefab list: the entry's children become the scene's root objects, so
+		// they can refer to each other with ../Other/Child.
+		public static void AddScene(int index, string name, string prefabPath) => AddScene(index, name, () =>
+		{
+			var holder = (GameObject)Object.Instantiate(Resources.Load(prefabPath, typeof(GameObject)));
+			foreach (var child in holder.tr.children.ToArray()) child.SetParent(null);
+			Object.DestroyImmediate(holder);
+		});
+
 		// A request in flight (a task that ends when its reply is in); the loop waits for it in real time.
 		public static void Track(Task request) => Loop.Track(request);
 		public static void Print(string line) { Out.WriteLine(line); Out.Flush(); }

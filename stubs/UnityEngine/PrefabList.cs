@@ -73,7 +73,7 @@ namespace UnityEngine
 			}
 			else if (FindType(last) is Type t && typeof(MonoBehaviour).IsAssignableFrom(t) && !t.IsAbstract) go.AddComponent(t);
 			foreach (var a in assigned) a();
-			Placeholders(go, 0, set);
+			Placeholders(go, set);
 			return go;
 		}
 
@@ -191,23 +191,29 @@ namespace UnityEngine
 		}
 
 		// A null serialized reference of an app script (public or [SerializeField], not [HideInInspector],
-		// of type GameObject or a component) gets a blank child named as the field.
-		static void Placeholders(GameObject g, int depth, HashSet<(Component, string)> set)
+		// of type GameObject or a component) gets a blank child named as the field (three levels deep at most).
+		static void Placeholders(GameObject g, HashSet<(Component, string)> set)
 		{
-			var made = new HashSet<GameObject>();
-			if (depth < 3)
-				foreach (var c in g.comps.ToArray())
-					for (var t = c.GetType(); t != null && !IsStandIn(t.Assembly); t = t.BaseType)
-						foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						{
-							if (!IsRef(f.FieldType) || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector))) continue;
-							if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || set.Contains((c, f.Name)) || f.GetValue(c) is Object o && o) continue;
-							bool had = g.tr.children.Exists(x => x.go.name == f.Name);
-							var child = g.tr.Find(f.Name).go;
-							if (!had) made.Add(child);
-							f.SetValue(c, Target(child, f.FieldType));
-						}
-			foreach (var child in g.tr.children.ToArray()) Placeholders(child.go, made.Contains(child.go) ? depth + 1 : depth, set);
+			foreach (var c in g.comps.ToArray()) FillRefs(c, set);
+			foreach (var child in g.tr.children.ToArray()) Placeholders(child.go, set);
+		}
+
+		static int filling;
+		internal static void FillRefs(Component c, HashSet<(Component, string)> set = null)
+		{
+			if (filling >= 3) return;
+			filling++;
+			try
+			{
+				for (var t = c.GetType(); t != null && !IsStandIn(t.Assembly); t = t.BaseType)
+					foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!IsRef(f.FieldType) || f.IsInitOnly || f.IsNotSerialized || f.IsDefined(typeof(HideInInspector))) continue;
+						if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || set != null && set.Contains((c, f.Name)) || f.GetValue(c) is Object o && o) continue;
+						f.SetValue(c, Target(c.go.tr.Find(f.Name).go, f.FieldType));
+					}
+			}
+			finally { filling--; }
 		}
 
 		// A type by name from the loaded assemblies (the app's first, then NGUI, Plugins, UnityEngine).

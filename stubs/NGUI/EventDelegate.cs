@@ -20,9 +20,6 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
-
 	public bool Execute()
 	{
 		if (mCallback != null) { mCallback(); return true; }

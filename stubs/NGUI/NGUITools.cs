@@ -97,7 +97,6 @@ public class BetterList<T>
 	readonly List<T> items = new List<T>();
 
 	public int size { get { return items.Count; } }
-	public T this[int i] { get { return items[i]; } set { items[i] = value; } }
+	public T this[int i] { get { return items[i]; } }
 	public void Add(T item) { items.Add(item); }
-	public void Clear() { items.Clear(); }
 }

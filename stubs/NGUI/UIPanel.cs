@@ -35,7 +35,7 @@ public class UIPanel : UIRect
 		set { mClipRange = new Vector4(value.x - mClipOffset.x, value.y - mClipOffset.y, value.z, value.w); }
 	}
 
-	public bool hasClipping { get { return mClipRange.z > 0f && mClipRange.w > 0f; } }
+	bool hasClipping { get { return mClipRange.z > 0f && mClipRange.w > 0f; } }
 
 	public float width { get { return hasClipping ? mClipRange.z : ViewSize().x; } }
 	public float height { get { return hasClipping ? mClipRange.w : ViewSize().y; } }

@@ -24,8 +24,6 @@ public class UniWebView : MonoBehaviour, IShown
 	bool mSpinner = true;
 	WWW mLoading;
 
-	public string url { get { return mUrl; } }
-
 	public void SetShowSpinnerWhenLoading(bool show) { mSpinner = show; }
 
 	public void Load(string aUrl)
@@ -36,8 +34,6 @@ public class UniWebView : MonoBehaviour, IShown
 	}
 
 	public void Show() { mShown = true; }
-
-	public void Hide() { mShown = false; }
 
 	void Update()
 	{

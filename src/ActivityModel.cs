@@ -29,26 +29,6 @@ public class Activity_XuanshouXiangqinModel : ResultModel
 	public string title;
 }
 
-public class Activity_XuanshouZuopinListModel : ResultModel
-{
-	public List<Zuopin> rows;
-
-	public class Zuopin
-	{
-		public string img;
-		public string title;
-		/// <summary>
-		/// Cast to ActivityProductionType and used as the bucket index. It must not be null and
-		/// must be from 0 to 3.
-		/// </summary>
-		public int? type;//作品类型
-		public int? click;
-		public int? id;
-		public string name;
-		public string content;
-	}
-}
-
 public class GetUrlModel : ResultModel
 {
 	public string Html;

@@ -112,7 +112,7 @@ public class Activity_Dream : YXPage
     //左箭头按下
     private void LeftPicture(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         // With zero or one picture there is nothing to step to, so the index is left alone.
         if (dicPicData == null || dicPicData.Count == 0 || dicPicData.Count <= 1)
@@ -133,7 +133,7 @@ public class Activity_Dream : YXPage
     //右箭头按下
     private void RightPicture(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         if (dicPicData == null || dicPicData.Count == 0 || dicPicData.Count <= 1)
         {

@@ -18,9 +18,9 @@ public class Activity_ZuopinPage : YXPage
     public GameObject emptyLabel;        //empty label
 
     private int currmentPage;//几页
-    private ActivityProductionType currmentSelectType = ActivityProductionType.Pic;//全部/文字/图片/视频/音频/……作品
+    private ActivityProductionType currmentSelectType = ActivityProductionType.Picture;//全部/文字/图片/视频/音频/……作品
     private bool isRequestList = false;
-    private ActivityZuopinSort sortRegular = ActivityZuopinSort.JoinTime;//默认选手作品以 入围时间 排序
+    private ActivityZuopinSort sortRegular = ActivityZuopinSort.Liulancishu;//默认选手作品以 入围时间 排序
     private long? activityId = null;
 
     /// <summary>
@@ -218,7 +218,7 @@ public class Activity_ZuopinPage : YXPage
 
             // Picture rows use content as their image and video rows use img; other types get no
             // image.
-            if(result.rows[i].type == (int)ActivityProductionType.Pic)
+            if(result.rows[i].type == (int)ActivityProductionType.Picture)
             {
                 item.img = result.rows[i].content;
             }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using YXFramework;
-using YXFramework.YXUIComponent;
 
 /// <summary>
 /// List of activity rows; each row's state label, colour and fields depend on the activity's phase.

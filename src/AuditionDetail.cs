@@ -1,5 +1,4 @@
 using UnityEngine;
-using Http;
 using System.Collections.Generic;
 using System;
 

@@ -18,7 +18,7 @@ public class CityList : YXPage {
 	}
 	//设置所在城市，切换页面跳赚到主页或者直接返回到搜索页面
 	public void TurntoHome(){
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		string cityname = item.GetComponent<UILabel>().text;//拿到搜索结果里面点击的对应城市名字
 		cityRealition = UserAccountInformation.cityList;
 		// City names are stored with a city or district suffix; the city suffix is tried first. If

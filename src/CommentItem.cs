@@ -54,7 +54,7 @@ public class CommentItem : MonoBehaviour
         else
         {
             YXFrame.Instanse().ShowMsgBox("请先登录");
-            YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+            SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
             // The login page opens 0.2 seconds after the message box shows, by method name, so
             // renaming LevelInvoking breaks this silently.
             Invoke("LevelInvoking", 0.2f);

@@ -153,7 +153,7 @@ enum My_Org_Tiyan_Kechen_Page_PageTypeEnum{
 }
 enum My_Org_Tiyan_Kechen_Page_PageFromEnum{
 	Mine,
-	Space
+	Space, ClassList
 }
 enum Top_type{
 	Org,Tiyan,Kechen,TehuiKechen

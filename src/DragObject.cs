@@ -37,11 +37,11 @@ public class DragObject : MonoBehaviour
 				// Right-to-left opens the message centre, left-to-right opens the side bar.
 				if(startPos.x > currentPos.x)
 				{
-					AlvaRio.Instanse().ShowMsgCenter(null); 
+					YXFrame.Instanse().ShowMsgCenter(null); 
 				}
 				else
 				{
-					AlvaRio.Instanse().ShowSideBar();
+					YXFrame.Instanse().ShowSideBar();
 				}
 			} 
 		}		

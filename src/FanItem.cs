@@ -97,7 +97,7 @@ public class FanItem : MonoBehaviour {
 			PageJump.ToPage ("Mine/MySpace",hashtable);
 		}else{
 			YXFrame.Instanse().ShowMsgBox("请先登录");
-			YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+			SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 			// The login page opens after 0.2 s, after the message box has appeared.
 			Invoke ("LevelInvoking",0.2f);
 			return;
@@ -111,7 +111,7 @@ public class FanItem : MonoBehaviour {
 	///  关注 
 	/// </summary>
 	private void AttBtnClick(GameObject go){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		// The collider stays off until the request succeeds, which blocks repeat taps. The failure
 		// callbacks do not turn it back on.
 		AttBtn.GetComponent<BoxCollider> ().enabled = false;
@@ -124,7 +124,7 @@ public class FanItem : MonoBehaviour {
 	/// </summary>
 	private void CalBtnClick(GameObject go){
 		Debug.LogError("calbtn");
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		CalAttBtn.GetComponent<BoxCollider> ().enabled = false;
 		Dictionary<string, object> hashtable = new Dictionary<string, object>();
 		hashtable.Add("attentionId",id);

@@ -38,12 +38,11 @@ public class FansItemList : UIList {
 	protected override void InitItemData(GameObject itemFrefab,object data)
 	{
 		info = (Fan)data;
-		// This checks the base pageScript, but the item is given mineFansScript.
 		if (pageScript == null) {
 			P.LogGreen("pageScroipt is null");
 			return;
 		}
-		itemFrefab.GetComponent<FanItem> ().SetInfo (info, mineFansScript);
+		itemFrefab.GetComponent<FanItem> ().SetInfo (info, pageScript as MineFans);
 	}
 	
 	protected override UITexture ItemPrefabGetTexture(GameObject itemPrefab)

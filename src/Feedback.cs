@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class Feedback : SolneNo
+public class Feedback : YXPage
 {
     public GameObject Value;    
     private string content;
@@ -23,7 +23,7 @@ public class Feedback : SolneNo
         content = content.Trim();
         if (content == string.Empty)
         {
-            AlvaRio.Instanse().ShowMsgBox("输入的内容不能为空!");
+            YXFrame.Instanse().ShowMsgBox("输入的内容不能为空!");
             return;
         }
         // The sensitive-word check runs as a coroutine and reports through StringRule.result, so
@@ -44,7 +44,7 @@ public class Feedback : SolneNo
     {        
         if (StringRule.result==true)
         {            
-            AlvaRio.Instanse().ShowMsgBox("包含敏感词汇!");
+            YXFrame.Instanse().ShowMsgBox("包含敏感词汇!");
             return;
         }
             

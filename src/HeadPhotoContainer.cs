@@ -23,19 +23,19 @@ public class HeadPhotoContainer : MonoBehaviour
     public void selectPhoto(GameObject go)
     {
         SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.PopUp);
-        // One SelectPhoto panel is shared through AlvaRio and reused, so repeated taps do not
+        // One SelectPhoto panel is shared through YXFrame and reused, so repeated taps do not
         // stack panels.
-        if (AlvaRio.Instanse().selectPhotoCache == null)
+        if (YXFrame.Instanse().selectPhotoCache == null)
         {
-            GameObject tempgo = NGUITools.AddChild(GameObject.Find("AlvaRio"), SelectPhotoPrefab);
+            GameObject tempgo = NGUITools.AddChild(GameObject.Find("YXFrame"), SelectPhotoPrefab);
             tempgo.name = "SelectPhoto";
             this.selectPhotoCache = tempgo;
 
-            AlvaRio.Instanse().selectPhotoCache = tempgo;
+            YXFrame.Instanse().selectPhotoCache = tempgo;
         } 
         else
         {
-            selectPhotoCache = AlvaRio.Instanse().selectPhotoCache;
+            selectPhotoCache = YXFrame.Instanse().selectPhotoCache;
         }
 
         selectPhotoCache.transform.localPosition = initLocationPos;
@@ -99,7 +99,7 @@ public class HeadPhotoContainer : MonoBehaviour
             if(timeOut != null) {
                 timeOut -= Time.deltaTime;
                 if(timeOut <= 0) {
-                    AlvaRio.Instanse().StopAllCoroutines();
+                    YXFrame.Instanse().StopAllCoroutines();
                     postwww.Send();
                 }
             }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using YXFramework;
-using YXFramework.YXUIComponent;
 
 /// <summary>
 /// Lists interview places passed in by the sign-up page, nearest first, all given in one batch.

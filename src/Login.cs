@@ -1,4 +1,3 @@
-using com.torralor.yixun;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -128,7 +127,7 @@ public class Login : YXPage
 
     void FindPasswordCommit(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         if (pageState[pageState.Count - 1] == LoginPageState.FindPasswordCommitPassword)
         {
             string mima1 = findPasswordInputMima1.GetComponent<UIInput>().value;
@@ -256,7 +255,7 @@ public class Login : YXPage
 
     void SendYanzhenmaToPhone(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         string un = null;
         bool isRegisterPage = IsRegisterPage();
@@ -394,7 +393,7 @@ public class Login : YXPage
 
     void OnBack(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         HideLoading();
         tipDialog.SetActive(false);
         if (pageState.Count > 0)
@@ -425,7 +424,7 @@ public class Login : YXPage
 
     void RegisterCommit(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         string un = GetLabelText("LabelUserNameRegisterPage");
         Regex r = new Regex(@"^1[3,4,5,7,8]\d{9}$");
@@ -604,7 +603,7 @@ public class Login : YXPage
 
     void LoginCommit(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         //用户名的正则验证
         string un = GetLabelText("LabelUserNameLoginPage");
@@ -637,14 +636,14 @@ public class Login : YXPage
 
     void JumpToRegisterPage(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         pageState.Add(LoginPageState.LoginState);
         SetPage(LoginPageState.RegisterState);
     }
 
     void Jump(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         Dictionary<string, object> param = new Dictionary<string, object>();
         param.Add("accountNo", NativeStorage.GetString("userName"));
         param.Add("password", NativeStorage.GetString("password"));
@@ -674,7 +673,7 @@ public class Login : YXPage
 
     void GoToUserInfo(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         Dictionary<string, object> param = new Dictionary<string, object>();
         param.Add("accountNo", NativeStorage.GetString("userName"));
         param.Add("password", NativeStorage.GetString("password"));
@@ -688,7 +687,7 @@ public class Login : YXPage
     string phoneNo;
     void JumpToForgetPasswordPage(GameObject obj)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         pageState.Add(LoginPageState.LoginState);
         findPasswordPagePhoneNo = GetLabelText("LabelUserNameLoginPage");
 
@@ -697,20 +696,20 @@ public class Login : YXPage
 
     void ShowAppText(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         yixunTxt.SetActive(true);
         UIEventListener.Get(yixunTxt.transform.FindChild("bg").gameObject).onClick = EnabledText;
     }
 
     void EnabledText(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         yixunTxt.SetActive(false);
     }
 
     void CheckBoxClick(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         isCheck = !isCheck;
         select.SetActive(isCheck);

@@ -26,7 +26,7 @@ public class MineInfo : YXPage {
     }
     public void QuitApp(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // The delay lets the button sound play before the logout work starts.
         Invoke("QuitInvoking",0.2f);
     }

@@ -57,24 +57,24 @@ public class MineInfoApply : MonoBehaviour {
     }
 
     public void sexOption(GameObject go) {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.PopUp);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.PopUp);
         _SexOption.SetActive(true);
     }
     public void birthOption(GameObject go) {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.PopUp);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.PopUp);
         BirthOption.SetActive(true);
     }
     public void majorOption(GameObject go) {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.PopUp);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.PopUp);
         MajorOption.SetActive(true);
     }
 
     public void CloseButton() {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         Destroy(this.gameObject);
     }
     public void AddMajor(GameObject go) {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // At most five speciality rows can exist; count is the shared counter for this limit.
         if (count < 5) {
             AddMajor();
@@ -105,7 +105,7 @@ public class MineInfoApply : MonoBehaviour {
     }
 
     public void applyConfirm(GameObject go) {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // 请选择 is the placeholder caption, so the speciality counts as unset while it shows.
         if (Name.text == string.Empty || Tel.text == string.Empty || Addr.text == string.Empty ||
             Yiage.text == string.Empty || Age.text == string.Empty ||

@@ -12,7 +12,7 @@ public class MineInfo_choosesex : MonoBehaviour {
 	
     public void Choose(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // The chosen option's own label text becomes the sex value, so the options must read
         // exactly 男 and 女 for saving to map them.
         sex.text = go.GetComponent<UILabel>().text;

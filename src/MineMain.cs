@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-public class MineMain : SolneNo {
+public class MineMain : YXPage {
     public GameObject srcollContainer;
     public GameObject mineMainCell;
     public override void OnOpen(Dictionary<string, object> data = null) {
@@ -23,7 +23,7 @@ public class MineMain : SolneNo {
     /// </summary>
     public override void FrameBodyScroll(ScrollDirection sd)
     {
-        AlvaRio.Instanse().ShowMsgCenter(null);        
+        YXFrame.Instanse().ShowMsgCenter(null);        
     }
 
 	void Start () {

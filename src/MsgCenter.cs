@@ -248,7 +248,7 @@ public class MsgCenter : MonoBehaviour {
             d.Add("personId", UserAccountInformation.id);
 
             Http.Post<IOSMessModel>(string.Empty, "messagePushIos/getMess.do", d, GetMessCallBack);
-            AlvaRio.Instanse().ShowLoading("加载中");
+            YXFrame.Instanse().ShowLoading("加载中");
         }
         
     }
@@ -259,7 +259,7 @@ public class MsgCenter : MonoBehaviour {
     /// </summary>
     void GetMessCallBack(IOSMessModel result)
     {
-        AlvaRio.Instanse().HideLoading();
+        YXFrame.Instanse().HideLoading();
         if (result.rows == null)
             return;
         messListCache = result.rows;

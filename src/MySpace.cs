@@ -406,7 +406,7 @@ public class MySpace : YXPage
 
     private void ShowMap(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // The short delay lets the button sound start before the map is opened.
         base.Invoke("MapInvoking", 0.2f);
     }
@@ -447,7 +447,7 @@ public class MySpace : YXPage
 
     private void AttClick(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // The collider is turned off so a second tap cannot send a duplicate follow while the
         // request is running. The success callback turns on the other button instead, and this
         // collider stays off.
@@ -472,7 +472,7 @@ public class MySpace : YXPage
 
     private void CalAttClick(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         this.CalAttBtn.GetComponent<BoxCollider>().enabled = false;
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("attentionId", this.id);
@@ -513,7 +513,7 @@ public class MySpace : YXPage
 
     private void PhotoClick(GameObject go)
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         // The viewer opens at the tapped photo's position in textureList, which lines up with
         // photoList because both use the server's order.
         YXFrame.Instanse().ShowPhotoGround(this.photoList, this.textureList.IndexOf(go.transform.GetComponent<UITexture>()), true);

@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public interface ITopTabControlClicked
-{
-	void Selected(int index);
-}
-
 /// <summary>
 /// Tab strip whose buttons each show their first child as the selected marker; the clicked button's
 /// index is passed to the target.

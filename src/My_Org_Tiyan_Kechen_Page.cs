@@ -137,14 +137,14 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 		string url = string.Empty;
 		if(this.pageType == My_Org_Tiyan_Kechen_Page_PageTypeEnum.Org) {
 			// The joined tab uses join URLs; any other tab uses the saved ones.
-			if(this.topSelectType == Top_Select_Type.Org_Course_Chatform) {
+			if(this.topSelectType == Top_Select_Type.Join) {
 				url = "my/joinOrg.do";
 			}else{
 				url = "my/colOrg.do";
 			}
 			Http.Post<OrgModel>(string.Empty, url, vars, this.OrgSuccCallback, this.FailCallback, this.ErrCallback);
 		}else if (pageType == My_Org_Tiyan_Kechen_Page_PageTypeEnum.Kechen || this.pageType == My_Org_Tiyan_Kechen_Page_PageTypeEnum.TehuiKechen) {
-			if(this.topSelectType == Top_Select_Type.Org_Course_Chatform) {
+			if(this.topSelectType == Top_Select_Type.Join) {
 				url = "my/v2/joinCB.do";
 			}else{
 				url = "my/v2/colCB.do";
@@ -156,7 +156,7 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 			}
 			Http.Post<KechenModel>(string.Empty, url, vars, this.KechenSuccCallback, this.FailCallback, this.ErrCallback);
 		}else{
-			if(this.topSelectType == Top_Select_Type.Org_Course_Chatform) {
+			if(this.topSelectType == Top_Select_Type.Join) {
 				url = "my/joinOA.do";
 			}else{
 				url = "my/colOA.do";

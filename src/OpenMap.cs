@@ -23,7 +23,7 @@ public class OpenMap: MonoBehaviour
 	
 	public void ShowMap()
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		Invoke("MapInvoking", 0.2f);
 	}
 	

@@ -24,7 +24,7 @@ public class OrderInfo : YXPage
     private List<string> updateList;
 
     // 页面类型
-    private OrderInfoPageType pageType = OrderInfoPageType.Activity;
+    private OrderInfoPageType pageType = OrderInfoPageType.ActivityPay;
 
     /// <summary>
     /// Expects data to hold "sn", "title", "amount", "activityId" and "type"; a missing key throws,
@@ -71,7 +71,7 @@ public class OrderInfo : YXPage
     {
         Dictionary<string, object> param = new Dictionary<string, object>();
 
-        if (pageType == OrderInfoPageType.Activity)
+        if (pageType == OrderInfoPageType.ActivityPay)
         {
             param.Add("activityId", activityID);
             param.Add("sn", No.text);
@@ -118,7 +118,7 @@ public class OrderInfo : YXPage
     {
         Dictionary<string, object> param = new Dictionary<string, object>();
 
-        if (pageType == OrderInfoPageType.Activity)
+        if (pageType == OrderInfoPageType.ActivityPay)
         {
             param.Add("activityId", activityID);
             param.Add("sn", No.text);

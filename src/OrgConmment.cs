@@ -430,7 +430,7 @@ public class OrgConmment : YXPage
         if (!UserAccountInformation.isLogin)
         {
             YXFrame.Instanse().ShowMsgBox("发表评论请先登录");
-            YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+            SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
             Invoke("LevelInvoking", 0.2f);
             return;
         }

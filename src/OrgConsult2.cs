@@ -49,11 +49,11 @@ public class OrgConsult2 : YXPage
     /// </summary>
     public void Confirm()//确认按钮
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         if (!UserAccountInformation.isLogin)
         {
             YXFrame.Instanse().ShowMsgBox("请先登录！");
-            YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+            SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
             base.Invoke("LevelInvoking", 0.2f);
             return;
         }
@@ -100,7 +100,7 @@ public class OrgConsult2 : YXPage
     }
     public void Cancle()//返回按钮
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);      
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);      
        YXFrame.Instanse().Back() ;
     }
     /// <summary>
@@ -108,7 +108,7 @@ public class OrgConsult2 : YXPage
     /// </summary>
     public void Confirmed()
     {
-        YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+        SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
         YXFrame.Instanse().ShowMsgBox("不可重复提交");       
     }
 }

@@ -302,7 +302,7 @@ public class OrgCourseDetail2 : YXPage
                 else
                 {
                     YXFrame.Instanse().ShowMsgBox("请先登录");
-                    YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+                    SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
                     // Login page opens 0.2 s later, after the message box and button sound.
                     this.Invoke("LevelInvoking", 0.2f);
                     return;

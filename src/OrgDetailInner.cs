@@ -280,7 +280,7 @@ public class OrgDetailInner : YXPage
 	/// <param name="go">Go.</param>
 	private void ShowPhotoGound (GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.PopUp);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.PopUp);
 		//图片墙上的每一张图片的最原始文档是个List<UITexture>这里将其转换成List<Texture>形式
 		if (textures.Count == 0)
 		{

@@ -51,7 +51,7 @@ public class ParticipantUser : YXPage
         participantUserUIList.Init(GetComponent<ParticipantUser>(), 206, 58);
         // screenShowRow is given the request size, so the list is sized to what one request
         // returns.
-        participantUserUIList.SetPrefab(ItemPrefab: ItemPrefab, lineItemCount: 4, screenShowRow: rows, bContinuous: true, itemHieght: 20);
+        participantUserUIList.SetPrefab(prefabContainer: ItemPrefab, prefabCount: 4, searchRows: rows, haveImg: true, createPrefabDefaultCount: 20);
 
         // The first load goes through DoPost so it shares the page reset and the delay used by
         // searches.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CalneRio.YXAccess;
 using System;
 
 public class PersonInfo : YXPage

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Uniject;
 
 public class PhotoAndProcess : MonoBehaviour {
 	private UITexture Photo;

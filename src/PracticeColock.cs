@@ -145,7 +145,7 @@ public class PracticeColock : YXPage
 		if(list!=null){
 			practice_id = list.id;
 
-			YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+			SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
 			// Init creates every day key, so this branch only runs if an entry was explicitly set
 			// to null; Add would throw on an existing key.
@@ -172,7 +172,7 @@ public class PracticeColock : YXPage
 		}
 		isStart = false;
 
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
 		Dictionary<string, object> data = new Dictionary<string, object> ();
 		data.Add("id", practice_id);

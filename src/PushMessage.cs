@@ -1,5 +1,4 @@
 using UnityEngine;
-using Elvabex.JsonModel;
 using System.Collections.Generic;
 
 public class PushMessage : MonoBehaviour {

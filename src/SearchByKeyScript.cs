@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using YXPageStructure;
 
 public class SearchByKeyScript : YXPage {
 

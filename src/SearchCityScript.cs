@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using OBLETRO; 
-using YX;
 
 /// <summary>
 /// City picker page: builds 26 letter sections from a fixed table and keeps only items near the

@@ -1,9 +1,6 @@
 using System.ComponentModel.Design;
 using UnityEngine;
 using System.Collections.Generic;
-using RapidJSON;
-using OBLETRO;
-using YX;
 
 /// <summary>
 /// One result card; itemType picks which detail page a click opens and which layout InitData fills.
@@ -193,7 +190,6 @@ public class SearchItemDataScript : MonoBehaviour {
                     oneItemData.latlng, oneItemData.pre, oneItemData.vip,
                     oneItemData.dist);
                 break;
-            case SearchTypeEnum.shiting:
             // Any unlisted type falls through to the trial layout; the tehuikechen case after
             // default is still matched normally.
             default:

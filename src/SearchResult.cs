@@ -280,16 +280,16 @@ public class SearchResult : YXPage
                         SearchFailOrErrorCallback,
                         SearchFailOrErrorCallback,
                             age: currmentSearchAge,
-                            type: type,
-                            subject: currmentSearchSubjectId,
-                            dist: currmentDist,
+                            searchType: type,
+                            subjectId: currmentSearchSubjectId,
+                            dis: currmentDist,
                             keyWord: keyWord,
                             price: currmentPrice,
                             form: currmentForm,
                             order: currmentOrder,
                             page: currentPage,
                             rows: searchRows,
-                            hide: true);
+                            useCache: true);
 
             YXFrame.Instanse().ShowLoading("正在搜索");
         }
@@ -376,16 +376,16 @@ public class SearchResult : YXPage
                     SearchFailOrErrorCallback,
                     SearchFailOrErrorCallback,
                         age: currmentSearchAge,
-                        type: GetStringSearchType(currmentSearchType),
-                        subject: currmentSearchSubjectId,
-                        dist: currmentDist,
+                        searchType: GetStringSearchType(currmentSearchType),
+                        subjectId: currmentSearchSubjectId,
+                        dis: currmentDist,
                         keyWord: currmentSearchKeyword,
                         price: currmentPrice,
                         form: currmentForm,
                         order: currmentOrder,
                         page: currentPage,
                         rows: searchRows,
-                        hide: true);
+                        useCache: true);
             }
         }
         else

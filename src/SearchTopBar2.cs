@@ -356,7 +356,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void ShowArt(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		// If any dropdown is already open, a click on any tab only closes it.
 		if(isOpen)
 		{
@@ -417,7 +417,7 @@ public class SearchTopBar2 : MonoBehaviour
 		// The very first ShowRight call plays no sound; every later call does.
 		if(isFirst)
 		{
-			YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+			SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		}
 		isFirst=true;
 		itemInfo=go.GetComponent<ItemInfo>();
@@ -500,7 +500,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 	private void ShowArea(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		if(isOpen)
 		{
 			setActive(false);
@@ -519,7 +519,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 	private void ShowYear(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		if(isOpen)
 		{
 			setActive(false);
@@ -538,7 +538,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 	private void ShowShort(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		if(isOpen)
 		{
 			setActive(false);
@@ -571,7 +571,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 	public void  Confirm()
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		string year_str=year.GetComponent<SlideSelect>().CenterLabel.text;
 		// "不限" means no age limit and is sent as Age -1. Any other centre label must parse as an
 		// integer, or int.Parse throws. The tab then shows the number with the "岁" suffix, for
@@ -602,7 +602,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 	public void  ShortCofirm()
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		target.ReSetCurrmentSearchType(GetSearchType(),Age,AdvantageId,null,BarShort.PriceValue,BarShort.FormValue,BarShort.ShortValue,BarShort.DistanceValue);
 		ObletroTool.Search(searchCallback,null,null,Age,SearchType
 			,AdvantageId,BarShort.DistanceValue,null,BarShort.PriceValue
@@ -617,7 +617,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void OrgClick(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		// Select must run before the search so that SearchType matches the new kind.
 		Select(SearchTopBar2.MenuInfo.Org);
 		setActive(false);
@@ -646,7 +646,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void CourseClick(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		Select(SearchTopBar2.MenuInfo.Course);
 		setActive(false);
 		BarShort.PriceValue=-1;
@@ -669,7 +669,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void AuditionClick(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		Select(SearchTopBar2.MenuInfo.Activity);
 		setActive(false);
 		BarShort.PriceValue=-1;
@@ -715,7 +715,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void LevelClick2_1(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		ItemInfo item=go.GetComponent<ItemInfo>();
 		// A second-level icon item is a final pick: it searches right away and closes the
 		// dropdown.
@@ -741,7 +741,7 @@ public class SearchTopBar2 : MonoBehaviour
 
 		// The third-level area is shown before the check below, so it also appears when the item
 		// is already selected.
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);		LevelArea3.SetActive(true);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);		LevelArea3.SetActive(true);
 		itemInfo=go.GetComponent<ItemInfo>();
 		SrarchProfession(itemInfo.ItemId);
 		// Only an item that is not already selected rebuilds the third level.
@@ -783,7 +783,7 @@ public class SearchTopBar2 : MonoBehaviour
 	private void LevelClick3(GameObject go)
 	{
 
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		ItemInfo item=go.GetComponent<ItemInfo>();
 		AdvantageId=item.ItemId;
         // An ItemId of -1 leaves MajorName unchanged while still searching with -1.
@@ -805,7 +805,7 @@ public class SearchTopBar2 : MonoBehaviour
 	/// <param name="go">Go.</param>
 	private void AllMajorClick(GameObject go)
 	{
-		YiXunAudio.Instanse().Play(YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 		ItemInfo item=go.GetComponent<ItemInfo>();
 		// AdvantageId -1 means no speciality filter.
 		AdvantageId=item.ItemId;

@@ -201,7 +201,7 @@ public class SelectAdvantage : MonoBehaviour {
 	/// </summary>
 	/// <param name="go">Go.</param>
 	private void ShowRight(GameObject go){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		itemInfo = go.GetComponent<ItemInfo>();
 		// This overwrites list_childProfession before the isSelect check, even when the click on
 		// an already selected row is ignored.
@@ -295,12 +295,12 @@ public class SelectAdvantage : MonoBehaviour {
 	}
 	
 	private void LevelClick2_1(GameObject go){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		setIsSelect(go,LevelList2,1);
 		ConfirmItem = go;
 	}
 	private void LevelClick2_2(GameObject go){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		LevelArea3.SetActive(true);
 
 		//显示第三级菜单
@@ -351,7 +351,7 @@ public class SelectAdvantage : MonoBehaviour {
 	}
 	
 	private void LevelClick3(GameObject go){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 		setIsSelect(go,LevelList3,1);
 		ConfirmItem = go;
 	}
@@ -391,7 +391,7 @@ public class SelectAdvantage : MonoBehaviour {
 	/// as it was, and the panel still closes.
 	/// </summary>
 	public void Confirm(){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 	
 		if(ConfirmItem != null){
 			AdvantageLabel.text = ConfirmItem.GetComponent<ItemInfo>().value;

@@ -115,7 +115,7 @@ public class SelectBrithday : MonoBehaviour {
 	/// 确认
 	/// </summary>
 	public void Confim(){
-		YiXunAudio.Instanse().Play( YiXunAudio.MusicType.Button);
+		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
 
 		string year = SelectYear.CenterLabel.text;
 		string month = SelectMonth.CenterLabel.text;

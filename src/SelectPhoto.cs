@@ -123,6 +123,6 @@ public class SelectPhoto : MonoBehaviour {
 
     void show(string str)
     {
-        AlvaRio.Instanse().ShowMsgBox(str);
+        YXFrame.Instanse().ShowMsgBox(str);
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Uniject;
 
 /// <summary>
 /// Study helper page. It has three cycled panels (hours, ranking, honour) filled from

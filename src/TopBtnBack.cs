@@ -1,7 +1,6 @@
 using UnityEngine;
 
 
-using Http;
 
 public class TopBtnBack : MonoBehaviour {
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Http;
 
 public class TopInputSearch : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using NProto;
 public class UIList : MonoBehaviour
 {
     public GameObject searchResultEmptyUi; //当列表无数据时，显示的画
@@ -203,7 +202,7 @@ public class UIList : MonoBehaviour
     /// <param name="script">调用这个列表的脚本</param>
     /// <param name="height">一个预设的高度</param>
     /// <param name="vDistance">预设之间的距离</param>
-    public void Init(YXPage script, int height, int vDistance)
+    public void Init(YXPage script, int height, int vDistance = 0)
     {
         InitScrollViewParam();
         listActionFinished = false;
@@ -220,7 +219,7 @@ public class UIList : MonoBehaviour
     /// <param name="searchRows">请求数据时，每次请求的数据条数</param>
     /// <param name="haveImg">是否有照片</param>
     /// <param name="createPrefabDefaultCount">第一次实例化出多少个预设</param>
-    public void SetPrefab(GameObject prefabContainer, int prefabCount, int searchRows, bool haveImg, int createPrefabDefaultCount)
+    public void SetPrefab(GameObject prefabContainer, int prefabCount, int searchRows, bool haveImg = true, int createPrefabDefaultCount = 20)
     {
         preFabContainer = prefabContainer;
         lineItemCount = prefabCount;

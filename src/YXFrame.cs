@@ -198,7 +198,7 @@ public class YXFrame : MonoBehaviour
     /// <param name="path"></param>
     /// <param name="data">传送的数据</param>
     /// <param name="subPageNoEffect">是否关闭换页动画</param>
-    public void ToPage(string path, Dictionary<string, object> data, bool subPageNoEffect = false)
+    public void ToPage(string path, Dictionary<string, object> data = null, bool subPageNoEffect = false)
     {
         // Loads are stopped before the throttle check, so even a refused jump cancels pending
         // requests.

@@ -30,13 +30,6 @@ public class RankStudy {
 	public int rank;//名次
 }
 #region 子item
-public class OrgPlace{
-	public string name;
-	public Nullable<double> longitude;
-	public Nullable<double> latitude;
-	public long id;
-}
-
 /// <summary>
 /// Activity record; the state codes are listed in the comment above isFree.
 /// </summary>

@@ -27,10 +27,6 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>(false);
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
-		public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
-		public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
-		public void SendMessage(string methodName, object value, SendMessageOptions options) => gameObject.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName, object parameter) => gameObject.BroadcastMessage(methodName, parameter);
 	}
 
 	public class Behaviour : Component
@@ -41,7 +37,6 @@ namespace UnityEngine
 			get => on;
 			set { if (on == value) return; on = value; if (this is MonoBehaviour m) Loop.Refresh(m); }
 		}
-		public bool isActiveAndEnabled => on && go != null && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -51,9 +46,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) => Loop.AddInvoke(this, methodName, time, 0);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Loop.AddInvoke(this, methodName, time, repeatRate);
-		public void CancelInvoke() => Loop.CancelInvoke(this, null);
 		public void CancelInvoke(string methodName) => Loop.CancelInvoke(this, methodName);
-		public bool IsInvoking(string methodName) => Loop.IsInvoking(this, methodName);
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Loop.StartCoroutine(this, routine);
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
@@ -67,8 +60,6 @@ namespace UnityEngine
 		public void StopCoroutine(IEnumerator routine) => Loop.StopCoroutines(this, c => c.body == routine);
 		public void StopCoroutine(string methodName) => Loop.StopCoroutines(this, c => c.body.GetType().Name.StartsWith("<" + methodName + ">"));
 		public void StopAllCoroutines() => Loop.StopCoroutines(this, c => true);
-
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public class Collider : Component

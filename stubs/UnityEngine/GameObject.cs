@@ -65,11 +65,6 @@ namespace UnityEngine
 			if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return Add(type, true);
 			return null;
 		}
-		public Component GetComponent(string type)
-		{
-			foreach (var c in Alive().comps) if (c.GetType().Name == type) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -102,27 +97,11 @@ namespace UnityEngine
 				foreach (var c in child.go.Below(type, includeInactive)) yield return c;
 		}
 
-		public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		// Every component of the object with a method of that name (private and inherited too) receives it.
+		public void SendMessage(string methodName) => SendMessage(methodName, null);
+		public void SendMessage(string methodName, object value)
 		{
-			if (!Loop.Send(Alive(), methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
-		}
-		public void BroadcastMessage(string methodName) => BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter) => BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			if (!Broadcast(Alive(), methodName, parameter) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver on " + name);
-		}
-		static bool Broadcast(GameObject g, string methodName, object parameter)
-		{
-			bool any = Loop.Send(g, methodName, parameter);
-			foreach (var child in g.transform.children.ToArray())
-				if (child.go.activeInHierarchy) any |= Broadcast(child.go, methodName, parameter);
-			return any;
+			if (!Loop.Send(Alive(), methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
 		// Active objects only; "a/b" matches an object b whose parent is a.
@@ -142,6 +121,4 @@ namespace UnityEngine
 			return parts.Length > 0;
 		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

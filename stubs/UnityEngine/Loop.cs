@@ -150,8 +150,6 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 			finally { suspended--; }
 			foreach (var g in objects.ToArray()) if (!g.destroyed && g.tr.parentT == null) Refresh(g);
-			Application.loadedLevel = s.index;
-			Application.loadedLevelName = s.name;
 		}
 
 		// ---- coroutines ----
@@ -223,10 +221,8 @@ namespace UnityEngine
 			invokes.Add(new Invocation { owner = m, method = method, due = time + delay, rate = rate });
 		internal static void CancelInvoke(MonoBehaviour m, string method)
 		{
-			foreach (var i in invokes) if (i.owner == (object)m && (method == null || i.method == method)) i.dead = true;
+			foreach (var i in invokes) if (i.owner == (object)m && i.method == method) i.dead = true;
 		}
-		internal static bool IsInvoking(MonoBehaviour m, string method) =>
-			invokes.Exists(i => !i.dead && i.owner == (object)m && i.method == method);
 		static void RunInvokes()
 		{
 			foreach (var i in invokes.ToArray())

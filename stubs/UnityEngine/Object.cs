@@ -16,7 +16,6 @@ namespace UnityEngine
 		readonly int id = ++lastId;
 
 		public virtual string name { get => objName; set => objName = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
 		static bool Gone(Object o) => ReferenceEquals(o, null) || o.destroyed;
@@ -46,16 +45,9 @@ namespace UnityEngine
 			var copy = Cloner.Instantiate(original, t => { t.position = position; t.rotation = rotation; });
 			return copy;
 		}
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
 		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
 		public static Object FindObjectOfType(Type type) { foreach (var o in Loop.ActiveComponents(type)) return o; return null; }
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			var list = new List<T>();
-			foreach (var o in Loop.ActiveComponents(typeof(T))) list.Add((T)(object)o);
-			return list.ToArray();
-		}
 	}
 
 	// Instantiate's deep copy. Fields are copied the way Unity serializes them (public or [SerializeField],

@@ -30,12 +30,9 @@ namespace UnityEngine
 			internal set => assetsFolder = value;
 		}
 		public static string streamingAssetsPath => Path.Combine(dataPath, "StreamingAssets");
-		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static SystemLanguage systemLanguage => SystemLanguage.Chinese;
 		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
-		public static int loadedLevel { get; internal set; }
-		public static string loadedLevelName { get; internal set; }
 
 		// The scene is rebuilt through the player's builders at the end of the frame.
 		[Obsolete] public static void LoadLevel(int index) => Load(Loop.scenes.Find(s => s.index == index), index.ToString());
@@ -50,8 +47,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) => Host.Print("device: openURL " + url);
 	}
 
-	public enum RuntimePlatform { Android, IPhonePlayer }
-	public enum SystemLanguage { Chinese, English, ChineseSimplified, ChineseTraditional, Unknown }
+	public enum SystemLanguage { Chinese, English }
 
 	public static class Time
 	{
@@ -79,7 +75,7 @@ namespace UnityEngine
 		public static bool hideInput { get; set; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch
@@ -157,12 +153,9 @@ namespace UnityEngine
 		public static void SetString(string key, string value) => Set(key, value ?? "");
 		public static void SetInt(string key, int value) => Set(key, value);
 		public static void SetFloat(string key, float value) => Set(key, value);
-		public static string GetString(string key) => GetString(key, "");
-		public static string GetString(string key, string defaultValue) => Prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-		public static int GetInt(string key) => GetInt(key, 0);
-		public static int GetInt(string key, int defaultValue) => Prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key) => GetFloat(key, 0);
-		public static float GetFloat(string key, float defaultValue) => Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
+		public static string GetString(string key) => Prefs.TryGetValue(key, out var v) && v is string s ? s : "";
+		public static int GetInt(string key) => Prefs.TryGetValue(key, out var v) && v is int i ? i : 0;
+		public static float GetFloat(string key) => Prefs.TryGetValue(key, out var v) && v is float f ? f : 0;
 		public static bool HasKey(string key) => Prefs.ContainsKey(key);
 		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
 		public static void DeleteAll() { Prefs.Clear(); Save(); }

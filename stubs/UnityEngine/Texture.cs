@@ -12,16 +12,15 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { RGB24 = 3, ARGB32 = 5, RGBA32 = 4, ETC_RGB4 = 34 }
+	public enum TextureFormat { RGB24 = 3, ETC_RGB4 = 34 }
 
 	public sealed class Texture2D : Texture
 	{
 		byte[] encoded;
-		public TextureFormat format { get; private set; }
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; this.format = format; }
-		internal Texture2D(Texture2D from) : this(from.width, from.height, from.format, false) { encoded = from.encoded; }
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGB24, false) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }
+		internal Texture2D(Texture2D from) : this(from.width, from.height) { encoded = from.encoded; }
 
 		// Reads the size from a PNG or JPEG header; false (and an 8x8 texture) for anything else.
 		public bool LoadImage(byte[] data)

@@ -25,13 +25,11 @@ namespace UnityEngine
 			get => parentT == null ? localRot : parentT.rotation * localRot;
 			set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 		public Vector3 position
 		{
 			get => parentT == null ? localPos : parentT.TransformPoint(localPos);
 			set => localPos = parentT == null ? value : parentT.InverseTransformPoint(value);
 		}
-		public Vector3 lossyScale => parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl);
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -58,22 +56,13 @@ namespace UnityEngine
 		public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
 		internal int Depth { get { int d = 0; for (var t = parentT; t != null; t = t.parentT) d++; return d; } }
 
-		public void SetParent(Transform p) => SetParent(p, false);
-		public void SetParent(Transform p, bool worldPositionStays)
+		internal void SetParent(Transform p)
 		{
 			if (p == this || p?.parentT == this) return;
 			Alive();
-			Vector3 pos = position, scale = lossyScale;
-			Quaternion rot = rotation;
 			parentT?.children.Remove(this);
 			parentT = p;
 			p?.children.Add(this);
-			if (worldPositionStays)
-			{
-				position = pos;
-				rotation = rot;
-				if (p != null) { var ps = p.lossyScale; localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z)); }
-			}
 			Loop.Refresh(go);
 		}
 
@@ -81,9 +70,6 @@ namespace UnityEngine
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 		public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null); }
-		public void SetAsLastSibling() { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Add(this); }
-		public void SetAsFirstSibling() { if (parentT == null) return; parentT.children.Remove(this); parentT.children.Insert(0, this); }
-		public int GetSiblingIndex() => parentT?.children.IndexOf(this) ?? 0;
 
 		// On a placeholder object a missing child is made blank.
 		public Transform Find(string name)

@@ -58,6 +58,17 @@ namespace Server
 			}
 		}
 		public long? Long(string name) => Row.ToLong(this[name]);
+
+		// Copies the request's fields that are present into the row: the names in texts as strings, those in
+		// numbers (space-separated, like texts) as numbers.
+		public JsonObject Fill(JsonObject row, string texts, string numbers = "")
+		{
+			foreach (var k in texts.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				if (this[k] != null) row[k] = this[k];
+			foreach (var k in numbers.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				if (Long(k) != null) row[k] = Long(k);
+			return row;
+		}
 		public IFormFileCollection Files => Form?.Files;
 
 		// Page number (page or CurrentPage, from 1) and page size (rows or PageSize).
@@ -88,5 +99,11 @@ namespace Server
 	{
 		public static object Ok() => new { result = 1 };
 		public static object Fail(string msg) => new { result = 0, msg };
+		// A list reply: the count of all rows and the request's page of them.
+		public static object Rows(Req req, IEnumerable<JsonObject> rows, int byDefault = 20)
+		{
+			var list = rows.ToList();
+			return new { result = 1, total = list.Count, rows = req.Page(list, byDefault) };
+		}
 	}
 }

@@ -39,6 +39,9 @@ namespace Server
 			return rows;
 		}
 
+		// Now as the app's times are: Java milliseconds since 1970 (UTC).
+		public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+
 		public JsonObject Find(string table, long? id) => Rows(table).FirstOrDefault(r => r.Long("id") == id);
 
 		// Adds a row, giving it the next free "id" when it has none.
@@ -61,6 +64,16 @@ namespace Server
 
 		public static long? ToLong(string s) =>
 			long.TryParse(s, out var l) ? l : double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? (long)d : null;
+
+		// A new row with copies of the given keys that the row holds.
+		public static JsonObject Pick(this JsonObject row, params string[] keys)
+		{
+			var copy = new JsonObject();
+			foreach (var k in keys)
+				if (row.TryGetPropertyValue(k, out var v))
+					copy[k] = v?.DeepClone();
+			return copy;
+		}
 
 		// A copy without the given keys (e.g. a person without its password).
 		public static JsonObject Without(this JsonObject row, params string[] keys)

@@ -39,8 +39,10 @@ namespace Server
 			return rows;
 		}
 
-		// Now as the app's times are: Java milliseconds since 1970 (UTC).
-		public static long Now => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		// Now as the app's times are: Java milliseconds since 1970 (UTC). A player or test whose time is
+		// simulated may set Clock, so that durations the server measures (practice) follow that time.
+		public Func<long> Clock = () => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+		public long Now => Clock();
 
 		public JsonObject Find(string table, long? id) => Rows(table).FirstOrDefault(r => r.Long("id") == id);
 

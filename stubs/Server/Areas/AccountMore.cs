@@ -89,7 +89,7 @@ namespace Server.Areas
 				var file = req.Files?.GetFile("file");
 				if (file == null)
 					return Reply.Fail("请选择图片");
-				var path = "upload/person/" + user.Long("id") + "-" + Store.Now + ".png";
+				var path = "upload/person/" + user.Long("id") + "-" + req.Store.Now + ".png";
 				using (var bytes = new MemoryStream())
 				{
 					file.CopyTo(bytes);

@@ -86,8 +86,8 @@ public class Home : YXPage
 	private void ListContainerAddItems(List<SearchHotOrgModel.SearchOneData> datas)
 	{
 		try {
-			hotOrgTexture.Clear();
-			ObletroTool.ClearChildren(listContainer);
+			if (currmentSearchHotOrgPage <= 1) hotOrgTexture.Clear();
+			if (currmentSearchHotOrgPage <= 1) ObletroTool.ClearChildren(listContainer);
 			
 			int count = 0;
 			//添加子孩子
@@ -101,7 +101,7 @@ public class Home : YXPage
 				searObj.transform.localPosition = new Vector3(0f, offsetY, 0f);
 				
 				searObj.GetComponent<SearchItemDataScript>().InitData(datas[i]);
-				StartCoroutine(DownLoadPic.GetImg(datas[i].img, i, DownLoadHotOrgPicSuc));
+				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, DownLoadHotOrgPicSuc));
 				count = (int)(-offsetY + searObjHeight / 2);
 			}
 			

@@ -216,7 +216,7 @@ namespace UnityEngine
 			finally { filling--; }
 		}
 
-		// A type by name from the loaded assemblies (the app's first, then NGUI, Plugins, UnityEngine).
+		// A component type by name from the loaded assemblies (the app's first, then NGUI, Plugins, UnityEngine).
 		internal static Type FindType(string name)
 		{
 			if (types == null)
@@ -236,7 +236,7 @@ namespace UnityEngine
 				{
 					Type[] all;
 					try { all = a.GetTypes(); } catch (ReflectionTypeLoadException e) { all = e.Types.Where(x => x != null).ToArray(); }
-					foreach (var t in all) { types.TryAdd(t.FullName.Replace('+', '.'), t); types.TryAdd(t.Name, t); }
+					foreach (var t in all) if (typeof(Component).IsAssignableFrom(t)) { types.TryAdd(t.FullName.Replace('+', '.'), t); types.TryAdd(t.Name, t); }
 				}
 			}
 			return types.TryGetValue(name, out var found) ? found : null;

@@ -29,7 +29,7 @@ public sealed class AppRun : IDisposable
 	public string Restart()
 	{
 		Stop();
-		var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
+		var info = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8, StandardInputEncoding = new UTF8Encoding(false) };
 		foreach (var a in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--server", Server.BaseUrl, "--data", Data }) info.ArgumentList.Add(a);
 		player = Process.Start(info);
 		player.StandardInput.AutoFlush = true;

@@ -58,11 +58,7 @@ namespace Server.Areas
 
 		static (JsonObject row, JsonObject item) OrgRow(JsonObject o)
 		{
-			var row = o.Pick("id", "name", "img", "click", "contact");
-			row["orgName"] = o.Str("name");
-			row["address"] = o.Str("addr");
-			row["latlng"] = o.Str("latitude") + "," + o.Str("longitude");
-			row["vip"] = o.Long("labelVip");
+			var row = Located(o, o.Str("name"), "id", "name", "img", "click", "contact");
 			row["cpre"] = o.Long("countPre");
 			row["cstar"] = o.Long("countStar");
 			return (row, o);
@@ -70,11 +66,7 @@ namespace Server.Areas
 
 		static (JsonObject row, JsonObject item) CourseRow(JsonObject c)
 		{
-			var row = c.Pick("id", "name", "img", "click", "priceInt", "amount", "oldAmount", "discountType", "discount", "duration", "contact");
-			row["orgName"] = c.Str("organizationName");
-			row["address"] = c.Str("addr");
-			row["latlng"] = c.Str("latitude") + "," + c.Str("longitude");
-			row["vip"] = c.Long("labelVip");
+			var row = Located(c, c.Str("organizationName"), "id", "name", "img", "click", "priceInt", "amount", "oldAmount", "discountType", "discount", "duration", "contact");
 			row["pre"] = c.Long("labelPre");
 			row["price"] = c.Str("amount");
 			return (row, c);
@@ -82,16 +74,23 @@ namespace Server.Areas
 
 		static (JsonObject row, JsonObject item) TrialRow(JsonObject a)
 		{
-			var row = a.Pick("id", "img", "click");
+			var row = Located(a, a.Str("organizationName"), "id", "img", "click");
 			row["name"] = a.Str("title");
-			row["orgName"] = a.Str("organizationName");
-			row["address"] = a.Str("addr");
-			row["latlng"] = a.Str("latitude") + "," + a.Str("longitude");
-			row["vip"] = a.Long("labelVip");
 			row["star"] = a.Long("labelStar");
 			row["start_time"] = a.Long("startTime");
 			row["end_time"] = a.Long("endTime");
 			return (row, a);
+		}
+
+		// The item's keys plus what every place-bound row has: orgName, address, latlng, vip.
+		static JsonObject Located(JsonObject item, string orgName, params string[] keys)
+		{
+			var row = item.Pick(keys);
+			row["orgName"] = orgName;
+			row["address"] = item.Str("addr");
+			row["latlng"] = item.Str("latitude") + "," + item.Str("longitude");
+			row["vip"] = item.Long("labelVip");
+			return row;
 		}
 
 		static (JsonObject row, JsonObject item) ActRow(Req req, JsonObject a)

@@ -93,7 +93,8 @@ namespace Server.Areas
 			return row;
 		}
 
-		static (JsonObject row, JsonObject item) ActRow(Req req, JsonObject a)
+		// An activity as a result row (also the rows of my/v2/joinAct.do and colAct.do).
+		public static (JsonObject row, JsonObject item) ActRow(Req req, JsonObject a)
 		{
 			var row = a.Pick("id", "img", "click", "phase", "amount");
 			row["name"] = a.Str("title");

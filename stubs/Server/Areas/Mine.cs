@@ -4,7 +4,6 @@
 // comments and the growth record page.
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Http;
 
@@ -98,9 +97,7 @@ namespace Server.Areas
 					return Results.NotFound();
 				var hours = Practice.Total(p) / 3600000;
 				var joined = req.Store.Rows("registrations").Count(r => r.Long("personId") == p.Long("id")) + req.Store.Rows("players").Count(r => r.Long("personId") == p.Long("id"));
-				var name = WebUtility.HtmlEncode(p.Str("name"));
-				return Results.Content("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + name + "的成长记录</title></head><body><h1>" + name + "的成长记录</h1>"
-					+ "<p>累计练习 " + hours + " 小时，本周排名第 " + Practice.RankOf(req.Store, p.Long("id")) + " 名</p><p>参加机构、课程和活动 " + joined + " 项</p></body></html>", "text/html; charset=utf-8");
+				return Info.Html(p.Str("name") + "的成长记录", "累计练习 " + hours + " 小时，本周排名第 " + Practice.RankOf(req.Store, p.Long("id")) + " 名；参加机构、课程和活动 " + joined + " 项。");
 			});
 		}
 

@@ -57,6 +57,16 @@ public sealed class AppRun : IDisposable
 		return Do("show");
 	}
 
+	// From the home page: opens the login page (bottom menu 我的), logs in; returns `show` (the app is then on My_MainPage).
+	public string LogIn(string phone = "13800138000", string password = "123456")
+	{
+		Do("tap MenuMine");
+		Do("type SpriteUserNameBg " + phone);
+		Do("type LoginSpriteMimaBg " + password);
+		Do("tap LoginButton");
+		return Do("show");
+	}
+
 	string Answer()
 	{
 		var text = new StringBuilder();

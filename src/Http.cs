@@ -43,8 +43,8 @@ public class Http
     }
 
     /// <summary>
-    /// With useCache a successful reply is kept in Cache under the address and parameters, and later
-    /// requests for the same are answered from there until the cache is cleared.
+    /// A request made with useCache and no success callback only fills Cache (a prefetch); the next
+    /// request for the same address and parameters with useCache is answered from there, once.
     /// </summary>
     public static void Post<T>(string url, string action, Dictionary<string, object> param = null,
         HttpRequestSuccCallback<T> succ = null, HttpRequestFailCallback fail = null, HttpRequestErrorCallback err = null,
@@ -94,6 +94,7 @@ public class Http
         T cached = useCache ? Cache.Instanse().GetObject(cacheKey) as T : null;
         if (cached != null)
         {
+            Cache.Instanse().DeleteKey(cacheKey);
             // Answered a frame later, as a request would be, so StopAllLoad drops it too.
             yield return null;
             if (succ != null)
@@ -188,7 +189,7 @@ public class Http
             }
             return;
         }
-        if (useCache)
+        if (useCache && succ == null)
         {
             Cache.Instanse().PutInCache(cacheKey, result);
         }

@@ -168,10 +168,15 @@ namespace UnityEngine
 		}
 
 		// ---- NAME lookup: a name or a path a/b/c matched against the end of active objects' paths ----
-		static GameObject Find(string path)
+		// With orText, when no name matches, the objects that show exactly that text (rows copied from one prefab
+		// share their names; the user picks one by what it says).
+		static GameObject Find(string path, bool orText = false)
 		{
-			var parts = path.Trim().Trim('"').Split('/', StringSplitOptions.RemoveEmptyEntries);
+			string text = path.Trim().Trim('"');
+			var parts = text.Split('/', StringSplitOptions.RemoveEmptyEntries);
 			var matches = Loop.ActiveObjects().Where(g => g.PathEndsWith(parts)).ToList();
+			if (matches.Count == 0 && orText)
+				matches = Loop.ActiveObjects().Where(g => g.comps.Any(c => c is IShown s && !(c is Behaviour b && !b.enabled) && s.Shown() == text)).ToList();
 			if (matches.Count == 0) { Print("error: no active object " + path); return null; }
 			var shown = new HashSet<GameObject>();
 			foreach (var g in Loop.objects.ToArray())
@@ -193,8 +198,10 @@ namespace UnityEngine
 
 		static void Tap(string name)
 		{
-			var g = Find(name);
+			var g = Find(name, true);
 			if (g == null) return;
+			// A text takes the tap of the nearest object holding it that has a collider or takes clicks.
+			while (g.name != name.Trim().Trim('"').Split('/').Last() && g.tr.parentT != null && !g.comps.Any(c => c is Collider || c is MonoBehaviour m && Receives(m))) g = g.tr.parentT.go;
 			foreach (var c in g.comps) if (c is Collider col && !col.enabled) { Print("error: " + name + " cannot be tapped now (its collider is off)"); return; }
 			Loop.Send(g, "OnPress", true);
 			if (!g.destroyed) Loop.Send(g, "OnPress", false);
@@ -223,7 +230,8 @@ namespace UnityEngine
 				.Where(m => m.Name == method && m.GetParameters().Length == (arg == "" ? 0 : 1)).FirstOrDefault();
 			if (mi == null) { Print("error: " + type + " has no public method " + method + (arg == "" ? "()" : "(arg)")); return; }
 			object[] values = null;
-			if (arg != "") values = new[] { Convert(arg, mi.GetParameters()[0].ParameterType) };
+			// A GameObject argument is the active object of that name (the button a prefab passes).
+			if (arg != "") values = new[] { mi.GetParameters()[0].ParameterType == typeof(GameObject) ? Find(arg) : Convert(arg, mi.GetParameters()[0].ParameterType) };
 			Loop.Invoke(target, mi, values);
 		}
 

@@ -47,11 +47,17 @@ public abstract class UIBasicSprite : UIWidget
 	public bool invert { get { return mInvert; } set { mInvert = value; } }
 }
 
-public class UISprite : UIBasicSprite
+public class UISprite : UIBasicSprite, IShown
 {
 	[SerializeField] string mSpriteName;
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+
+	// The picture's name is what a sprite shows (icons tell states: collected, selected, arrows).
+	public string Shown()
+	{
+		return mSpriteName;
+	}
 }
 
 public class UITexture : UIBasicSprite, IShown

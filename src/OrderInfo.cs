@@ -143,6 +143,8 @@ public class OrderInfo : YXPage
             DoWxPost();
             YXFrame.Instanse().ShowMsgBox("将会再次尝试连接一次");
         }
+        else
+            btn_wxPay.GetComponent<BoxCollider>().enabled = true;
 
         wxCtyOnceMoreAgain = false;
     }
@@ -155,6 +157,8 @@ public class OrderInfo : YXPage
             DoWxPost();
             YXFrame.Instanse().ShowMsgBox("将会再次尝试连接一次");
         }
+        else
+            btn_wxPay.GetComponent<BoxCollider>().enabled = true;
 
         wxCtyOnceMoreAgain = false;
     }

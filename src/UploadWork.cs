@@ -426,7 +426,7 @@ public class UploadWork : YXPage
 	void writeLog (string text)
 	{
 		// Each call appends one line on its own thread; calls are not ordered against one another.
-		string localPath=Application.persistentDataPath + "log.txt";
+		string localPath=Application.persistentDataPath + "/log.txt";
 		
 		if (File.Exists (localPath)) {
 			Thread thread = new Thread (delegate() {

@@ -433,13 +433,12 @@ public class ObletroTool{
 		public static int GetAge(long birthMillSecond){
 				DateTime birthDateTime=TimeUtil.GetDateTime(birthMillSecond);
 				DateTime now =DateTime.Today;
-				// Counts year difference, then adds one when the birthday month or date is earlier
-				// than today's.
+				// Counts year difference, less one while this year's birthday is still to come.
 				int result =now.Year - birthDateTime.Year;
-				if(birthDateTime.Month <now.Month
+				if(birthDateTime.Month >now.Month
 					||(birthDateTime.Month == now.Month
-					    &&birthDateTime.Date <now.Date)){
-						result ++;
+					    &&birthDateTime.Day >now.Day)){
+						result --;
 				}
 				return result;
 		}

@@ -227,11 +227,13 @@ namespace UnityEngine
 			var target = Loop.ActiveObjects().SelectMany(g => g.comps.ToArray()).FirstOrDefault(c => IsNamed(c.GetType(), type));
 			if (target == null) { Print("error: no active component " + type); return; }
 			var mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-				.Where(m => m.Name == method && m.GetParameters().Length == (arg == "" ? 0 : 1)).FirstOrDefault();
+				.Where(m => m.Name == method && m.GetParameters().Count(p => !p.IsOptional) <= (arg == "" ? 0 : 1) && m.GetParameters().Length >= (arg == "" ? 0 : 1)).FirstOrDefault();
 			if (mi == null) { Print("error: " + type + " has no public method " + method + (arg == "" ? "()" : "(arg)")); return; }
-			object[] values = null;
+			// Optional parameters after the argument take their defaults.
+			var ps = mi.GetParameters();
+			var values = ps.Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray();
 			// A GameObject argument is the active object of that name (the button a prefab passes).
-			if (arg != "") values = new[] { mi.GetParameters()[0].ParameterType == typeof(GameObject) ? Find(arg) : Convert(arg, mi.GetParameters()[0].ParameterType) };
+			if (arg != "") values[0] = ps[0].ParameterType == typeof(GameObject) ? Find(arg) : Convert(arg, ps[0].ParameterType);
 			Loop.Invoke(target, mi, values);
 		}
 

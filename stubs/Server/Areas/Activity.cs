@@ -15,7 +15,8 @@ namespace Server.Areas
 		{
 			api.Post("activity/listApp.do", req =>
 				Reply.Rows(req, req.Store.Rows("activities").Where(a => a.Long("type") == req.Long("type")).OrderBy(a => a.Long("phase")).ThenBy(a => a.Long("id"))));
-			// The older detail page: the activity, its sign-ups and vote ranking, the user's state and unpaid order.
+			// The older detail page: the activity, its sign-ups and vote ranking, the user's state and unpaid order; time =
+			// ms left to sign up.
 			api.Post("activity/listInfo.do", req =>
 			{
 				var a = Find(req);
@@ -27,7 +28,7 @@ namespace Server.Areas
 				return new
 				{
 					result = 1, activity = a, news = req.Store.Rows("activityNews").Count(n => n.Long("activityId") == a.Long("id")),
-					timePhase = a.Long("phase"), time = req.Store.Now, sn = Unpaid(req, 0, a.Long("id"))?.Str("sn"), regState = RegState(req, a),
+					timePhase = a.Long("phase"), time = Math.Max(0, (a.Long("timeRace") ?? 0) - req.Store.Now), sn = Unpaid(req, 0, a.Long("id"))?.Str("sn"), regState = RegState(req, a),
 					regList = players.Select(RankStudy).ToList(), rankList = players.OrderByDescending(p => Votes(req, p)).Select(RankStudy).ToList(),
 					commentsCount = req.Store.Rows("comments").Count(c => c.Long("t") == 3 && c.Long("relationId") == a.Long("id")),
 					orgList = req.Store.Rows("regPlaces").Where(p => p.Long("activityId") == a.Long("id")).ToList()
@@ -87,13 +88,15 @@ namespace Server.Areas
 			api.Post("activity/act/listAct.do", req => Reply.Rows(req, req.Store.Rows("activities").Where(a => a.Long("actId") == req.Long("actId")).Select(a => Similar(req, a))));
 			api.Post("activityNews/listApp.do", req =>
 				Reply.Rows(req, req.Store.Rows("activityNews").Where(n => n.Long("activityId") == req.Long("activityId")).OrderByDescending(n => n.Long("createTime"))));
-			// Newest first; floor = the comment's place counted from the oldest; state 1 = the user has commented.
+			// Newest first; floor = the comment's place counted from the oldest; commentTime = ms since it was written (the
+			// list shows "N天前"); state 1 = the user has commented.
 			api.Post("comment/activity.do", req =>
 			{
 				var all = Comments(req, req.Long("activityId")).OrderBy(c => c.Long("commentTime")).Select((c, i) =>
 				{
 					var row = Org.WithAuthor(req, c);
 					row["floor"] = i + 1;
+					row["commentTime"] = req.Store.Now - c.Long("commentTime");
 					return row;
 				}).Reverse().ToList();
 				var state = req.User != null && all.Exists(c => c.Long("personId") == req.User.Long("id")) ? 1 : 0;

@@ -237,8 +237,8 @@ public class Login : YXPage
         if (r.result == 1)
         {
             pageState.Add(LoginPageState.FindPasswordCommitPassword);
-            ShowLoading("修改成功");
             SetPage(LoginPageState.LoginState);
+            ShowLoading("修改成功");
         }
     }
 

@@ -70,9 +70,7 @@ public class MineInfo : YXPage {
         {
             long timStamp = UserAccountInformation.birth.Value;
             System.DateTime dt = TimeUtil.GetDateTime(timStamp);
-            // Age counts calendar years only: born in December 2000 and read in January 2024, it
-            // shows 24.
-            Age.text = System.DateTime.Now.Year - dt.Year+ "";
+            Age.text = System.DateTime.Now.Year - dt.Year - (System.DateTime.Today < dt.AddYears(System.DateTime.Now.Year - dt.Year) ? 1 : 0) + "";
             // The birth date's parts are cached here so the edit form can rebuild the date from
             // them.
             UserAccountInformation.year = dt.Year;

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using Server;
 using Xunit;
 
 public class AccountTests
@@ -13,4 +16,207 @@ public class AccountTests
 		Assert.Contains("labelName \"李小明\"", mine);
 		Assert.DoesNotContain("LoginPage(Clone)", mine);
 	}
+
+	// Job 2: the stored phone and password log in silently at the next start (Home's auto-login).
+	[Fact]
+	public void NextStartLogsInSilently()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn("13900139000", "654321");
+		app.Restart();
+		app.Do("tap MenuMine");
+		string mine = app.Do("show");
+		Assert.Contains("labelName \"王小红\"", mine);
+		Assert.DoesNotContain("LoginPage(Clone)", mine);
+	}
+
+	// Job 2: QQ and WeChat sign-in ask the ShareSDK stand-in, which fails; the app logs its message and stays.
+	[Fact]
+	public void QqAndWeChatSignInFail()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap MenuMine");
+		Assert.Contains("device: getUserInfo QQ", app.Do("tap TextureQQLogin"));
+		Assert.Contains("device: getUserInfo WeChat", app.Do("tap TextureWXLogin"));
+		Assert.Contains("LoginPage(Clone)", app.Do("show"));
+		Assert.Contains("GetUserInfoResultHandler: fail", app.Log);
+	}
+
+	// Job 3: register with the code the server sent; the stored new account logs in (跳过).
+	[Fact]
+	public void RegisterWithSmsCode()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		Assert.Contains("LabelState \"注册成功！\"", Register(app, "13600136000"));
+		app.Do("tap Jump");
+		app.Do("tap MenuMine");
+		Assert.Contains("labelName \"用户6000\"", app.Do("show"));
+	}
+
+	// Job 4: forgot password: code, new password; the new one logs in, the old one no longer does.
+	[Fact]
+	public void ResetPassword()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap MenuMine");
+		app.Do("type SpriteUserNameBg 13900139000");
+		app.Do("tap ToForgetPassword");
+		app.Do("tap FindSendCode");
+		app.Do("type FindCode " + Code(app, "13900139000"));
+		app.Do("tap FindCommit");
+		app.Do("type FindMima1 888888");
+		app.Do("type FindMima2 888888");
+		app.Do("tap FindCommit");
+		Assert.Contains("\"修改成功\"", app.Do("show"));
+		app.Do("type LoginSpriteMimaBg 654321");
+		app.Do("tap LoginButton");
+		Assert.Contains("LabelState \"账号或密码错误\"", app.Do("show"));
+		app.Do("type LoginSpriteMimaBg 888888");
+		app.Do("tap LoginButton");
+		Assert.Contains("labelName \"王小红\"", app.Do("show"));
+	}
+
+	// Job 5: after registering, 完善个人信息 opens PersonInfo; the picked and typed values are saved and Index
+	// starts again at Home.
+	[Fact]
+	public void CompleteProfile()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		Register(app, "13600136000");
+		app.Do("tap UserInfo");
+		app.Do("tap SexRow");
+		app.Do("tap Male");
+		app.Do("tap BirthRow");
+		app.Do("call SelectBrithday.Confim");
+		app.Do("tap AdvantageRow");
+		app.Do("tap AdvantageRow(Clone)");
+		app.Do("tap AdvantageTile(Clone)");
+		app.Do("call SelectAdvantage.Confirm");
+		app.Do("type NameInput 小明");
+		app.Do("type YearInput 2");
+		app.Do("tap 提交");
+		Assert.Contains("Home(Clone)", app.Do("show"));
+		var person = app.Server.Store.Rows("persons").Find(p => p.Str("accountNo") == "13600136000");
+		Assert.Equal("小明 0 钢琴 2", $"{person.Str("name")} {person.Str("sex")} {person.Str("speciality")} {person.Str("yiAge")}");
+		Assert.Equal(new DateTime(2012, 12, 31), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).ToLocalTime().Date);
+	}
+
+	// Job 6: 退出登录 on My_MainPage and on MineInfo end the session; 我的 asks for a login again.
+	[Fact]
+	public void LogOut()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap Exit");
+		Assert.Empty(app.Server.Store.Sessions);
+		app.Do("tap MenuMine");
+		app.Do("type LoginSpriteMimaBg 123456");
+		app.Do("tap LoginButton");
+		app.Do("tap 我的信息");
+		app.Do("tap Quit");
+		Assert.Empty(app.Server.Store.Sessions);
+		app.Do("tap MenuMine");
+		Assert.Contains("LoginPage(Clone)", app.Do("show"));
+	}
+
+	// Job 35: the edit form (sex, birthday, name, address, years of practice) saves and the profile shows it.
+	[Fact]
+	public void EditProfile()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap 我的信息");
+		app.Do("call TopEdit.OpenApply");
+		app.Do("tap SexRow");
+		app.Do("tap Female");
+		app.Do("tap BirthRow");
+		app.Do("call SelectBrithday.Confim");
+		app.Do("type NameRow 李大明");
+		app.Do("type AddrRow 北京市西城区");
+		app.Do("type YiageItem(Clone) 5");
+		app.Do("tap Save");
+		var today = DateTime.Today;
+		int age = today.Year - 2012 - (today < new DateTime(2012, 12, 31).AddYears(today.Year - 2012) ? 1 : 0);
+		string info = app.Do("show");
+		Assert.Contains("Name \"李大明\"", info);
+		Assert.Contains("Sex \"女\"", info);
+		Assert.Contains("Age \"" + age + "\"", info);
+		var person = app.Server.Store.Find("persons", 1);
+		Assert.Equal("李大明 1 北京市西城区 5", $"{person.Str("name")} {person.Str("sex")} {person.Str("place")} {person.Str("yiAge")}");
+	}
+
+	// Job 35: 密码修改 changes the password on the server.
+	[Fact]
+	public void ChangePassword()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap 密码修改");
+		app.Do("type OldPwd 123456");
+		app.Do("type NewPwd 555555");
+		app.Do("type ConfirmPwd 555555");
+		app.Do("tap Confirm");
+		Assert.Equal("555555", app.Server.Store.Find("persons", 1).Str("password"));
+		Assert.Contains("My_MainPage(Clone)", app.Do("show"));
+	}
+
+	// Job 35: the head photo: the device is asked for a picture, its file name comes back from the native side,
+	// the upload stores it and the profile shows the served picture.
+	[Fact]
+	public void HeadPhoto()
+	{
+		using var app = new AppRun();
+		var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+		File.WriteAllBytes(Path.Combine(app.Data, "head.png"), png);
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap 我的信息");
+		app.Do("tap HeadPhoto");
+		Assert.Contains("device: openPhoto headPhoto", app.Do("call SelectPhoto.OpenPhoto"));
+		app.Do("send SelectPhoto message head.png");
+		string img = app.Server.Store.Find("persons", 1).Str("img");
+		Assert.Equal(png, app.Server.Store.Files[img]);
+		Assert.Contains("HeadPhoto [tap] \"" + app.Server.BaseUrl + img + "\"", app.Do("show"));
+	}
+
+	// Harmless mistakes on the login page: an empty phone and a short password get the app's own messages.
+	[Fact]
+	public void LoginChecksPhoneAndPassword()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap MenuMine");
+		app.Do("tap LoginButton");
+		Assert.Contains("LabelState \"账号不是手机号码\"", app.Do("show"));
+		app.Do("wait 3");
+		app.Do("type SpriteUserNameBg 13800138000");
+		app.Do("type LoginSpriteMimaBg 123");
+		app.Do("tap LoginButton");
+		Assert.Contains("LabelState \"密码少于6位\"", app.Do("show"));
+		Assert.Empty(app.Server.Store.Sessions);
+	}
+
+	// Fills the register form with the code the server sent and submits it; returns `show`.
+	static string Register(AppRun app, string phone)
+	{
+		app.Do("tap MenuMine");
+		app.Do("tap ToRegister");
+		app.Do("type SpriteUserNameRegister " + phone);
+		app.Do("tap RegisterSendCode");
+		app.Do("type RegisterSpriteMimaBg 666666");
+		app.Do("type SpriteYanzhenMaBg " + Code(app, phone));
+		app.Do("tap CheckBox");
+		app.Do("tap RegisterCommit");
+		return app.Do("show");
+	}
+
+	static string Code(AppRun app, string phone) => app.Server.Store.Rows("smsCodes").Find(c => c.Str("mobile") == phone).Str("code");
 }

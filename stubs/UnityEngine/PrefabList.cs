@@ -88,6 +88,7 @@ namespace UnityEngine
 					if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) { Debug.LogWarning(kid.where + ": no component type " + tname); continue; }
 					var c = g.comps.FirstOrDefault(x => x.GetType() == type) ?? g.AddComponent(type);
 					if (off && c is Behaviour b) b.on = false;
+					if (off && c is Collider col) col.enabled = false;
 					foreach (var f in kid.kids)
 					{
 						int eq = f.text.IndexOf('=');

@@ -494,7 +494,7 @@ public class OrgConmment : YXPage
             data.Add("oid", orgId);
             // Both failure handlers reset ID so the user can try again. ID is set right after the
             // post starts, which locks further sends until the request fails.
-            Http.Post<ResultModel>(string.Empty, "comment/ addOrg.do", data, SendCommentCallBack, s => { Debug.LogWarning(s); ID = null; }, s => { Debug.LogWarning(s); ID = null; }, false);
+            Http.Post<ResultModel>(string.Empty, "comment/addOrg.do", data, SendCommentCallBack, s => { Debug.LogWarning(s); ID = null; }, s => { Debug.LogWarning(s); ID = null; }, false);
             ID = orgId;
         }
     }

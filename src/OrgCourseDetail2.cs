@@ -256,6 +256,7 @@ public class OrgCourseDetail2 : YXPage
         // The tab is reset before the null and empty checks, so an empty reply still clears the
         // list.
         this.Tab.GetComponent<TabPrefbs>().InitStart();
+        ObletroTool.ClearChildren(this.Tab.transform.GetChild(1).GetChild(0).gameObject);
         if (result.rows == null)
         {
             return;

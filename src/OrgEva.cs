@@ -180,7 +180,7 @@ public class OrgEva : MonoBehaviour {
 				data.Add("environmentStar", environmentScore * 2);          //像服务器提交给活动评价的信息
 				data.Add("teacherStar", teacherScore * 2);
 				data.Add("courceStar", courseScore * 2);
-				Http.Post<ResultModel>(string.Empty, "oaGrade/ perGraOrgAc.do",
+				Http.Post<ResultModel>(string.Empty, "oaGrade/perGraOrgAc.do",
                                        data, SuccessCallBack, FailCallback, ErrorCallback, false);
 			}
 		}

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Opens the page at path with data when its object is tapped.
+/// Opens the page at path with data when its object is tapped; without a path (a button whose
+/// handler sets it only when the jump may go ahead, as OrgDetail2.GoStudyIn) it does nothing.
 /// </summary>
 public class PageJumpOnClick : MonoBehaviour
 {
@@ -11,6 +12,9 @@ public class PageJumpOnClick : MonoBehaviour
 
     void OnClick()
     {
-        PageJump.ToPage(path, data);
+        if (!string.IsNullOrEmpty(path))
+        {
+            PageJump.ToPage(path, data);
+        }
     }
 }

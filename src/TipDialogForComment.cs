@@ -18,7 +18,7 @@ public class TipDialogForComment : MonoBehaviour {
         // 200 gives Name y=200.
         Name.transform.localPosition=new Vector3(-300f, CommentDetail.gameObject.transform.localPosition.y+CommentDetail.height/2+100f, 0);
 
-        Time.text=TimeUtil.GetDateTime(comm.commentTime).ToString("yyyy-MM-dd hh:mm:ss");
+        Time.text=TimeUtil.GetDateTime(comm.commentTime).ToString("yyyy-MM-dd HH:mm:ss");
 
         // Time mirrors Name, 100 units below the bottom edge at x=300; here y=-200.
         Time.transform.localPosition=new Vector3(300f, CommentDetail.gameObject.transform.localPosition.y-CommentDetail.height/2-100f, 0);

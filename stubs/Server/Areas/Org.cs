@@ -218,7 +218,8 @@ namespace Server.Areas
 			req.User != null && req.Store.Rows("grades").Exists(g => g.Long(key) == id && g.Long("personId") == req.User.Long("id"));
 
 		// Star ratings (points 2-10 for environment, teachers, courses), one per user and target; the target's
-		// gradeAve (0-5) takes in the new rating's mean, counting gradeCount earlier ratings (10 when unset).
+		// gradeAve (0-10, which the detail page shows as five stars) takes in the new rating's mean, counting
+		// gradeCount earlier ratings (10 when unset).
 		static void Rating(Api api, string path, string key, string table) => api.PostUser(path, (req, user) =>
 		{
 			var target = req.Store.Find(table, req.Long(key));
@@ -227,7 +228,7 @@ namespace Server.Areas
 			if (Rated(req, key, target.Long("id")))
 				return Reply.Fail("您已评分");
 			var grade = req.Store.Add("grades", req.Fill(new JsonObject { ["personId"] = user.Long("id"), ["time"] = req.Store.Now }, "", key + " environmentStar teacherStar courceStar"));
-			var mean = new[] { "environmentStar", "teacherStar", "courceStar" }.Average(k => grade.Long(k) ?? 10) / 2;
+			var mean = new[] { "environmentStar", "teacherStar", "courceStar" }.Average(k => grade.Long(k) ?? 10);
 			var count = target.Long("gradeCount") ?? 10;
 			var ave = target["gradeAve"] == null ? mean : target["gradeAve"].GetValue<double>();
 			target["gradeAve"] = Math.Round((ave * count + mean) / (count + 1), 1);

@@ -1,0 +1,156 @@
+using Server;
+using Xunit;
+
+// Issue 6: organisation and course jobs, from the home page's hot organisations and banners.
+public class OrgTests
+{
+	const string FirstCourse = "tap HotOrgItem(Clone)|tap CoursesTab/Hit|tap bg";
+
+	// From the start to the home page, logged in when a phone is given.
+	static AppRun Home(string phone = null, string password = null)
+	{
+		var app = new AppRun();
+		app.ToHome();
+		if (phone != null)
+		{
+			app.LogIn(phone, password);
+			app.Do("tap MenuHome");
+		}
+		return app;
+	}
+
+	// Sends the commands ('|' between them) and returns the screen after the last one.
+	static string Do(AppRun app, string commands)
+	{
+		string screen = null;
+		foreach (var c in commands.Split('|'))
+			screen = app.Do(c);
+		return screen;
+	}
+
+	// Job 10: the organisation detail with its tabs, an album, the map and the phone (device stand-in).
+	[Fact]
+	public void OrganisationDetailShowsTabsAlbumMapAndPhone()
+	{
+		using var app = Home("13800138000", "123456");
+		string intro = Do(app, "tap HotOrgItem(Clone)|show");
+		Assert.Contains("星光钢琴艺术中心专注少儿艺术教育", intro);
+		Assert.Contains("Addr \"北京市海淀区中关村大街13号\"", intro);
+		Assert.Contains("钢琴考级提高班", Do(app, "tap CoursesTab/Hit|show"));
+		Assert.Contains("LabelPrice \"价格：399元\"", Do(app, "tap DiscountsTab/Hit|show"));
+		Assert.Contains("Sign \"1/2\"", Do(app, "tap IntroTab/Hit|tap Teachers|show"));
+		app.Do("tap Close");
+		Assert.Contains("device: openMap 39.9,116.3,星光钢琴艺术中心", app.Do("call OpenMap.ShowMap"));
+		Assert.Contains("device: Phone 010-60001117", app.Do("call OrgDetailsBottom.Phone"));
+	}
+
+	// Job 11: a course's bottom button follows the user (已报名 for a signed-up course); the discounted course
+	// shows its price and asks to pay while its order is unpaid.
+	[Fact]
+	public void CourseButtonFollowsTheUsersState()
+	{
+		using var app = Home("13800138000", "123456");
+		string course = Do(app, FirstCourse + "|show");
+		Assert.Contains("Price \"5001-10000元/年\"", course);
+		Assert.Contains("Label \"已报名\"", course);
+		string tehui = Do(app, "back|back|tap 百灵鸟声乐学堂|tap DiscountsTab/Hit|tap TehuiKechenItem(Clone)|show");
+		Assert.Contains("TopTitle(Clone) \"特惠课程详情\"", tehui);
+		Assert.Contains("OldPrice \"原价：", tehui);
+		Assert.Contains("Label \"支付\"", tehui);
+	}
+
+	// Job 13 (course): signing up posts courseBrief/reg.do; back on the course it reads 已报名 and lists the user.
+	[Fact]
+	public void SigningUpForACourseShowsTheUserSignedUp()
+	{
+		using var app = Home("13900139000", "654321");
+		Assert.Contains("Label \"报名\"", Do(app, FirstCourse + "|show"));
+		Assert.Contains("请输入正确的手机号码", Do(app, "call OrgDetailsBottom.Hint|type PhoneInput 1391234567|call ApplyOrg.Apply|show"));
+		string course = Do(app, "type PhoneInput 13912345678|call ApplyOrg.Apply|tap StudentsTab/Hit|show");
+		Assert.Contains("报名成功", course);
+		Assert.Contains("Label \"已报名\"", course);
+		Assert.Contains("StudentName \"王小红\"", course);
+		Assert.Single(course.Split('\n'), l => l.Contains("StudentName \"李小明\""));
+	}
+
+	// Job 13 (organisation): 我要入园 sends a guest to the login page and back; the user then joins (type 0).
+	[Fact]
+	public void JoiningAnOrganisationStoresTheRegistration()
+	{
+		using var app = Home();
+		Assert.Contains("加入机构请先登录.", Do(app, "tap HotOrgItem(Clone)|tap StudyIn|show"));
+		string apply = Do(app, "type SpriteUserNameBg 13900139000|type LoginSpriteMimaBg 654321|tap LoginButton|tap StudyIn|show");
+		Assert.Contains("TopTitle(Clone) \"学员加入\"", apply);
+		Assert.Contains("报名成功", Do(app, "call ApplyOrg.Apply|show"));
+		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
+	}
+
+	// Jobs 12 and 13 (trial): the home banner opens the trial class; signing up makes it read 已报名 when opened again.
+	[Fact]
+	public void TrialClassSignUpShowsSignedUpWhenOpenedAgain()
+	{
+		using var app = Home("13900139000", "654321");
+		string banner = "tap " + app.Server.BaseUrl + "upload/banner/4.jpg";
+		string trial = Do(app, banner + "|show");
+		Assert.Contains("Title \"钢琴体验日\"", trial);
+		Assert.Contains("Label \"报名\"", trial);
+		Assert.Contains("TopTitle(Clone) \"报名\"", Do(app, "tap Apply|show"));
+		Assert.Contains("Label \"已报名\"", Do(app, "call ApplyOrg.Apply|back|back|" + banner + "|show"));
+	}
+
+	// Job 14: a guest's course page offers 预约咨询; an empty form shows the app's message; a filled one books.
+	[Fact]
+	public void BookingAConsultation()
+	{
+		using var app = Home();
+		Assert.Contains("Label \"预约咨询\"", Do(app, FirstCourse + "|show"));
+		Assert.Contains("请完善你所需要填写的信息", Do(app, "call OrgDetailsBottom.Hint|tap Confirm|show"));
+		Assert.Contains("提交成功", Do(app, "type NameInput 张三|type TelInput 13812345678|tap Confirm|show"));
+		Assert.Contains(app.Server.Store.Rows("reservations"), r => r.Str("phone") == "13812345678" && r.Long("organizationId") == 1);
+	}
+
+	// Job 15: a review with a sensitive word (RuleText.txt) is refused; a good one is listed under 好评; a second
+	// one is refused, also when the page is opened again.
+	[Fact]
+	public void PostingAReview()
+	{
+		using var app = Home("13800138000", "123456");
+		Assert.Contains("包含敏感词汇!", Do(app, "tap HotOrgItem(Clone)|tap Comment|type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。|tap Send|show"));
+		string list = Do(app, "type Input 老师认真负责，孩子进步明显，值得推荐给大家。|tap Send|show");
+		Assert.Contains("评论成功", list);
+		Assert.Contains("Text [tap] \"老师认真负责，孩子进步明显，值得推荐给大家。\"", list);
+		Assert.Contains("Text \"您已评论\"", list);
+		Assert.DoesNotContain("Send [tap]", list);
+		Assert.Contains("Text \"您已评论\"", Do(app, "back|tap Comment|show"));
+	}
+
+	// Job 15: the tabs list reviews by grade; a tapped review shows whole, with its 24-hour time.
+	[Fact]
+	public void ReviewTabsAndDialog()
+	{
+		using var app = Home();
+		Assert.Contains("发表评论请先登录", Do(app, "tap HotOrgItem(Clone)|tap Comment|show"));
+		Assert.Contains("课程安排还可以", Do(app, "tap NormalTab/Hit|show"));
+		Assert.Contains("试听之后感觉一般", Do(app, "tap BadTab/Hit|show"));
+		string dialog = Do(app, "tap GoodTab/Hit|tap CommentItem(Clone)/Text|show");
+		Assert.Contains("Name \"王小红:\"", dialog);
+		// 14:13:20 UTC on a 24-hour clock (the player runs in this process's time zone).
+		string time = System.DateTimeOffset.FromUnixTimeMilliseconds(1790000000000).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
+		Assert.Contains("Time \"" + time + "\"", dialog);
+	}
+
+	// Job 28: collecting an organisation and a course; the star shows the stored state when opened again.
+	[Fact]
+	public void CollectingShowsTheStoredStateWhenOpenedAgain()
+	{
+		using var app = Home("13800138000", "123456");
+		Assert.Contains("Collect [tap] \"图标-试听-未收藏\"", Do(app, "tap HotOrgItem(Clone)|show"));
+		Assert.Contains("收藏成功", Do(app, "tap Collect|show"));
+		Assert.Contains("Collect [tap] \"图标-试听-收藏\"", Do(app, "back|tap HotOrgItem(Clone)|show"));
+		Assert.Contains("取消收藏", Do(app, "tap Collect|show"));
+		Do(app, "tap CoursesTab/Hit|tap bg|tap Collect");
+		var collects = app.Server.Store.Rows("collects");
+		Assert.Contains(collects, c => c.Long("personId") == 1 && c.Long("type") == 4 && c.Long("relationId") == 1);
+		Assert.DoesNotContain(collects, c => c.Long("personId") == 1 && c.Long("type") == 0 && c.Long("relationId") == 1);
+	}
+}

@@ -1,6 +1,7 @@
 // Stand-in for the ShareSDK for Unity plug-in (sign-in with and sharing to social platforms). No
 // platform is reachable here: sign-in (getUserInfo) answers Fail; a share is printed as a device
-// action and answered Success, as when the user completes it.
+// action (the platform picked from the menu, title, text, link) and answered Success, as when the user
+// completes it.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,8 +34,8 @@ namespace cn.sharesdk.unity3d
 
 		public static void showShareMenu(PlatformType[] types, Hashtable content, int x, int y, MenuArrowDirection direction, ShareResultEvent resultHandler)
 		{
-			Host.Print("device: share " + content["title"] + " " + content["url"]);
 			PlatformType chosen = types != null && types.Length > 0 ? types[0] : PlatformType.WeChat;
+			Host.Print("device: share " + chosen + " " + content["title"] + " " + content["content"] + " " + content["url"]);
 			if (resultHandler != null) resultHandler(ResponseState.Success, chosen, content, null, true);
 		}
 

@@ -162,7 +162,8 @@ namespace UnityEngine
 	}
 
 	// The device stand-in: each call is printed; a call with a return value returns null/default, except
-	// that an object asked for (such as currentActivity) is another device object.
+	// that an object asked for (such as currentActivity) is another device object and getStatusBarHeight
+	// answers this screen's status bar height, 0 (the player's screen has no status bar).
 	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
@@ -170,6 +171,7 @@ namespace UnityEngine
 		public ReturnType Call<ReturnType>(string methodName, params object[] args)
 		{
 			Host.Print(Line(methodName, args));
+			if (methodName == "getStatusBarHeight" && "0" is ReturnType none) return none;
 			return Result<ReturnType>();
 		}
 		public FieldType GetStatic<FieldType>(string fieldName) => Result<FieldType>();

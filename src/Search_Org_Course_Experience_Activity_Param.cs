@@ -55,9 +55,9 @@ public class Search_Org_Course_Experience_Activity_Param
 
 		public static void Search(bool useCache=false){
 
-				// Clears the list first, so the page named ActivityListPage(Clone) must exist or
-				// this line throws before any request is sent.
-				ObletroTool.ClearChildren(GameObject.Find ("ActivityListPage(Clone)").GetComponent<ActivityListPage>().listContainer);
+				// A new search (page 1) clears the list first, so the page named ActivityListPage(Clone)
+				// must exist or this line throws before any request is sent; later pages are appended.
+				if(page==1) ObletroTool.ClearChildren(GameObject.Find ("ActivityListPage(Clone)").GetComponent<ActivityListPage>().listContainer);
 				Dictionary<string,object> searchParam=new Dictionary<string, object>();
 				long? cityId=Search_Org_Course_Experience_Activity_Param.cityId;
 				// Without a city no request is sent; the list has already been cleared at this

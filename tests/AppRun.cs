@@ -49,6 +49,14 @@ public sealed class AppRun : IDisposable
 		return Answer();
 	}
 
+	// Sends the commands in order; returns what the last one printed.
+	public string Do(params string[] commands)
+	{
+		string screen = null;
+		foreach (var c in commands) screen = Do(c);
+		return screen;
+	}
+
 	// First run from scene 0 to the home page: leave the advertisement, tap the guide's last slide; returns `show`.
 	public string ToHome()
 	{

@@ -1,15 +1,17 @@
 // Stand-in for NGUI's EventDelegate: a callback kept in a list (a tween's onFinished, an input's
-// onSubmit), either a C# delegate or a method of a MonoBehaviour found by name (private ones too).
+// onSubmit), either a C# delegate or a method of a MonoBehaviour found by name (private ones too); the
+// target and method name are serialized (a prefab's button wiring), the delegate is not.
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[System.Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	MonoBehaviour mTarget;
-	string mMethodName;
+	[SerializeField] MonoBehaviour mTarget;
+	[SerializeField] string mMethodName;
 	Callback mCallback;
 
 	public EventDelegate(Callback call) { mCallback = call; }

@@ -157,7 +157,9 @@ public class ActivityTests
 		string player = app.Do("show");
 		Assert.Contains("\"得票数：1\"", player);
 		Assert.Contains("\"性别：女\"", player);
-		Assert.Contains("\"年龄：18岁\"", player);
+		var born = System.DateTimeOffset.FromUnixTimeMilliseconds(1214841600000).LocalDateTime.Date;
+		var today = System.DateTime.Today;
+		Assert.Contains("\"年龄：" + (today.Year - born.Year - (today < born.AddYears(today.Year - born.Year) ? 1 : 0)) + "岁\"", player);
 		Assert.Contains("海底世界", player);
 		app.Do("back");
 		app.Do("back");

@@ -27,6 +27,9 @@ static class Program
 		{
 			stub = Server.StubServer.Start(port, version);
 			server = stub.BaseUrl;
+			// The server measures practice in the app's simulated time (from now on, as `wait` lets it pass).
+			long started = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			stub.Store.Clock = () => started + (long)(Time.time * 1000.0);
 			Console.Error.WriteLine("stub server at " + server + " (version " + version + ")");
 		}
 		Directory.CreateDirectory(data);

@@ -252,9 +252,9 @@ public class PracticeColock : YXPage
 	private long GetNextLevelTime(int hour)
 	{
 		// Level L is reached after 1+2+...+L = L(L+1)/2 hours, so the next level needs
-		// (L+1)(L+2)/2 hours; subtracting allTime gives the milliseconds still missing. Example: 4
-		// hours gives level 2, next at 6 hours, so 2 hours (7200000 ms) remain.
-		return (GetLv(hour)+1)*(GetLv(hour)+2)/2*3600*1000 - allTime;
+		// (L+1)(L+2)/2 hours; subtracting allTime gives the milliseconds still missing, in seconds.
+		// Example: 4 hours gives level 2, next at 6 hours, so 2 hours (7200 s) remain.
+		return ((GetLv(hour)+1)*(GetLv(hour)+2)/2*3600*1000 - allTime)/1000;
 	}
 
 	/// <summary>
@@ -332,8 +332,6 @@ public class PracticeColock : YXPage
 
 		nextleveldur = nextleveldur-1;
 
-		// nextleveldur is in milliseconds but decremented by one per second here, so this fires
-		// far later than the level threshold in real time.
 		if(nextleveldur<0)
 		{
 			Dictionary<string, object> data=new Dictionary<string,object> ();
@@ -801,9 +799,8 @@ public class PracticeColock : YXPage
 	{
 		DateTime dt = new DateTime (1970, 1, 1, 0, 0, 0);
 		long cal = dt.Ticks;
-		// The inverse does not remove the 8-hour shift, so round-tripping a value through both
-		// conversions is not symmetric.
-		DateTime dd = new DateTime(cs_time - cal);
+		// The inverse removes the same 8-hour shift.
+		DateTime dd = new DateTime(cs_time - cal - 288000000000);
 		long java_time = dd.Ticks / 10000;
 		return java_time;
 	}

@@ -39,6 +39,7 @@ public class StudyHelper : YXPage {
 
 		LeftButton.GetComponent<UIEventListener>().onClick = ChangeLeft;
 		RightButton.GetComponent<UIEventListener>().onClick = ChangeRight;
+		foreach (GameObject p in listPhoto) UIEventListener.Get(p).onClick = JumpToSpace;
 
         NextLevelTime = 3600000;
 	}
@@ -60,9 +61,9 @@ public class StudyHelper : YXPage {
 	
 	void OnEnable (){
 
-		// The first two enables are skipped, because PreOpen already fetches the data. After that,
+		// The first enable is skipped, because PreOpen already fetches the data. After that,
 		// returning from practice refetches.
-		if (isFirst++ < 2) {
+		if (isFirst++ < 1) {
 			return;
 		}	
 
@@ -155,6 +156,7 @@ public class StudyHelper : YXPage {
 
 		#region 显示前5
 		if (result.top != null) {
+			practiceTop = result.top;
 
 			// listPhoto is indexed by server order, so top must hold no more entries than
 			// listPhoto.

@@ -105,7 +105,7 @@ namespace UnityEngine
 			while (!Loop.quit && Loop.time < cap)
 			{
 				Loop.Frame();
-				if (Loop.Busy) lastBusy = Loop.time;
+				if (Loop.Busy) lastBusy = Math.Max(lastBusy, Loop.time);
 				else if (Loop.time >= lastBusy + 1 - 1e-6) break;
 			}
 		}

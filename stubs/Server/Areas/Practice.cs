@@ -54,7 +54,14 @@ namespace Server.Areas
 				user["level"] = req.Long("value") ?? 0;
 				return Reply.Ok();
 			});
-			api.Get("keepSession.do", req => req.User == null ? Reply.Fail("请先登录") : Reply.Ok());
+			// The session stays alive; its last keep-alive time is kept on the person ("seen", ms).
+			api.Get("keepSession.do", req =>
+			{
+				if (req.User == null)
+					return Reply.Fail("请先登录");
+				req.User["seen"] = req.Store.Now;
+				return Reply.Ok();
+			});
 		}
 
 		static JsonObject Session(JsonObject p) => p.Pick("id", "personId", "startTime", "endTime");

@@ -125,7 +125,7 @@ public class ConsumeItemClick : MonoBehaviour
         deleteBtn.SetActive(false);
         type.text = "已删除";
         type.color = new Color32(255, 0, 0, 255);
-        if (state == 1)
+        if (state == (int)ConsumeTypeEnum.NoPay)
         {
             int index = script.consumUIList.GetDataIndexFromGameObject(gameObject);
             script.consumUIList.DeleteData(index);

@@ -82,6 +82,12 @@ public class MineFans : YXPage
         }
     }
 
+    //关注或取消关注后，返回的个人空间和我的页面重新读取粉丝和关注数
+    public override List<string> BeforeClose()
+    {
+        return new List<string> { "my/otherSpace.do", "my/myIndex.do" };
+    }
+
     //从个人空间返回且关注状态改变时重新加载
     public override void UpdateInterface(List<string> list)
     {

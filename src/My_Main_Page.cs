@@ -89,7 +89,7 @@ public class My_Main_Page : YXPage {
 			numLabels[1].text = result.attentionCount.ToString();
 			// step.time is taken as milliseconds and turned into whole hours before the level
 			// lookup, e.g. 7,200,000 gives 2.
-			numLabels[2].text = ObletroTool.GetLv((int)result.step.time/1000/3600).ToString();
+			numLabels[2].text = ObletroTool.GetLv((int)(result.step.time/1000/3600)).ToString();
 			string rank = "0";
 			if(result.last != null && result.last.rank != null) {
 				rank = result.last.rank.ToString();

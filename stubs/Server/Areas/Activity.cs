@@ -114,7 +114,7 @@ namespace Server.Areas
 				req.Store.Add("comments", new JsonObject
 				{
 					["t"] = 3, ["relationId"] = aid, ["personId"] = user.Long("id"), ["content"] = req["cot"], ["orgEnv"] = 0, ["service"] = 0, ["quality"] = 0, ["cost"] = 0,
-					["commentTime"] = req.Store.Now, ["status"] = 1
+					["commentTime"] = req.Store.Now, ["status"] = 0
 				});
 				return Reply.Ok();
 			});

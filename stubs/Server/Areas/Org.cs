@@ -138,7 +138,7 @@ namespace Server.Areas
 				req.Store.Add("comments", new JsonObject
 				{
 					["t"] = 0, ["relationId"] = oid, ["personId"] = user.Long("id"), ["content"] = req["cot"], ["orgEnv"] = req.Long("o") ?? 10,
-					["service"] = req.Long("s") ?? 10, ["quality"] = req.Long("q") ?? 10, ["cost"] = req.Long("c") ?? 10, ["commentTime"] = req.Store.Now, ["status"] = 1
+					["service"] = req.Long("s") ?? 10, ["quality"] = req.Long("q") ?? 10, ["cost"] = req.Long("c") ?? 10, ["commentTime"] = req.Store.Now, ["status"] = 0
 				});
 				return Reply.Ok();
 			});

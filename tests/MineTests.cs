@@ -1,0 +1,123 @@
+using Server;
+using Xunit;
+
+// Issue 9: the user's own area, from 我的 after logging in as 李小明 (person 1).
+public class MineTests
+{
+	static AppRun Mine()
+	{
+		var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		return app;
+	}
+
+	// Job 30: the dashboard's counters from my/myIndex.do; the message button slides the message centre in.
+	[Fact]
+	public void DashboardShowsCountersAndMessageCentre()
+	{
+		using var app = Mine();
+		string mine = app.Do("show");
+		Assert.Contains("Fans \"3\"", mine);
+		Assert.Contains("Follow \"2\"", mine);
+		Assert.Contains("Rank \"" + Server.Areas.Practice.RankOf(app.Server.Store, 1) + "\"", mine);
+		Assert.Contains("MsgCenter(Clone)", app.Do("tap TopBtnMsg(Clone)", "show"));
+	}
+
+	// The level counts all practice hours: 700 h is level 36 on the dashboard as in the space (slips §4.10).
+	[Fact]
+	public void LevelAfterManyHours()
+	{
+		using var app = new AppRun();
+		app.Server.Store.Find("persons", 1)["total"] = 700L * 3600 * 1000;
+		app.ToHome();
+		Assert.Contains("Level \"36\"", app.LogIn());
+		Assert.Contains("Level \"36\"", app.Do("tap kongjianYulan", "show"));
+	}
+
+	// Job 31: one's own space (profile, photos, newest joined items, growth record) and another user's.
+	[Fact]
+	public void OwnAndOtherSpace()
+	{
+		using var app = Mine();
+		string own = app.Do("tap kongjianYulan", "show");
+		Assert.Contains("TopTitle(Clone) \"我的空间\"", own);
+		Assert.Contains("Speciality \"钢琴\"", own);
+		Assert.Contains("upload/photo/1-1-s.jpg", own);
+		Assert.Contains("MainTitle \"丹青美术培训学校\"", own);
+		Assert.Contains("MainTitle \"书法小明星评选\"", own);
+		Assert.DoesNotContain("AttBtn", own);
+		Assert.Contains("growUp.do?personId=1", app.Do("tap moreGroupUp", "show"));
+		string other = app.Do("back", "tap Fans/bg", "tap 王小红", "show");
+		Assert.Contains("TopTitle(Clone) \"王小红的空间\"", other);
+		Assert.Contains("Speciality \"芭蕾\"", other);
+		Assert.Contains("MainTitle \"芭蕾基础班\"", other);
+		Assert.Contains("CalAttBtn [tap] \"取消关注\"", other);
+	}
+
+	// An empty section of another user's space answers the app's own 没有更多了.
+	[Fact]
+	public void EmptySectionHasNoMore()
+	{
+		using var app = Mine();
+		Assert.Contains("没有更多了", app.Do("tap kongjianYulan", "tap Fans/bg", "tap 张乐乐", "tap moreOrg", "show"));
+	}
+
+	// Job 29: following a fan raises her fans and, back home, the user's follows; the fans list shows the change.
+	[Fact]
+	public void FollowChangesBothCounters()
+	{
+		using var app = Mine();
+		Assert.Contains("Count \"0\"", app.Do("tap Fans/Button", "tap 陈悦", "show"));
+		string space = app.Do("tap AttBtn", "show");
+		Assert.Contains("CalAttBtn [tap] \"取消关注\"", space);
+		Assert.Contains("Count \"1\"", space);
+		Assert.Contains(app.Server.Store.Rows("attentions"), a => a.Long("personId") == 1 && a.Long("attentionId") == 4);
+		Assert.DoesNotContain(" AttBtn [tap]", app.Do("back", "show"));
+		Assert.Contains("Follow \"3\"", app.Do("back", "show"));
+	}
+
+	// Job 32: an activity collected from its detail page is listed under 收藏 of 我的活动; joined organisations.
+	[Fact]
+	public void CollectedActivityIsListed()
+	{
+		using var app = Mine();
+		Assert.Contains("星光钢琴艺术中心", app.Do("tap MyOrg", "show"));
+		string before = app.Do("back", "tap MyActivity", "tap Icon", "tap 书法", "tap Collect", "show");
+		Assert.DoesNotContain("书法小明星评选", before);
+		Assert.Contains("ActivityName \"书法小明星评选\"", app.Do("tap Join", "tap 书法小明星评选", "tap Collect", "back", "tap Collect", "show"));
+	}
+
+	// Job 33: orders by state; deleting an unpaid one takes it off the unpaid list (slips §4.11) and marks it
+	// deleted; paying one opens its order.
+	[Fact]
+	public void OrdersListDeleteAndPay()
+	{
+		using var app = Mine();
+		string all = app.Do("tap MyOrders", "show");
+		Assert.Contains("钢琴体验特惠课", all);
+		Assert.Contains("朗诵艺术夏令营", all);
+		string unpaid = app.Do("tap Unpaid", "tap Delete", "show");
+		Assert.Contains("删除成功", unpaid);
+		Assert.DoesNotContain("朗诵艺术夏令营", unpaid);
+		Assert.Equal(3, app.Server.Store.Find("orders", 4).Long("state"));
+		Assert.Contains("朗诵艺术夏令营", app.Do("tap Deleted", "show"));
+		Assert.Contains("No \"YX20261119000002\"", app.Do("tap Unpaid", "tap Pay", "show"));
+	}
+
+	// Job 34: my comments on organisations and activities with their review state; deleting one removes it here
+	// and on the server.
+	[Fact]
+	public void MyCommentsAndDelete()
+	{
+		using var app = Mine();
+		Assert.Contains("芭蕾老师很专业", app.Do("tap MyComments", "show"));
+		string activity = app.Do("tap Activity", "show");
+		Assert.Contains("State \"评论成功\"\n                      Text [tap] \"书法评选很有意义", activity.Replace("\r", ""));
+		Assert.Contains("State \"审核未通过\"", activity);
+		string after = app.Do("tap Delete", "show");
+		Assert.DoesNotContain("书法评选很有意义", after);
+		Assert.Contains("去年参加了舞蹈大赛", after);
+		Assert.DoesNotContain(app.Server.Store.Rows("comments"), c => c.Long("id") == 106);
+	}
+}

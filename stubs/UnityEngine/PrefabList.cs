@@ -151,9 +151,14 @@ namespace UnityEngine
 					at = part == "." ? at : part == ".." ? at.parentT : at.Find(part);
 				return Target(at.go, t);
 			}
-			// Type.Method: a callback to that component of the holder (a button's onClick, an input's onSubmit).
+			// Type.Method: a callback to that component of the holder or of its nearest parent having one (a button's
+			// onClick, an input's onSubmit).
 			if (t.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) is ConstructorInfo call && v.LastIndexOf('.') is int dot && dot > 0)
-				return call.Invoke(new object[] { holder.comps.OfType<MonoBehaviour>().First(c => c.GetType().Name == v.Substring(0, dot)), v.Substring(dot + 1) });
+			{
+				var at = holder.tr;
+				while (at.parentT != null && !at.go.comps.Any(c => c.GetType().Name == v.Substring(0, dot))) at = at.parentT;
+				return call.Invoke(new object[] { at.go.comps.OfType<MonoBehaviour>().First(c => c.GetType().Name == v.Substring(0, dot)), v.Substring(dot + 1) });
+			}
 			string s = v.Length > 1 && v.StartsWith("\"") && v.EndsWith("\"") ? v.Substring(1, v.Length - 2).Replace("\\n", "\n").Replace("\\\"", "\"") : v;
 			t = Nullable.GetUnderlyingType(t) ?? t;
 			if (t == typeof(string) || t == typeof(object)) return s;

@@ -1,0 +1,146 @@
+// Issue 11: messages, news and videos, web pages, sharing, the side bar, settings and the static pages.
+using System.Text.RegularExpressions;
+using Server;
+using Xunit;
+
+public class InfoTests
+{
+	// Job 37: pushes are stored across a restart, marked on the message button, listed by type in the message
+	// centre and cleared; tapping a push opens 我的 with the message centre.
+	[Fact]
+	public void PushMessagesAreStoredListedClearedAndOpenTheMessageCentre()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("send PushMessage ReceivePushMessage 1全国少儿才艺大赛开始报名啦！");
+		app.Do("send PushMessage ReceivePushMessage 0欢迎使用");
+		app.Restart();
+		app.LogIn();
+		Assert.Contains("Dot \"新消息\"", app.Do("show"));
+		app.Do("tap 消息");
+		Assert.Matches(new Regex("Type0[\\s\\S]*\\.欢迎使用[\\s\\S]*Type1[\\s\\S]*\\.全国少儿才艺大赛开始报名啦！"), app.Do("show"));
+		Assert.Contains("device: cancelAllPushMessage", app.Do("tap 清空"));
+		Assert.DoesNotContain("MsgLabel", app.Do("show"));
+		app.Do("tap 关闭");
+		app.Do("tap MenuHome");
+		app.Do("send PushMessage ReceivePushMessage 1美术作品展评进入投票阶段");
+		app.Do("send PushMessage PushmessageClickedPageJump 1");
+		var screen = app.Do("show");
+		Assert.Contains("TopTitle(Clone) \"我的\"", screen);
+		Assert.Matches(new Regex("MsgCenter\\(Clone\\)[\\s\\S]*Type1[\\s\\S]*MsgLabel\\(Clone\\) \".美术作品展评进入投票阶段\""), screen);
+		Assert.DoesNotContain("欢迎使用", screen);
+	}
+
+	// Job 38: the news list by category (from a home ad tile), an article and a banner item in the web view,
+	// the growth record opened as "Webpage"; back closes the web page.
+	[Fact]
+	public void NewsByCategoryOpenInTheWebView()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap Ad1");
+		var list = app.Do("show");
+		Assert.Contains("Tab0 [tap] \"行业资讯\"", list);
+		Assert.Contains("\"【原创】少儿艺术教育市场持续升温\"", list);
+		app.Do("tap Tab1");
+		list = app.Do("show");
+		Assert.Contains("\"【转载】赵雪：芭蕾基本功怎么练\"", list);
+		Assert.DoesNotContain("少儿艺术教育市场", list);
+		app.Do("tap 【原创】王静：钢琴启蒙的三个关键");
+		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/page/information/4.html 王静：钢琴启蒙的三个关键\"", app.Do("show"));
+		app.Do("back");
+		app.Do("tap " + app.Server.BaseUrl + "upload/information/b3.jpg");
+		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/page/information/7.html 2027年钢琴考级时间公布\"", app.Do("show"));
+		app.Do("back");
+		Assert.Contains("YixunZixunList(Clone)", app.Do("show"));
+		app.Do("back");
+		app.LogIn();
+		app.Do("tap 成长记录");
+		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/growUp.do?personId=1 李小明的成长记录\"", app.Do("show"));
+	}
+
+	// Job 38: the video list (first video on top, the others listed) and a video in the web view, closed by the web
+	// view itself.
+	[Fact]
+	public void VideosOpenInTheWebView()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap Ad0");
+		var list = app.Do("show");
+		Assert.Contains("TopTitle(Clone) \"国画入门：画竹子\"", list);
+		Assert.Matches(new Regex("title \"芭蕾基础训练示范\"\\s+detail \"[^\"]+\"\\s+period \"第2期\""), list);
+		app.Do("tap 芭蕾基础训练示范");
+		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/page/videos/2.html 芭蕾基础训练示范\"", app.Do("show"));
+		app.Do("send WebPage(Clone) WebViewDone x");
+		Assert.Contains("VideoList(Clone)", app.Do("show"));
+	}
+
+	// Job 39: sharing an activity uploads the screenshot with the QR mark, counts the share on the server and
+	// prints the share; the app says 分享成功.
+	[Fact]
+	public void SharingAnActivityIsPrintedAndCounted()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("send \"UI Root\" PushMyCityNameFromAndroid 北京");
+		app.Do("tap MenuActivity");
+		app.Do("tap 1");
+		app.Do("tap 全国少儿才艺大赛");
+		var shares = app.Server.Store.Find("activities", 1).Long("share");
+		Assert.Contains("device: share WeChat garrivio 艺讯推荐活动：全国少儿才艺大赛 " + app.Server.BaseUrl + "upload/share/1.jpg", app.Do("tap Share"));
+		Assert.Contains("\"分享成功\"", app.Do("show"));
+		Assert.Equal(shares + 1, app.Server.Store.Find("activities", 1).Long("share"));
+		Assert.True(app.Server.Store.Files.ContainsKey("upload/share/1.jpg"));
+	}
+
+	// Job 40: the side bar (home's menu button) opens the settings with the version; 退出 goes back to scene 0,
+	// which starts the home page again.
+	[Fact]
+	public void SideBarSettingsAndLeaving()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.Do("tap TopBtnMenu(Clone)");
+		Assert.Contains("Set [tap] \"设置\"", app.Do("show"));
+		app.Do("tap 设置");
+		var settings = app.Do("show");
+		Assert.Contains("TopTitle(Clone) \"设置\"", settings);
+		Assert.Contains("Value \"1.0124.0110\"", settings);
+		Assert.DoesNotContain("LeftSideBar", settings);
+		var log = app.Log.Length;
+		app.Do("tap 退出");
+		Assert.Contains("Read", app.Log.Substring(log));
+		var home = app.Do("show");
+		Assert.Contains("Home(Clone)", home);
+		Assert.DoesNotContain("设置", home);
+	}
+
+	// Job 40: the static pages open from the side bar and the settings with their titles and texts.
+	[Fact]
+	public void StaticPagesShowTheirTexts()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		foreach (var (entry, title, text) in new[] { ("使用条款和隐私政策", "使用条款和隐私政策", "不会向第三方出售"), ("关于我们", "关于我们", "客服电话"),
+			("课前作业", "课前作业", "课前预习"), ("课后作业", "课后作业", "课后练习"), ("对话-陈老师", "对话-陈老师", "陈老师：") })
+		{
+			app.Do("tap TopBtnMenu(Clone)");
+			app.Do("tap " + entry);
+			var page = app.Do("show");
+			Assert.Contains("TopTitle(Clone) \"" + title + "\"", page);
+			Assert.Contains(text, page);
+			app.Do("back");
+		}
+		app.Do("tap TopBtnMenu(Clone)");
+		app.Do("tap 设置");
+		foreach (var (entry, text) in new[] { ("关于艺讯", "少儿艺术教育手机应用"), ("免责条款", "请与发布方核实"), ("温馨提示", "保护视力") })
+		{
+			app.Do("tap " + entry);
+			var page = app.Do("show");
+			Assert.Contains("TopTitle(Clone) \"" + entry + "\"", page);
+			Assert.Contains(text, page);
+			app.Do("back");
+		}
+	}
+}

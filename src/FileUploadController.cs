@@ -145,10 +145,9 @@ public class FileUploadController : MonoBehaviour
 
     public void UploadFile()
     {
-        fileReadFinish = false;
+        fileReadFinish = b != null;
         // The bytes from an earlier read are reused when b is still set, so a retry after failure
-        // does not read the file again. In that case fileReadFinish stays false, so Update does
-        // not start the upload again.
+        // does not read the file again.
         if (b == null)
         {
             if (File.Exists(filePath))
@@ -222,9 +221,7 @@ public class FileUploadController : MonoBehaviour
                 resultData = result;
 
                 fileReadFinish = false;
-                // This only clears the parameter; the field b keeps its bytes until
-                // ResetController runs.
-                b = null;
+                this.b = null;
 
                 AddWorkList(result.id.ToString());
             }

@@ -112,13 +112,13 @@ public class PracticeTests
 		using var app = new AppRun();
 		ToHelper(app);
 		app.Do("tap Practice");
-		app.Do("call ConfirmTime.ChooseTimeBtn_1");
-		app.Do("call ColockRunningState.StartColock");
+		app.Do("tap 5分钟");
+		app.Do("tap 开始计时");
 		app.Do("wait 60");
-		app.Do("call ColockRunningState.PauseColock");
+		app.Do("tap 暂停");
 		app.Do("wait 100");
 		Assert.Contains("Time \"3:5", app.Do("show"));
-		app.Do("call ColockRunningState.GoonColock");
+		app.Do("tap 继续");
 		app.Do("wait 300");
 		Assert.Contains("Time \"5 分钟\"", app.Do("show"));
 		app.Do("call TCalendar.CreateCalendar 2026-02-01");

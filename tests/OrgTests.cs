@@ -4,8 +4,6 @@ using Xunit;
 // Issue 6: organisation and course jobs, from the home page's hot organisations and banners.
 public class OrgTests
 {
-	const string FirstCourse = "tap HotOrgItem(Clone)|tap CoursesTab/Hit|tap bg";
-
 	// From the start to the home page, logged in when a phone is given.
 	static AppRun Home(string phone = null, string password = null)
 	{
@@ -19,29 +17,23 @@ public class OrgTests
 		return app;
 	}
 
-	// Sends the commands ('|' between them) and returns the screen after the last one.
-	static string Do(AppRun app, string commands)
-	{
-		string screen = null;
-		foreach (var c in commands.Split('|'))
-			screen = app.Do(c);
-		return screen;
-	}
+	// Opens the first organisation's first course; returns `show`.
+	static string FirstCourse(AppRun app) => app.Do("tap HotOrgItem(Clone)", "tap CoursesTab/Hit", "tap bg", "show");
 
 	// Job 10: the organisation detail with its tabs, an album, the map and the phone (device stand-in).
 	[Fact]
 	public void OrganisationDetailShowsTabsAlbumMapAndPhone()
 	{
 		using var app = Home("13800138000", "123456");
-		string intro = Do(app, "tap HotOrgItem(Clone)|show");
+		string intro = app.Do("tap HotOrgItem(Clone)", "show");
 		Assert.Contains("星光钢琴艺术中心专注少儿艺术教育", intro);
 		Assert.Contains("Addr \"北京市海淀区中关村大街13号\"", intro);
-		Assert.Contains("钢琴考级提高班", Do(app, "tap CoursesTab/Hit|show"));
-		Assert.Contains("LabelPrice \"价格：399元\"", Do(app, "tap DiscountsTab/Hit|show"));
-		Assert.Contains("Sign \"1/2\"", Do(app, "tap IntroTab/Hit|tap Teachers|show"));
+		Assert.Contains("钢琴考级提高班", app.Do("tap CoursesTab/Hit", "show"));
+		Assert.Contains("LabelPrice \"价格：399元\"", app.Do("tap DiscountsTab/Hit", "show"));
+		Assert.Contains("Sign \"1/2\"", app.Do("tap IntroTab/Hit", "tap Teachers", "show"));
 		app.Do("tap Close");
-		Assert.Contains("device: openMap 39.9,116.3,星光钢琴艺术中心", app.Do("call OpenMap.ShowMap"));
-		Assert.Contains("device: Phone 010-60001117", app.Do("call OrgDetailsBottom.Phone"));
+		Assert.Contains("device: openMap 39.9,116.3,星光钢琴艺术中心", app.Do("tap Address"));
+		Assert.Contains("device: Phone 010-60001117", app.Do("tap Left"));
 	}
 
 	// Job 11: a course's bottom button follows the user (已报名 for a signed-up course); the discounted course
@@ -50,10 +42,10 @@ public class OrgTests
 	public void CourseButtonFollowsTheUsersState()
 	{
 		using var app = Home("13800138000", "123456");
-		string course = Do(app, FirstCourse + "|show");
+		string course = FirstCourse(app);
 		Assert.Contains("Price \"5001-10000元/年\"", course);
 		Assert.Contains("Label \"已报名\"", course);
-		string tehui = Do(app, "back|back|tap 百灵鸟声乐学堂|tap DiscountsTab/Hit|tap TehuiKechenItem(Clone)|show");
+		string tehui = app.Do("back", "back", "tap 百灵鸟声乐学堂", "tap DiscountsTab/Hit", "tap TehuiKechenItem(Clone)", "show");
 		Assert.Contains("TopTitle(Clone) \"特惠课程详情\"", tehui);
 		Assert.Contains("OldPrice \"原价：", tehui);
 		Assert.Contains("Label \"支付\"", tehui);
@@ -64,9 +56,9 @@ public class OrgTests
 	public void SigningUpForACourseShowsTheUserSignedUp()
 	{
 		using var app = Home("13900139000", "654321");
-		Assert.Contains("Label \"报名\"", Do(app, FirstCourse + "|show"));
-		Assert.Contains("请输入正确的手机号码", Do(app, "call OrgDetailsBottom.Hint|type PhoneInput 1391234567|call ApplyOrg.Apply|show"));
-		string course = Do(app, "type PhoneInput 13912345678|call ApplyOrg.Apply|tap StudentsTab/Hit|show");
+		Assert.Contains("Label \"报名\"", FirstCourse(app));
+		Assert.Contains("请输入正确的手机号码", app.Do("tap Right", "type PhoneInput 1391234567", "tap Apply", "show"));
+		string course = app.Do("type PhoneInput 13912345678", "tap Apply", "tap StudentsTab/Hit", "show");
 		Assert.Contains("报名成功", course);
 		Assert.Contains("Label \"已报名\"", course);
 		Assert.Contains("StudentName \"王小红\"", course);
@@ -78,10 +70,10 @@ public class OrgTests
 	public void JoiningAnOrganisationStoresTheRegistration()
 	{
 		using var app = Home();
-		Assert.Contains("加入机构请先登录.", Do(app, "tap HotOrgItem(Clone)|tap StudyIn|show"));
-		string apply = Do(app, "type SpriteUserNameBg 13900139000|type LoginSpriteMimaBg 654321|tap LoginButton|tap StudyIn|show");
+		Assert.Contains("加入机构请先登录.", app.Do("tap HotOrgItem(Clone)", "tap StudyIn", "show"));
+		string apply = app.Do("type SpriteUserNameBg 13900139000", "type LoginSpriteMimaBg 654321", "tap LoginButton", "tap StudyIn", "show");
 		Assert.Contains("TopTitle(Clone) \"学员加入\"", apply);
-		Assert.Contains("报名成功", Do(app, "call ApplyOrg.Apply|show"));
+		Assert.Contains("报名成功", app.Do("tap Apply", "show"));
 		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
 	}
 
@@ -91,11 +83,11 @@ public class OrgTests
 	{
 		using var app = Home("13900139000", "654321");
 		string banner = "tap " + app.Server.BaseUrl + "upload/banner/4.jpg";
-		string trial = Do(app, banner + "|show");
+		string trial = app.Do(banner, "show");
 		Assert.Contains("Title \"钢琴体验日\"", trial);
 		Assert.Contains("Label \"报名\"", trial);
-		Assert.Contains("TopTitle(Clone) \"报名\"", Do(app, "tap Apply|show"));
-		Assert.Contains("Label \"已报名\"", Do(app, "call ApplyOrg.Apply|back|back|" + banner + "|show"));
+		Assert.Contains("TopTitle(Clone) \"报名\"", app.Do("tap Apply", "show"));
+		Assert.Contains("Label \"已报名\"", app.Do("tap Apply", "back", "back", banner, "show"));
 	}
 
 	// Job 14: a guest's course page offers 预约咨询; an empty form shows the app's message; a filled one books.
@@ -103,9 +95,9 @@ public class OrgTests
 	public void BookingAConsultation()
 	{
 		using var app = Home();
-		Assert.Contains("Label \"预约咨询\"", Do(app, FirstCourse + "|show"));
-		Assert.Contains("请完善你所需要填写的信息", Do(app, "call OrgDetailsBottom.Hint|tap Confirm|show"));
-		Assert.Contains("提交成功", Do(app, "type NameInput 张三|type TelInput 13812345678|tap Confirm|show"));
+		Assert.Contains("Label \"预约咨询\"", FirstCourse(app));
+		Assert.Contains("请完善你所需要填写的信息", app.Do("tap Right", "tap Confirm", "show"));
+		Assert.Contains("提交成功", app.Do("type NameInput 张三", "type TelInput 13812345678", "tap Confirm", "show"));
 		Assert.Contains(app.Server.Store.Rows("reservations"), r => r.Str("phone") == "13812345678" && r.Long("organizationId") == 1);
 	}
 
@@ -115,13 +107,13 @@ public class OrgTests
 	public void PostingAReview()
 	{
 		using var app = Home("13800138000", "123456");
-		Assert.Contains("包含敏感词汇!", Do(app, "tap HotOrgItem(Clone)|tap Comment|type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。|tap Send|show"));
-		string list = Do(app, "type Input 老师认真负责，孩子进步明显，值得推荐给大家。|tap Send|show");
+		Assert.Contains("包含敏感词汇!", app.Do("tap HotOrgItem(Clone)", "tap Comment", "type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。", "tap Send", "show"));
+		string list = app.Do("type Input 老师认真负责，孩子进步明显，值得推荐给大家。", "tap Send", "show");
 		Assert.Contains("评论成功", list);
 		Assert.Contains("Text [tap] \"老师认真负责，孩子进步明显，值得推荐给大家。\"", list);
 		Assert.Contains("Text \"您已评论\"", list);
 		Assert.DoesNotContain("Send [tap]", list);
-		Assert.Contains("Text \"您已评论\"", Do(app, "back|tap Comment|show"));
+		Assert.Contains("Text \"您已评论\"", app.Do("back", "tap Comment", "show"));
 	}
 
 	// Job 15: the tabs list reviews by grade; a tapped review shows whole, with its 24-hour time.
@@ -129,10 +121,10 @@ public class OrgTests
 	public void ReviewTabsAndDialog()
 	{
 		using var app = Home();
-		Assert.Contains("发表评论请先登录", Do(app, "tap HotOrgItem(Clone)|tap Comment|show"));
-		Assert.Contains("课程安排还可以", Do(app, "tap NormalTab/Hit|show"));
-		Assert.Contains("试听之后感觉一般", Do(app, "tap BadTab/Hit|show"));
-		string dialog = Do(app, "tap GoodTab/Hit|tap CommentItem(Clone)/Text|show");
+		Assert.Contains("发表评论请先登录", app.Do("tap HotOrgItem(Clone)", "tap Comment", "show"));
+		Assert.Contains("课程安排还可以", app.Do("tap NormalTab/Hit", "show"));
+		Assert.Contains("试听之后感觉一般", app.Do("tap BadTab/Hit", "show"));
+		string dialog = app.Do("tap GoodTab/Hit", "tap CommentItem(Clone)/Text", "show");
 		Assert.Contains("Name \"王小红:\"", dialog);
 		// 14:13:20 UTC on a 24-hour clock (the player runs in this process's time zone).
 		string time = System.DateTimeOffset.FromUnixTimeMilliseconds(1790000000000).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
@@ -144,13 +136,30 @@ public class OrgTests
 	public void CollectingShowsTheStoredStateWhenOpenedAgain()
 	{
 		using var app = Home("13800138000", "123456");
-		Assert.Contains("Collect [tap] \"图标-试听-未收藏\"", Do(app, "tap HotOrgItem(Clone)|show"));
-		Assert.Contains("收藏成功", Do(app, "tap Collect|show"));
-		Assert.Contains("Collect [tap] \"图标-试听-收藏\"", Do(app, "back|tap HotOrgItem(Clone)|show"));
-		Assert.Contains("取消收藏", Do(app, "tap Collect|show"));
-		Do(app, "tap CoursesTab/Hit|tap bg|tap Collect");
+		Assert.Contains("Collect [tap] \"图标-试听-未收藏\"", app.Do("tap HotOrgItem(Clone)", "show"));
+		Assert.Contains("收藏成功", app.Do("tap Collect", "show"));
+		Assert.Contains("Collect [tap] \"图标-试听-收藏\"", app.Do("back", "tap HotOrgItem(Clone)", "show"));
+		Assert.Contains("取消收藏", app.Do("tap Collect", "show"));
+		app.Do("tap CoursesTab/Hit", "tap bg", "tap Collect");
 		var collects = app.Server.Store.Rows("collects");
 		Assert.Contains(collects, c => c.Long("personId") == 1 && c.Long("type") == 4 && c.Long("relationId") == 1);
 		Assert.DoesNotContain(collects, c => c.Long("personId") == 1 && c.Long("type") == 0 && c.Long("relationId") == 1);
+	}
+
+	// Job 17: feedback from the side bar: empty and sensitive texts are refused; the preview sends it once.
+	[Fact]
+	public void FeedbackThroughThePreview()
+	{
+		using var app = Home("13900139000", "654321");
+		Assert.Contains("输入的内容不能为空!", app.Do("tap TopBtnMenu(Clone)", "tap 意见反馈", "tap Send", "show"));
+		Assert.Contains("包含敏感词汇!", app.Do("type Input 希望能提供代考服务", "tap Send", "show"));
+		string preview = app.Do("type Input 希望增加更多书法课程", "tap Send", "show");
+		Assert.Contains("Prompt \"以下是你给艺讯的建议信息：\"", preview);
+		Assert.Contains("Content \"希望增加更多书法课程\"", preview);
+		string sent = app.Do("tap Submit", "show");
+		Assert.Contains("提交成功", sent);
+		Assert.Contains("Submitted [tap] \"已提交\"", sent);
+		Assert.Contains("不可重复提交", app.Do("tap Submitted", "show"));
+		Assert.Single(app.Server.Store.Rows("feedbacks"), f => f.Str("content") == "希望增加更多书法课程" && f.Long("person_id") == 2);
 	}
 }

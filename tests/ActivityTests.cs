@@ -150,7 +150,7 @@ public class ActivityTests
 		app.Do("call ActivityDetail2.PubilcPageJump joinUser");
 		Assert.Contains("张乐乐", app.Do("show"));
 		app.Do("type Input 陈");
-		app.Do("call TopInputSearchMenu.SetSearchClick");
+		app.Do("tap Search");
 		string players = app.Do("show");
 		Assert.DoesNotContain("张乐乐", players);
 		app.Do("tap 陈悦");

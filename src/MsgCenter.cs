@@ -282,22 +282,22 @@ public class MsgCenter : MonoBehaviour {
             {
                 pushType = 0;
             }
-            // When the key is missing, the message goes into messageZero; that list is later
-            // stored under key 1 whatever pushType was.
+            // When the key is missing, the message goes into the new list of its type, stored
+            // under that key below.
             if (UserAccountInformation.message.ContainsKey(pushType))
             {                
                 UserAccountInformation.message[pushType].Add(mess.content);
             }
             else
             {
-                messageZero.Add(mess.content);
+                (pushType == 1 ? messageOne : messageZero).Add(mess.content);
             }
         }
         if (UserAccountInformation.message.ContainsKey(0)==false){
-            UserAccountInformation.message.Add(0,messageOne);
+            UserAccountInformation.message.Add(0,messageZero);
         }
         if (UserAccountInformation.message.ContainsKey(1)==false){
-            UserAccountInformation.message.Add(1,messageZero);
+            UserAccountInformation.message.Add(1,messageOne);
         }
 
         // The merged dictionary is saved before the UI is rebuilt; read.do is then reported so the

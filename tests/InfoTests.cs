@@ -31,6 +31,20 @@ public class InfoTests
 		Assert.DoesNotContain("欢迎使用", screen);
 	}
 
+	// The iOS path (GetMess, sent by the native side): the user's unread messages are fetched, filed by type (5532 =
+	// push → 活动通知, others → 系统消息; slips §4.14) and reported read.
+	[Fact]
+	public void FetchedMessagesAreFiledByTypeAndMarkedRead()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap 消息");
+		app.Do("send MsgCenter(Clone) GetMess x");
+		Assert.Matches(new Regex("Type0[\\s\\S]*\\.欢迎使用，[\\s\\S]*Type1[\\s\\S]*\\.全国少儿才艺大赛开始报名啦！"), app.Do("show"));
+		Assert.All(app.Server.Store.Rows("messages").FindAll(m => m.Long("personId") == 1), m => Assert.Equal(1, m.Long("read")));
+	}
+
 	// Job 38: the news list by category (from a home ad tile), an article and a banner item in the web view,
 	// the growth record opened as "Webpage"; back closes the web page.
 	[Fact]

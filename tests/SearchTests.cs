@@ -17,7 +17,8 @@ public class SearchTests
 		Assert.DoesNotContain("星光钢琴艺术中心", home);
 	}
 
-	// Job 8: the type-ahead keeps typed cities in its history (kept over a restart); picking one sets the city.
+	// Job 8: the type-ahead keeps typed cities in its history (kept over a restart, until cleared); picking one
+	// sets the city.
 	[Fact]
 	public void TypedCityIsKeptInTheHistoryAndChosen()
 	{
@@ -29,6 +30,9 @@ public class SearchTests
 		app.Restart();
 		history = app.Do("tap Icon", "wait 2", "tap TopInputSearchCity(Clone)", "wait 1", "show");
 		Assert.Contains("CityListItem(Clone) [tap] \"广州\"", history);
+		history = app.Do("tap ClearHistory(Clone)", "wait 2", "tap TopInputSearchCity(Clone)", "wait 1", "show");
+		Assert.Contains("暂无记录", history);
+		Assert.DoesNotContain("\"广州\"", history);
 	}
 
 	// Job 8 and 9: without a city the search entries send the user to the city page; the phone's own city

@@ -156,9 +156,8 @@ public class ApplyOrg : YXPage
     public void Apply()
     {
         
-        // Requires 11 digits starting with 1; the commas inside the class also match a literal
-        // comma, so the length check below does not reject those.
-        Regex regex = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        // Requires 11 digits starting with 1, then 3, 4, 5, 7 or 8.
+        Regex regex = new Regex(@"^1[34578]\d{9}$");
         
         // Label text is checked for null only, so empty strings pass.
         if(Name.text == null || Sex.text == null || Brithdy.text == null || Phone.text == null || Advantage.text == null || Year.text == null)

@@ -30,9 +30,8 @@ public class ConSulatation : YXPage
 
     public void Apply(GameObject go)
     {
-        // 11 digits starting with 1, with 3, 4, 5, 7, 8 or a comma as the second character, since
-        // the comma sits inside the brackets.
-        Regex reg = new Regex("^1[3,4,5,7,8]\\d{9}$");
+        // 11 digits starting with 1, then 3, 4, 5, 7 or 8.
+        Regex reg = new Regex("^1[34578]\\d{9}$");
         if (this.Name.text == string.Empty || this.Tel.text == string.Empty)
         {
             YXFrame.Instanse().ShowMsgBox("请完善你所需要填写的信息");

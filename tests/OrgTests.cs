@@ -90,14 +90,16 @@ public class OrgTests
 		Assert.Contains("Label \"已报名\"", app.Do("tap Apply", "back", "back", banner, "show"));
 	}
 
-	// Job 14: a guest's course page offers 预约咨询; an empty form shows the app's message; a filled one books.
+	// Job 14: a guest's course page offers 预约咨询; an empty form or a wrong phone (a comma, slips §4.20) shows the
+	// app's message; a filled one books.
 	[Fact]
 	public void BookingAConsultation()
 	{
 		using var app = Home();
 		Assert.Contains("Label \"预约咨询\"", FirstCourse(app));
 		Assert.Contains("请完善你所需要填写的信息", app.Do("tap Right", "tap Confirm", "show"));
-		Assert.Contains("提交成功", app.Do("type NameInput 张三", "type TelInput 13812345678", "tap Confirm", "show"));
+		Assert.Contains("请输入正确的手机号码", app.Do("type NameInput 张三", "type TelInput 1,123456789", "tap Confirm", "show"));
+		Assert.Contains("提交成功", app.Do("type TelInput 13812345678", "tap Confirm", "show"));
 		Assert.Contains(app.Server.Store.Rows("reservations"), r => r.Str("phone") == "13812345678" && r.Long("organizationId") == 1);
 	}
 

@@ -103,13 +103,14 @@ public class OrgTests
 		Assert.Contains(app.Server.Store.Rows("reservations"), r => r.Str("phone") == "13812345678" && r.Long("organizationId") == 1);
 	}
 
-	// Job 15: a review with a sensitive word (RuleText.txt) is refused; a good one is listed under 好评; a second
-	// one is refused, also when the page is opened again.
+	// Job 15: a short review and one with a sensitive word (RuleText.txt) are refused; a good one is listed under
+	// 好评; a second one is refused, also when the page is opened again.
 	[Fact]
 	public void PostingAReview()
 	{
 		using var app = Home("13800138000", "123456");
-		Assert.Contains("包含敏感词汇!", app.Do("tap HotOrgItem(Clone)", "tap Comment", "type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。", "tap Send", "show"));
+		Assert.Contains("请输入15字以上内容", app.Do("tap HotOrgItem(Clone)", "tap Comment", "type Input 老师很好", "tap Send", "show"));
+		Assert.Contains("包含敏感词汇!", app.Do("type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。", "tap Send", "show"));
 		string list = app.Do("type Input 老师认真负责，孩子进步明显，值得推荐给大家。", "tap Send", "show");
 		Assert.Contains("评论成功", list);
 		Assert.Contains("Text [tap] \"老师认真负责，孩子进步明显，值得推荐给大家。\"", list);

@@ -108,6 +108,27 @@ public class InfoTests
 		Assert.True(app.Server.Store.Files.ContainsKey("upload/share/1.jpg"));
 	}
 
+	// Job 39, the other share paths: 趣学's share (PhotoAndProcess) shares the screenshot with the QR mark and saves it
+	// again without (saveShaPho.do); a contestant's share sends the link of the player's page.
+	[Fact]
+	public void StudyHelperAndContestantShares()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap MenuHelper");
+		Assert.Contains("device: share WeChat garrivio 使用艺讯手机端，有惊喜！ " + app.Server.BaseUrl + "upload/share/1.jpg", app.Do("tap Share"));
+		Assert.True(app.Server.Store.Files.ContainsKey("upload/share/2.jpg"));
+		app.Do("send \"UI Root\" PushMyCityNameFromAndroid 北京");
+		app.Do("tap MenuActivity");
+		app.Do("tap 4");
+		app.Do("tap 少儿美术作品展评");
+		app.Do("call ActivityDetail2.PubilcPageJump joinUser");
+		app.Do("tap 陈悦");
+		Assert.Contains("device: share WeChat garrivio 使用艺讯手机端，有惊喜！ " + app.Server.BaseUrl + "app/wechat.do?page=activity/userdetail&playerId=3&activityId=3", app.Do("tap 分享"));
+		Assert.Contains("\"分享成功\"", app.Do("show"));
+	}
+
 	// Job 40: the side bar (home's menu button) opens the settings with the version; 退出 goes back to scene 0,
 	// which starts the home page again.
 	[Fact]

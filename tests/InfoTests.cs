@@ -130,12 +130,13 @@ public class InfoTests
 	}
 
 	// Job 40: the side bar (home's menu button) opens the settings with the version; 退出 goes back to scene 0,
-	// which starts the home page again.
+	// which starts the home page again, and drops the stored messages.
 	[Fact]
 	public void SideBarSettingsAndLeaving()
 	{
 		using var app = new AppRun();
 		app.ToHome();
+		app.Do("send PushMessage ReceivePushMessage 0欢迎使用");
 		app.Do("tap TopBtnMenu(Clone)");
 		Assert.Contains("Set [tap] \"设置\"", app.Do("show"));
 		app.Do("tap 设置");
@@ -149,6 +150,8 @@ public class InfoTests
 		var home = app.Do("show");
 		Assert.Contains("Home(Clone)", home);
 		Assert.DoesNotContain("设置", home);
+		app.Do("send PushMessage PushmessageClickedPageJump 0");
+		Assert.DoesNotContain("欢迎使用", app.Do("show"));
 	}
 
 	// Job 40: the static pages open from the side bar and the settings with their titles and texts.

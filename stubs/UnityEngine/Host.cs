@@ -221,6 +221,11 @@ namespace UnityEngine
 		static void CallMethod(string args)
 		{
 			var (what, arg) = Split(args);
+			// Words key=value after the argument are the data a page is opened with (a Dictionary parameter).
+			var words = arg.Split(' ');
+			var data = words.Length > 1 && words.Skip(1).All(w => w.Contains('='))
+				? words.Skip(1).ToDictionary(w => w.Substring(0, w.IndexOf('=')), w => Value(w.Substring(w.IndexOf('=') + 1))) : null;
+			if (data != null) arg = words[0];
 			int dot = what.LastIndexOf('.');
 			if (dot <= 0) { Print("error: call needs Component.Method"); return; }
 			string type = what.Substring(0, dot), method = what.Substring(dot + 1);
@@ -234,8 +239,13 @@ namespace UnityEngine
 			var values = ps.Select(p => p.HasDefaultValue ? p.DefaultValue : null).ToArray();
 			// A GameObject argument is the active object of that name (the button a prefab passes).
 			if (arg != "") values[0] = ps[0].ParameterType == typeof(GameObject) ? Find(arg) : Convert(arg, ps[0].ParameterType);
+			int at = Array.FindIndex(ps, p => p.ParameterType == typeof(Dictionary<string, object>));
+			if (data != null && at > 0) values[at] = data;
 			Loop.Invoke(target, mi, values);
 		}
+
+		static object Value(string s) => long.TryParse(s, out long l) ? l : double.TryParse(s, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double d) ? d
+			: bool.TryParse(s, out bool b) ? b : (object)s;
 
 		static bool IsNamed(Type t, string name)
 		{

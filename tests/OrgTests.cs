@@ -134,6 +134,23 @@ public class OrgTests
 		Assert.Contains("Time \"" + time + "\"", dialog);
 	}
 
+	// Job 10 (older page, opened with its data): its course opens the course detail, its audition the audition
+	// detail, where collecting (type 3) shows again when the page is opened again.
+	[Fact]
+	public void OlderOrganisationPageOpensCourseAndAudition()
+	{
+		using var app = Home("13900139000", "654321");
+		string org = app.Do("call YXFrame.ToPage Org/OrgDetailInner id=1", "show");
+		Assert.Contains("Label_OrgIntroduce \"星光钢琴艺术中心专注少儿艺术教育", org);
+		Assert.Contains("Label_TimePre \"90分钟/课\"", org);
+		Assert.Contains("Name \"少儿钢琴启蒙班\"", app.Do("tap Courses/Grid/BriefItem(Clone)", "show"));
+		string audition = app.Do("back", "tap Auditions/Grid/BriefItem(Clone)", "show");
+		Assert.Contains("Detail \"钢琴免费试听课：", audition);
+		Assert.Contains("Collect [tap] \"图标-试听-未收藏\"", audition);
+		Assert.Contains("收藏成功", app.Do("tap Collect", "show"));
+		Assert.Contains("Collect [tap] \"图标-试听-收藏\"", app.Do("back", "tap Auditions/Grid/BriefItem(Clone)", "show"));
+	}
+
 	// Job 28: collecting an organisation and a course; the star shows the stored state when opened again.
 	[Fact]
 	public void CollectingShowsTheStoredStateWhenOpenedAgain()
@@ -164,5 +181,20 @@ public class OrgTests
 		Assert.Contains("Submitted [tap] \"已提交\"", sent);
 		Assert.Contains("不可重复提交", app.Do("tap Submitted", "show"));
 		Assert.Single(app.Server.Store.Rows("feedbacks"), f => f.Str("content") == "希望增加更多书法课程" && f.Long("person_id") == 2);
+	}
+
+	// Job 17: a suggestion and a consult message to an organisation (opened with its id): empty is refused; each
+	// preview sends it to that organisation.
+	[Fact]
+	public void SuggestionAndConsultReachTheOrganisation()
+	{
+		using var app = Home("13900139000", "654321");
+		Assert.Contains("输入的内容不能为空!", app.Do("call YXFrame.ToPage Org/OrgAdvice/OrgAdvice organization_id=1", "tap Send", "show"));
+		Assert.Contains("Content \"希望周末增加一节钢琴课\"", app.Do("type Input 希望周末增加一节钢琴课", "tap Send", "show"));
+		Assert.Contains("提交成功", app.Do("tap Submit", "show"));
+		Assert.Contains("Submitted [tap]", app.Do("call YXFrame.ToPage Org/OrgConsult/OrgConsult organization_id=2", "type Input 请问芭蕾班几岁可以报名", "tap Send", "tap Submit", "show"));
+		var rows = app.Server.Store.Rows("feedbacks");
+		Assert.Contains(rows, f => f.Long("organization_id") == 1 && f.Str("content") == "希望周末增加一节钢琴课" && f.Long("person_id") == 2);
+		Assert.Contains(rows, f => f.Long("organization_id") == 2 && f.Str("content") == "请问芭蕾班几岁可以报名");
 	}
 }

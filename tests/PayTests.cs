@@ -176,4 +176,22 @@ public class PayTests
 		Assert.Contains("\"" + sn + "\"", app.Do("tap 支付", "show"));
 		Assert.Contains("device: alipay out_trade_no=\"" + sn + "\"&subject=\"钢琴体验特惠课\"", app.Do("tap Btn_alipay"));
 	}
+
+	// Job 22, the order's view (the older form opened with the sign-up's activity and order): payLog/info.do fills
+	// the sign-up as stored; 支付 opens that order.
+	[Fact]
+	public void OrderViewOfTheOlderFormLeadsToPaying()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn("13900139000", "654321");
+		string view = app.Do("call YXFrame.ToPage Activity/ApplyActivity/ApplyActivity pageType=2 id=1 sn=YX20261112000008", "show");
+		Assert.Contains("TopTitle(Clone) \"订单详情\"", view);
+		Assert.Contains("Sex \"女\"", view);
+		Assert.Contains("Place \"星光钢琴艺术中心\"", view);
+		Assert.Contains("name \"实际支付￥50\"", view);
+		string order = app.Do("tap ActivityBottomBar(Clone)/Right", "show");
+		Assert.Contains("No \"YX20261112000008\"", order);
+		Assert.Contains("Content \"全国少儿才艺大赛\"", order);
+	}
 }

@@ -69,7 +69,9 @@ public class ActivityUploadWorkBottom : MonoBehaviour
 
 	public void SetGameObjectUnabel (GameObject go)
 	{
-		
+		go.GetComponent<UISprite> ().color = new Color32 (65, 163, 148, 255);
+		go.GetComponent<BoxCollider> ().enabled = false;
+		go.transform.FindChild ("name").GetComponent<UILabel> ().color = new Color32 (81, 210, 190, 255);
 	}
 
 

@@ -75,7 +75,7 @@ namespace Server.Areas
 		}
 
 		// Persons by this week's practice time, as person/findRank.do ranks them.
-		static System.Collections.Generic.List<JsonObject> Ranked(Store store) =>
+		public static System.Collections.Generic.List<JsonObject> Ranked(Store store) =>
 			store.Rows("persons").OrderByDescending(p => p.Long("duration") ?? 0).ThenBy(p => p.Long("id")).ToList();
 
 		public static int RankOf(Store store, long? personId) => Ranked(store).FindIndex(p => p.Long("id") == personId) + 1;

@@ -10,7 +10,7 @@ namespace Server.Areas
 		{
 			api.Post("person/findRank.do", req =>
 			{
-				var ranked = req.Store.Rows("persons").OrderByDescending(p => p.Long("duration") ?? 0).ThenBy(p => p.Long("id"))
+				var ranked = Practice.Ranked(req.Store)
 					.Select((p, i) => new JsonObject
 					{
 						["Id"] = p.Long("id"), ["personId"] = p.Long("id"), ["img"] = p.Str("img"), ["name"] = p.Str("name"),

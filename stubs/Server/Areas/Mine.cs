@@ -16,7 +16,7 @@ namespace Server.Areas
 			api.PostUser("my/myIndex.do", (req, user) =>
 			{
 				Count(req, user);
-				return new { result = 1, fansCount = user.Long("fansCount"), attentionCount = user.Long("attentionCount"), step = Step(req, user), last = new { rank = Practice.RankOf(req.Store, user.Long("id")) } };
+				return new { result = 1, fansCount = user.Long("fansCount"), attentionCount = user.Long("attentionCount"), step = Practice.Step(req.Store, user), last = new { rank = Practice.RankOf(req.Store, user.Long("id")) } };
 			});
 			api.Post("my/v2/otherSpace.do", Space);
 			api.Post("my/otherSpace.do", Space);
@@ -110,17 +110,12 @@ namespace Server.Areas
 			Count(req, p);
 			return new
 			{
-				result = 1, person = p.Without("password", "accountNo"), step = Step(req, p), last = new { rank = Practice.RankOf(req.Store, p.Long("id")) },
+				result = 1, person = p.Without("password", "accountNo"), step = Practice.Step(req.Store, p), last = new { rank = Practice.RankOf(req.Store, p.Long("id")) },
 				isAtt = Follows(req, req.User?.Long("id"), p.Long("id")), rowsPhoto = req.Store.Rows("personPhotos").Where(x => x.Long("personId") == p.Long("id")).ToList()
 			};
 		}
 
 		static long? PersonId(Req req) => req.Long("personId") ?? req.User?.Long("id");
-
-		static object Step(Req req, JsonObject p) => new
-		{
-			time = Practice.Total(p), first = req.Store.Rows("practices").Where(x => x.Long("personId") == p.Long("id")).Select(x => x.Long("startTime")).Min() ?? 0
-		};
 
 		static bool Follows(Req req, long? personId, long? otherId) => req.Store.Rows("attentions").Exists(a => a.Long("personId") == personId && a.Long("attentionId") == otherId);
 

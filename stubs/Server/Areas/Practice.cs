@@ -18,11 +18,10 @@ namespace Server.Areas
 					return Reply.Fail("请先登录");
 				var ranked = Ranked(req.Store);
 				var rank = RankOf(req.Store, person.Long("id"));
-				var first = req.Store.Rows("practices").Where(p => p.Long("personId") == person.Long("id")).Select(p => p.Long("startTime")).Min();
 				return new
 				{
 					result = 1,
-					step = new { time = Total(person), first = first ?? 0 },
+					step = Step(req.Store, person),
 					week = new { duration = person.Long("duration") ?? 0 },
 					top = ranked.Take(4).Select(p => new { id = p.Long("id"), personId = p.Long("id"), duration = p.Long("duration") ?? 0, name = p.Str("name"), img = p.Str("img") }),
 					last = new { rank, rankUpdate = 0, rate = (ranked.Count - rank) * 100 / ranked.Count }
@@ -82,5 +81,11 @@ namespace Server.Areas
 
 		// All-time practice (ms).
 		public static long Total(JsonObject person) => person.Long("total") ?? person.Long("duration") ?? 0;
+
+		// All-time practice and the start of the first session (ms), as the step of practice/my.do and the spaces.
+		public static object Step(Store store, JsonObject person) => new
+		{
+			time = Total(person), first = store.Rows("practices").Where(p => p.Long("personId") == person.Long("id")).Select(p => p.Long("startTime")).Min() ?? 0
+		};
 	}
 }

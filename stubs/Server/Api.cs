@@ -77,6 +77,15 @@ namespace Server
 		public List<JsonObject> Page(IEnumerable<JsonObject> rows, int byDefault = 20) =>
 			rows.Skip((PageNo - 1) * PageSize(byDefault)).Take(PageSize(byDefault)).ToList();
 
+		// A page by cursor: the rows before the request's id (the last row of the previous page), newest (highest id)
+		// first, and next 1 when more follow.
+		public (List<JsonObject> list, int next) After(IEnumerable<JsonObject> rows, int byDefault = 10)
+		{
+			var older = rows.Where(r => Long("id") == null || r.Long("id") < Long("id")).OrderByDescending(r => r.Long("id")).ToList();
+			var size = PageSize(byDefault);
+			return (older.Take(size).ToList(), older.Count > size ? 1 : 0);
+		}
+
 		// The logged-in person (row of "persons") of the JSESSIONID cookie, or null.
 		public JsonObject User =>
 			Http.Request.Cookies.TryGetValue(StubServer.Cookie, out var sid) && Store.Sessions.TryGetValue(sid, out var id) ? Store.Find("persons", id) : null;

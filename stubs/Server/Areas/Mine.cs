@@ -72,10 +72,8 @@ namespace Server.Areas
 			api.PostUser("comment/my.do", (req, user) =>
 			{
 				var t = req.Long("t") ?? 0;
-				var mine = req.Store.Rows("comments").Where(c => c.Long("t") == t && c.Long("personId") == user.Long("id") && (req.Long("id") == null || c.Long("id") < req.Long("id")))
-					.OrderByDescending(c => c.Long("id")).ToList();
-				var size = req.PageSize(10);
-				var list = mine.Take(size).Select(c =>
+				var (mine, next) = req.After(req.Store.Rows("comments").Where(c => c.Long("t") == t && c.Long("personId") == user.Long("id")));
+				var list = mine.Select(c =>
 				{
 					var row = Org.WithAuthor(req, c).Pick("id", "content", "orgEnv", "service", "quality", "cost", "status", "img", "name");
 					row["ctime"] = c.Long("commentTime");
@@ -84,7 +82,7 @@ namespace Server.Areas
 					row["title"] = t == 0 ? req.Store.Find("organizations", c.Long("relationId"))?.Str("name") : req.Store.Find("activities", c.Long("relationId"))?.Str("title");
 					return row;
 				}).ToList();
-				var part = new { list, next = mine.Count > size ? 1 : 0 };
+				var part = new { list, next };
 				return new { result = 1, o = t == 0 ? part : null, a = t == 0 ? null : part };
 			});
 			api.PostUser("comment/delete.do", (req, user) =>

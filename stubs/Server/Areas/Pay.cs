@@ -112,10 +112,8 @@ namespace Server.Areas
 			// id = the last order of the previous page; next 1 = more follow.
 			api.PostUser("Orders/my.do", (req, user) =>
 			{
-				var orders = req.Store.Rows("orders").Where(o => o.Long("personId") == user.Long("id") && (req.Long("state") is long s ? o.Long("state") == s : o.Long("state") != 3)
-					&& (req.Long("id") == null || o.Long("id") < req.Long("id"))).OrderByDescending(o => o.Long("id")).ToList();
-				var rows = req.PageSize(10);
-				return new { result = 1, next = orders.Count > rows ? 1 : 0, list = orders.Take(rows).ToList() };
+				var (list, next) = req.After(req.Store.Rows("orders").Where(o => o.Long("personId") == user.Long("id") && (req.Long("state") is long s ? o.Long("state") == s : o.Long("state") != 3)));
+				return new { result = 1, next, list };
 			});
 			api.PostUser("Orders/delete.do", (req, user) =>
 			{

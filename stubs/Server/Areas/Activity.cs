@@ -28,7 +28,7 @@ namespace Server.Areas
 				return new
 				{
 					result = 1, activity = a, news = req.Store.Rows("activityNews").Count(n => n.Long("activityId") == a.Long("id")),
-					timePhase = a.Long("phase"), time = Math.Max(0, (a.Long("timeRace") ?? 0) - req.Store.Now), sn = Unpaid(req, 0, a.Long("id"))?.Str("sn"), regState = RegState(req, a),
+					timePhase = a.Long("phase"), time = Math.Max(0, (a.Long("timeRace") ?? 0) - req.Store.Now), sn = Order(req, 0, a.Long("id"), 1)?.Str("sn"), regState = RegState(req, a),
 					regList = players.Select(RankStudy).ToList(), rankList = players.OrderByDescending(p => Votes(req, p)).Select(RankStudy).ToList(),
 					commentsCount = req.Store.Rows("comments").Count(c => c.Long("t") == 3 && c.Long("relationId") == a.Long("id")),
 					orgList = req.Store.Rows("regPlaces").Where(p => p.Long("activityId") == a.Long("id")).ToList()
@@ -226,17 +226,16 @@ namespace Server.Areas
 		// The user's players row in the activity, or null.
 		public static JsonObject Player(Req req, JsonObject a) => req.User == null ? null : Players(req, a).FirstOrDefault(p => p.Long("personId") == req.User.Long("id"));
 
-		// The user's unpaid order (goodsType 0 activity, 1 course) of the activity or course.
-		public static JsonObject Unpaid(Req req, long goodsType, long? id) => req.User == null ? null : req.Store.Rows("orders").Find(o =>
-			o.Long("personId") == req.User.Long("id") && o.Long("goodsType") == goodsType && o.Long("relationId") == id && o.Long("state") == 1);
+		// The user's order (goodsType 0 activity, 1 course) of the activity or course in that state (1 unpaid, 2 paid).
+		public static JsonObject Order(Req req, long goodsType, long? id, long state) => req.User == null ? null : req.Store.Rows("orders").Find(o =>
+			o.Long("personId") == req.User.Long("id") && o.Long("goodsType") == goodsType && o.Long("relationId") == id && o.Long("state") == state);
 
 		// 0 not signed up, 1 signed up but the fee is unpaid, 2 signed up (free or paid).
 		public static int RegState(Req req, JsonObject a)
 		{
 			if (Player(req, a) == null)
 				return 0;
-			var paid = req.Store.Rows("orders").Exists(o => o.Long("personId") == req.User.Long("id") && o.Long("goodsType") == 0 && o.Long("relationId") == a.Long("id") && o.Long("state") == 2);
-			return (a.Long("amount") ?? 0) > 0 && !paid ? 1 : 2;
+			return (a.Long("amount") ?? 0) > 0 && Order(req, 0, a.Long("id"), 2) == null ? 1 : 2;
 		}
 
 		static int Votes(Req req, JsonObject player) => req.Store.Rows("votes").Count(v => v.Long("playerId") == player?.Long("id"));

@@ -54,8 +54,7 @@ namespace Server.Areas
 					return Reply.Fail("课程不存在");
 				if (!SignedUp(req, 2, cb.Long("id")))
 					return new { result = 1, reg = 0, regState = 0 };
-				var paid = cb.Long("type") == 0 || req.Store.Rows("orders").Exists(o => o.Long("goodsType") == 1 && o.Long("relationId") == cb.Long("id")
-					&& o.Long("personId") == req.User.Long("id") && o.Long("state") == 2);
+				var paid = cb.Long("type") == 0 || Activity.Order(req, 1, cb.Long("id"), 2) != null;
 				return new { result = 1, reg = 1, regState = paid ? 2 : 1 };
 			});
 			// The course's students with their practice level (duration, ms) and this week's rank.

@@ -59,9 +59,9 @@ namespace Server.Areas
 					return Reply.Fail("该课程无需在线支付");
 				if (!Org.SignedUp(req, 2, c.Long("id")))
 					return Reply.Fail("请先报名");
-				if (req.Store.Rows("orders").Exists(o => o.Long("personId") == user.Long("id") && o.Long("goodsType") == 1 && o.Long("relationId") == c.Long("id") && o.Long("state") == 2))
+				if (Activity.Order(req, 1, c.Long("id"), 2) != null)
 					return Reply.Fail("您已支付");
-				var order = Activity.Unpaid(req, 1, c.Long("id")) ?? NewOrder(req, user, 1, c.Long("id"), c.Str("name"), c.Str("organizationName"), c["amount"]?.GetValue<double>() ?? 0, c.Str("img"));
+				var order = Activity.Order(req, 1, c.Long("id"), 1) ?? NewOrder(req, user, 1, c.Long("id"), c.Str("name"), c.Str("organizationName"), c["amount"]?.GetValue<double>() ?? 0, c.Str("img"));
 				return new { result = 1, sn = order.Str("sn") };
 			});
 			// Multipart "myfile" (type 0 picture, 1 video, 2 audio) or, for type 3, title and content in the query.
@@ -149,7 +149,7 @@ namespace Server.Areas
 		}
 
 		static JsonObject ActivityOrder(Req req, JsonObject user, JsonObject a) =>
-			Activity.Unpaid(req, 0, a.Long("id")) ?? NewOrder(req, user, 0, a.Long("id"), a.Str("title"), a.Str("actName"), a.Long("amount") ?? 0, a.Str("img"));
+			Activity.Order(req, 0, a.Long("id"), 1) ?? NewOrder(req, user, 0, a.Long("id"), a.Str("title"), a.Str("actName"), a.Long("amount") ?? 0, a.Str("img"));
 
 		static JsonObject NewOrder(Req req, JsonObject user, int goodsType, long? id, string name, string orgName, double amount, string img)
 		{

@@ -2,6 +2,7 @@
 // request (Req: form fields, paging, the session's user) and the reply shapes (Reply).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Encodings.Web;
 using System.Text.Json;
@@ -70,6 +71,14 @@ namespace Server
 			return row;
 		}
 		public IFormFileCollection Files => Form?.Files;
+
+		// Stores an uploaded file under path (then served by GET /path).
+		public void Keep(IFormFile file, string path)
+		{
+			using var bytes = new MemoryStream();
+			file.CopyTo(bytes);
+			Store.Files[path] = bytes.ToArray();
+		}
 
 		// Page number (page or CurrentPage, from 1) and page size (rows or PageSize).
 		public int PageNo => (int)Math.Max(1, Long("page") ?? Long("CurrentPage") ?? 1);

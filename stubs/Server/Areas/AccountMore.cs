@@ -2,7 +2,6 @@
 // edits and the head photo. The SMS gateway stand-in prints the code it "sends" and keeps it in
 // table "smsCodes" {mobile, code, validated}; third-party sign-in (sso) is a sign-in service and fails.
 using System;
-using System.IO;
 using Microsoft.AspNetCore.Http;
 
 namespace Server.Areas
@@ -90,11 +89,7 @@ namespace Server.Areas
 				if (file == null)
 					return Reply.Fail("请选择图片");
 				var path = "upload/person/" + user.Long("id") + "-" + req.Store.Now + ".png";
-				using (var bytes = new MemoryStream())
-				{
-					file.CopyTo(bytes);
-					req.Store.Files[path] = bytes.ToArray();
-				}
+				req.Keep(file, path);
 				user["img"] = path;
 				return new { result = 1, person = user.Without("password") };
 			});

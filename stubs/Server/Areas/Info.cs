@@ -3,7 +3,6 @@
 // and the web pages the app opens: page/{table}/{id}.html for the rows of information, activityNews,
 // activities, activityVideos and videos (their path or detailUrl), play.do (a work's player) and wechat.do
 // (a player's share page).
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.Json.Nodes;
@@ -61,9 +60,7 @@ namespace Server.Areas
 			if (file == null)
 				return Reply.Fail("请选择图片");
 			var path = "upload/share/" + (req.Store.Files.Keys.Count(k => k.StartsWith("upload/share/")) + 1) + ".jpg";
-			using var bytes = new MemoryStream();
-			file.CopyTo(bytes);
-			req.Store.Files[path] = bytes.ToArray();
+			req.Keep(file, path);
 			return new { result = 1, ImgUrl = path };
 		}
 

@@ -90,9 +90,7 @@ namespace Server.Areas
 				else
 				{
 					path = "upload/work/" + work.Long("id") + Path.GetExtension(file.FileName);
-					using var bytes = new MemoryStream();
-					file.CopyTo(bytes);
-					req.Store.Files[path] = bytes.ToArray();
+					req.Keep(file, path);
 					work["content"] = path;
 					work["img"] = type == 0 ? path : "upload/work/" + work.Long("id") + ".jpg";
 				}

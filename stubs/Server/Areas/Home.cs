@@ -16,12 +16,8 @@ namespace Server.Areas
 			// Positions 0-3 are the four tiles, 4-6 the activity banners, 7 the growth-record picture.
 			api.Post("indexAdv/appQuery.do", req => List(req.Store.Rows("ads").OrderBy(a => a.Long("position"))));
 			// Most clicked first, in the request's city (all cities when none is given), paged by CurrentPage/PageSize.
-			api.Post("organization/hotOrganization.do", req =>
-			{
-				var orgs = req.Store.Rows("organizations").Where(o => req.Long("city") is not long city || o.Long("city") == city)
-					.OrderByDescending(o => o.Long("click")).ThenBy(o => o.Long("id")).ToList();
-				return new { result = 1, total = orgs.Count, rows = req.Page(orgs) };
-			});
+			api.Post("organization/hotOrganization.do", req => Reply.Rows(req, req.Store.Rows("organizations").Where(o => req.Long("city") is not long city || o.Long("city") == city)
+				.OrderByDescending(o => o.Long("click")).ThenBy(o => o.Long("id"))));
 		}
 
 		static object List(System.Collections.Generic.IEnumerable<System.Text.Json.Nodes.JsonObject> rows)

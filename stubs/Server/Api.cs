@@ -86,6 +86,9 @@ namespace Server
 		public List<JsonObject> Page(IEnumerable<JsonObject> rows, int byDefault = 20) =>
 			rows.Skip((PageNo - 1) * PageSize(byDefault)).Take(PageSize(byDefault)).ToList();
 
+		// 1 when rows follow the request's page of count rows, else 0.
+		public int More(int count, int byDefault = 20) => PageNo * PageSize(byDefault) < count ? 1 : 0;
+
 		// A page by cursor: the rows before the request's id (the last row of the previous page), newest (highest id)
 		// first, and next 1 when more follow.
 		public (List<JsonObject> list, int next) After(IEnumerable<JsonObject> rows, int byDefault = 10)

@@ -65,7 +65,7 @@ namespace Server.Areas
 						["isAtt"] = p.Long("id") == me ? 2 : Follows(req, me, p.Long("id")) ? 0 : 1
 					};
 				}).ToList();
-				return new { result = 1, total = rows.Count, hasNext = req.PageNo * req.PageSize() < rows.Count ? 1 : 0, rows = req.Page(rows) };
+				return new { result = 1, total = rows.Count, hasNext = req.More(rows.Count), rows = req.Page(rows) };
 			});
 			// The user's comments on organisations (t 0, in o) or activities (t 3, in a), newest first; id = the
 			// last comment of the previous page; next 1 = more follow.

@@ -120,7 +120,7 @@ namespace Server.Areas
 				object Group(int g)
 				{
 					var rows = all.Where(c => Grade(c) == g).ToList();
-					return new { total = rows.Count, next = req.PageNo * req.PageSize(10) < rows.Count ? 1 : 0, rows = req.Page(rows, 10).Select(c => WithAuthor(req, c)).ToList() };
+					return new { total = rows.Count, next = req.More(rows.Count, 10), rows = req.Page(rows, 10).Select(c => WithAuthor(req, c)).ToList() };
 				}
 				return new { result = 1, g = Group(0), n = Group(1), w = Group(2) };
 			});

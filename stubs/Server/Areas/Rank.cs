@@ -16,7 +16,7 @@ namespace Server.Areas
 						["Id"] = p.Long("id"), ["personId"] = p.Long("id"), ["img"] = p.Str("img"), ["name"] = p.Str("name"),
 						["yiAge"] = p.Str("yiAge"), ["speciality"] = p.Str("speciality"), ["rank"] = i + 1, ["duration"] = p.Long("duration") ?? 0
 					}).ToList();
-				return new { result = 1, total = ranked.Count, hasNext = req.PageNo * req.PageSize(ranked.Count) < ranked.Count ? 1 : 0, rows = req.Page(ranked, ranked.Count) };
+				return new { result = 1, total = ranked.Count, hasNext = req.More(ranked.Count, ranked.Count), rows = req.Page(ranked, ranked.Count) };
 			});
 		}
 	}

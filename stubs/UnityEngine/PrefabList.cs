@@ -160,19 +160,14 @@ namespace UnityEngine
 				return call.Invoke(new object[] { at.go.comps.OfType<MonoBehaviour>().First(c => c.GetType().Name == v.Substring(0, dot)), v.Substring(dot + 1) });
 			}
 			string s = v.Length > 1 && v.StartsWith("\"") && v.EndsWith("\"") ? v.Substring(1, v.Length - 2).Replace("\\n", "\n").Replace("\\\"", "\"") : v;
+			// Texts, numbers and enums as the call command reads its argument; a struct from its public fields in order.
 			t = Nullable.GetUnderlyingType(t) ?? t;
-			if (t == typeof(string) || t == typeof(object)) return s;
-			if (t.IsEnum) return Enum.Parse(t, s, true);
-			if (t.IsPrimitive || t == typeof(decimal)) return Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
-			if (t.IsValueType)
-			{
-				object box = Activator.CreateInstance(t);
-				var fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public);
-				var parts = SplitList(s);
-				for (int i = 0; i < parts.Count && i < fields.Length; i++) fields[i].SetValue(box, Parse(parts[i], fields[i].FieldType, holder, field));
-				return box;
-			}
-			throw new FormatException("cannot read a " + t.Name + " from the list");
+			if (!t.IsValueType || t.IsPrimitive || t.IsEnum || t == typeof(decimal)) return Host.Convert(s, t);
+			object box = Activator.CreateInstance(t);
+			var fields = t.GetFields(BindingFlags.Instance | BindingFlags.Public);
+			var parts = SplitList(s);
+			for (int i = 0; i < parts.Count && i < fields.Length; i++) fields[i].SetValue(box, Parse(parts[i], fields[i].FieldType, holder, field));
+			return box;
 		}
 
 		static bool IsStandIn(Assembly a) => a.GetName().Name is "UnityEngine" or "NGUI" or "Plugins";

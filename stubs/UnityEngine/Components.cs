@@ -56,9 +56,6 @@ namespace UnityEngine
 			if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started on " + name); return null; }
 			return StartCoroutine(routine);
 		}
-		public void StopCoroutine(Coroutine routine) => Loop.StopCoroutines(this, c => c == routine);
-		public void StopCoroutine(IEnumerator routine) => Loop.StopCoroutines(this, c => c.body == routine);
-		public void StopCoroutine(string methodName) => Loop.StopCoroutines(this, c => c.body.GetType().Name.StartsWith("<" + methodName + ">"));
 		public void StopAllCoroutines() => Loop.StopCoroutines(this, c => true);
 	}
 
@@ -107,11 +104,7 @@ namespace UnityEngine
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone => true;
-		public float progress => 1;
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.GameObject: components, activation, component searches, messages by name,
+// Stands in for UnityEngine.GameObject: components, activation, component searches,
 // and the placeholder rule that a component asked for on a placeholder object is made blank.
 using System;
 using System.Collections.Generic;
@@ -95,13 +95,6 @@ namespace UnityEngine
 			foreach (var c in comps.ToArray()) if (type.IsInstanceOfType(c)) yield return c;
 			foreach (var child in transform.children.ToArray())
 				foreach (var c in child.go.Below(type, includeInactive)) yield return c;
-		}
-
-		// Every component of the object with a method of that name (private and inherited too) receives it.
-		public void SendMessage(string methodName) => SendMessage(methodName, null);
-		public void SendMessage(string methodName, object value)
-		{
-			if (!Loop.Send(Alive(), methodName, value)) Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
 		}
 
 		// Active objects only; "a/b" matches an object b whose parent is a.

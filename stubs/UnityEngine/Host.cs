@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -39,13 +38,10 @@ namespace UnityEngine
 		{
 			var holder = (GameObject)Object.Instantiate(Resources.Load(prefabPath, typeof(GameObject)));
 			foreach (var child in holder.tr.children.ToArray()) child.SetParent(null);
-			Object.DestroyImmediate(holder);
+			Loop.DestroyNow(holder);
 		});
 
-		// A request in flight (a task that ends when its reply is in); the loop waits for it in real time.
-		public static void Track(Task request) => Loop.Track(request);
 		public static void Print(string line) { Out.WriteLine(line); Out.Flush(); }
-		public static bool Quitting => Loop.quit;
 
 		// Loads scene 0, runs it until idle, then answers commands from input until quit or end of input.
 		public static void Run(TextReader input, TextWriter output)

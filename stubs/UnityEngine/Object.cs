@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Object: a destroyed object equals null, Destroy/DestroyImmediate,
+// Stands in for UnityEngine.Object: a destroyed object equals null, Destroy,
 // Instantiate (deep copy of a GameObject tree with references inside it remapped) and object searches.
 using System;
 using System.Collections;
@@ -31,7 +31,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) => Destroy(obj, 0f);
 		public static void Destroy(Object obj, float t) { if (!Gone(obj)) Loop.DestroyLater(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!Gone(obj)) Loop.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

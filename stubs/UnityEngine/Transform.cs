@@ -17,7 +17,6 @@ namespace UnityEngine
 
 		public Vector3 localPosition { get => localPos; set => localPos = value; }
 		public Vector3 localScale { get => localScl; set => localScl = value; }
-		public Quaternion localRotation { get => localRot; set => localRot = value; }
 		public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
 
 		public Quaternion rotation

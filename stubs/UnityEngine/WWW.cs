@@ -37,7 +37,7 @@ namespace UnityEngine
 				return;
 			}
 			var send = new Dictionary<string, string>(headers ?? new Dictionary<string, string>());
-			Host.Track(Task.Run(() => Fetch(postData, send)));
+			Loop.Track(Task.Run(() => Fetch(postData, send)));
 		}
 
 		async Task Fetch(byte[] post, Dictionary<string, string> send)

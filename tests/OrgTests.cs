@@ -58,8 +58,9 @@ public class OrgTests
 		using var app = Home("13900139000", "654321");
 		Assert.Contains("Label \"报名\"", FirstCourse(app));
 		Assert.Contains("请输入正确的手机号码", app.Do("tap Right", "type PhoneInput 1391234567", "tap Apply", "show"));
-		string course = app.Do("type PhoneInput 13912345678", "tap Apply", "tap StudentsTab/Hit", "show");
-		Assert.Contains("报名成功", course);
+		// The message box closes itself after 2 s, so it is looked for before the next tap.
+		Assert.Contains("报名成功", app.Do("type PhoneInput 13912345678", "tap Apply", "show"));
+		string course = app.Do("tap StudentsTab/Hit", "show");
 		Assert.Contains("Label \"已报名\"", course);
 		Assert.Contains("StudentName \"王小红\"", course);
 		Assert.Single(course.Split('\n'), l => l.Contains("StudentName \"李小明\""));

@@ -8,7 +8,6 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void VoidDelegateCustom(GameObject go);
 
-	public float springStrength = 8f;
 	public SpringPanel.OnFinished onFinished;
 	public VoidDelegateCustom DragTheLastOneHandle;
 
@@ -54,7 +53,7 @@ public class UICenterOnChild : MonoBehaviour
 			? lastPos.y > clip.y + 1f : lastPos.x < clip.x - 1f);
 		Vector3 pos = panel.transform.localPosition;
 		SpringPanel.Begin(panel.gameObject, new Vector3(pos.x - (closestPos.x - clip.x), pos.y - (closestPos.y - clip.y), pos.z),
-			springStrength).onFinished = onFinished;
+			8f).onFinished = onFinished;
 		if (closest == last && past && DragTheLastOneHandle != null) DragTheLastOneHandle(mCenteredObject);
 	}
 }

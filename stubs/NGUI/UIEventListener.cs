@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIEventListener: delegates on a GameObject, fired by the OnClick, OnPress
+// Stand-in for NGUI's UIEventListener: delegates on a GameObject, fired by the OnClick
 // and OnDrag messages that the touch (here: the `tap` command) sends to the object. A disabled
 // collider takes no touches.
 using UnityEngine;
@@ -6,11 +6,9 @@ using UnityEngine;
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
 	public VectorDelegate onDrag;
 
 	public static UIEventListener Get(GameObject go)
@@ -23,11 +21,6 @@ public class UIEventListener : MonoBehaviour
 	void OnClick()
 	{
 		if (onClick != null && NGUITools.IsColliderEnabled(gameObject)) onClick(gameObject);
-	}
-
-	void OnPress(bool pressed)
-	{
-		if (onPress != null && NGUITools.IsColliderEnabled(gameObject)) onPress(gameObject, pressed);
 	}
 
 	void OnDrag(Vector2 delta)

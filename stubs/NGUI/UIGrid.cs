@@ -1,17 +1,15 @@
 // Stand-in for NGUI's UIGrid and UITable: Reposition lays the children out. The grid puts them in
 // cells of cellWidth x cellHeight, maxPerLine to a line (0: one line), across (Horizontal) or down
 // (Vertical); the table stacks them by their widgets' sizes, `columns` to a row (0: one row).
-// Inactive children are skipped (hideInactive); Alphabetic sorts them by name.
+// Inactive children are skipped (hideInactive).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIGrid : UIWidgetContainer
 {
 	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
@@ -32,7 +30,7 @@ public class UIGrid : UIWidgetContainer
 	public void Reposition()
 	{
 		mReposition = false;
-		List<Transform> list = Children(transform, hideInactive, sorting == Sorting.Alphabetic);
+		List<Transform> list = Children(transform, hideInactive);
 		for (int i = 0; i < list.Count; i++)
 		{
 			int a = maxPerLine > 0 ? i % maxPerLine : i;
@@ -44,7 +42,7 @@ public class UIGrid : UIWidgetContainer
 		}
 	}
 
-	internal static List<Transform> Children(Transform parent, bool hideInactive, bool byName)
+	internal static List<Transform> Children(Transform parent, bool hideInactive)
 	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < parent.childCount; i++)
@@ -52,36 +50,29 @@ public class UIGrid : UIWidgetContainer
 			Transform t = parent.GetChild(i);
 			if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
 		}
-		if (byName) list.Sort((x, y) => string.CompareOrdinal(x.name, y.name));
 		return list;
 	}
 }
 
 public class UITable : UIWidgetContainer
 {
-	public enum Direction { Down, Up }
-
 	public int columns;
-	public Direction direction = Direction.Down;
-	public UIGrid.Sorting sorting = UIGrid.Sorting.None;
-	public Vector2 padding;
 	public bool hideInactive = true;
 
 	void Start() { Reposition(); }
 
 	public void Reposition()
 	{
-		List<Transform> list = UIGrid.Children(transform, hideInactive, sorting == UIGrid.Sorting.Alphabetic);
+		List<Transform> list = UIGrid.Children(transform, hideInactive);
 		float x = 0f, y = 0f, rowHeight = 0f;
 		for (int i = 0; i < list.Count; i++)
 		{
 			Transform t = list[i];
 			Vector2 min, max;
 			if (!NGUITools.Bounds(t, t, out min, out max)) { min = new Vector2(); max = new Vector2(); }
-			float top = direction == Direction.Down ? -y - padding.y - max.y : y + padding.y - min.y;
-			t.localPosition = new Vector3(x + padding.x - min.x, top, t.localPosition.z);
-			x += max.x - min.x + padding.x * 2f;
-			rowHeight = System.Math.Max(rowHeight, max.y - min.y + padding.y * 2f);
+			t.localPosition = new Vector3(x - min.x, -y - max.y, t.localPosition.z);
+			x += max.x - min.x;
+			rowHeight = System.Math.Max(rowHeight, max.y - min.y);
 			if (columns > 0 && (i + 1) % columns == 0)
 			{
 				x = 0f;

@@ -13,7 +13,6 @@ public class UIScrollView : MonoBehaviour
 	public Movement movement = Movement.Vertical;
 	public DragEffect dragEffect = DragEffect.MomentumAndSpring;
 	public float scrollWheelFactor = 0.25f;
-	public UIProgressBar horizontalScrollBar;
 	public UIProgressBar verticalScrollBar;
 	/// <summary>Lets a drag carry the content below its starting place (ItemDragScrollView reads it).</summary>
 	public bool beyondInitPos;
@@ -51,12 +50,11 @@ public class UIScrollView : MonoBehaviour
 
 	public void ResetPosition() { SetDragAmount(0f, 0f, false); }
 
-	/// <summary>Puts the content where the scroll bars say.</summary>
+	/// <summary>Puts the content where the scroll bar says.</summary>
 	public void UpdatePosition()
 	{
-		if (horizontalScrollBar == null && verticalScrollBar == null) return;
-		SetDragAmount(horizontalScrollBar != null ? horizontalScrollBar.value : 0f,
-			verticalScrollBar != null ? verticalScrollBar.value : 0f, false);
+		if (verticalScrollBar == null) return;
+		SetDragAmount(0f, verticalScrollBar.value, false);
 	}
 
 	public void UpdateScrollbars()
@@ -65,8 +63,6 @@ public class UIScrollView : MonoBehaviour
 		Vector2 min, max;
 		if (p == null || !NGUITools.Bounds(transform, transform, out min, out max)) return;
 		Vector4 clip = p.clipRange;
-		if (horizontalScrollBar != null)
-			horizontalScrollBar.value = Amount((clip.x - clip.z * 0.5f) - min.x, (max.x - min.x) - clip.z);
 		if (verticalScrollBar != null)
 			verticalScrollBar.value = Amount(max.y - (clip.y + clip.w * 0.5f), (max.y - min.y) - clip.w);
 	}

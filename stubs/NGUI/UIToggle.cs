@@ -12,7 +12,6 @@ public class UIToggle : UIWidgetContainer, IShown
 
 	public int group;
 	public bool startsActive;
-	public bool optionCanBeNone;
 
 	bool mIsActive;
 	bool mStarted;
@@ -33,7 +32,7 @@ public class UIToggle : UIWidgetContainer, IShown
 		set
 		{
 			if (!mStarted) startsActive = value;
-			else if (group == 0 || value || optionCanBeNone) Set(value);
+			else if (group == 0 || value) Set(value);
 		}
 	}
 

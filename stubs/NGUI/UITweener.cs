@@ -6,7 +6,7 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once }
 
 	public Style style = Style.Once;
 	public float delay;
@@ -21,9 +21,7 @@ public abstract class UITweener : MonoBehaviour
 		float t = mElapsed - delay;
 		if (t < 0f) return;
 		float f = duration > 0f ? t / duration : 1f;
-		if (style == Style.Loop) Sample(f - (float)System.Math.Floor(f));
-		else if (style == Style.PingPong) { f %= 2f; Sample(f <= 1f ? f : 2f - f); }
-		else if (f < 1f) Sample(f);
+		if (f < 1f) Sample(f);
 		else
 		{
 			Sample(1f);

@@ -147,20 +147,15 @@ namespace UnityEngine
 			return false;
 		}
 
+		// A component with an onClick hook (UIEventListener, UIButton) takes clicks when the hook is set, any other
+		// when it has OnClick() or OnPress(bool).
 		static bool Receives(MonoBehaviour m)
 		{
 			var t = m.GetType();
-			bool hasHooks = false, set = false;
-			foreach (var hook in new[] { "onClick", "onPress" })
-			{
-				object v;
-				var f = t.GetField(hook, BindingFlags.Instance | BindingFlags.Public);
-				var p = f == null ? t.GetProperty(hook, BindingFlags.Instance | BindingFlags.Public) : null;
-				if (f != null) v = f.GetValue(m); else if (p != null && p.CanRead) v = p.GetValue(m); else continue;
-				hasHooks = true;
-				set |= v != null && !(v is System.Collections.ICollection col && col.Count == 0);
-			}
-			return hasHooks ? set : Loop.FindMethod(t, "OnClick", 0) != null || Loop.FindMethod(t, "OnPress", 1) != null;
+			var hook = t.GetField("onClick", BindingFlags.Instance | BindingFlags.Public);
+			if (hook == null) return Loop.FindMethod(t, "OnClick", 0) != null || Loop.FindMethod(t, "OnPress", 1) != null;
+			var v = hook.GetValue(m);
+			return v != null && !(v is System.Collections.ICollection col && col.Count == 0);
 		}
 
 		// ---- NAME lookup: a name or a path a/b/c matched against the end of active objects' paths ----

@@ -119,7 +119,9 @@ namespace UnityEngine
 		{
 			Task[] pending;
 			lock (requests) { requests.RemoveAll(t => t.IsCompleted); pending = requests.ToArray(); }
-			if (pending.Length > 0) Task.WaitAny(pending, 40);
+			// A frame waits (real time, up to a second) for a reply in flight, so simulated time does not run
+			// ahead of the network on a slow machine.
+			if (pending.Length > 0) Task.WaitAny(pending, 1000);
 			frame++;
 			time = frame * FrameTime;
 			foreach (var m in scripts.ToArray()) if (m.live && !m.started && !m.destroyed) { m.started = true; Call(m, "Start"); }

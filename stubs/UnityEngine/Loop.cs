@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
-		static readonly List<Task> requests = new List<Task>();
+		static readonly List<WWW> requests = new List<WWW>();
 		internal static int frame, suspended, tick, escapeFrame = -1;
 		internal static double time;
 		internal static bool quit;
@@ -117,11 +117,15 @@ namespace UnityEngine
 		// ---- one frame ----
 		internal static void Frame()
 		{
-			Task[] pending;
-			lock (requests) { requests.RemoveAll(t => t.IsCompleted); pending = requests.ToArray(); }
+			WWW[] pending;
+			lock (requests) pending = requests.ToArray();
 			// A frame waits (real time, up to a second) for a reply in flight, so simulated time does not run
 			// ahead of the network on a slow machine.
-			if (pending.Length > 0) Task.WaitAny(pending, 1000);
+			var flying = pending.Select(w => w.fetch).Where(t => !t.IsCompleted).ToArray();
+			if (flying.Length > 0) Task.WaitAny(flying, 1000);
+			// Replies are handed over between frames, so a request is never done in the frame that sent it.
+			foreach (var w in pending)
+				if (w.fetch.IsCompleted) { w.done = true; lock (requests) requests.Remove(w); }
 			frame++;
 			time = frame * FrameTime;
 			foreach (var m in scripts.ToArray()) if (m.live && !m.started && !m.destroyed) { m.started = true; Call(m, "Start"); }
@@ -139,8 +143,9 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 		}
 
-		internal static bool Busy { get { lock (requests) { requests.RemoveAll(t => t.IsCompleted); return requests.Count > 0; } } }
-		internal static void Track(Task t) { lock (requests) requests.Add(t); }
+		// A request is busy until its reply is handed over.
+		internal static bool Busy { get { lock (requests) return requests.Count > 0; } }
+		internal static void Track(WWW w) { lock (requests) requests.Add(w); }
 
 		internal static void LoadScene(Scene s)
 		{

@@ -16,7 +16,8 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient(new SocketsHttpHandler { UseCookies = false }) { Timeout = TimeSpan.FromSeconds(60) };
 		readonly CancellationTokenSource cancel = new CancellationTokenSource();
-		volatile bool done;
+		internal readonly Task fetch;
+		internal bool done; // set by Loop when it hands the reply over, between frames
 		byte[] body;
 		string failure;
 		Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -33,11 +34,14 @@ namespace UnityEngine
 				string path = url.Substring(7);
 				try { body = File.ReadAllBytes(path); }
 				catch (Exception e) { failure = "Couldn't open file " + path + ": " + e.Message; }
-				done = true;
-				return;
+				fetch = Task.CompletedTask;
 			}
-			var send = new Dictionary<string, string>(headers ?? new Dictionary<string, string>());
-			Loop.Track(Task.Run(() => Fetch(postData, send)));
+			else
+			{
+				var send = new Dictionary<string, string>(headers ?? new Dictionary<string, string>());
+				fetch = Task.Run(() => Fetch(postData, send));
+			}
+			Loop.Track(this);
 		}
 
 		async Task Fetch(byte[] post, Dictionary<string, string> send)
@@ -70,7 +74,6 @@ namespace UnityEngine
 			catch (OperationCanceledException) when (cancel.IsCancellationRequested) { failure = "aborted"; }
 			catch (OperationCanceledException) { failure = "Request timeout"; }
 			catch (Exception e) { failure = e.InnerException?.Message ?? e.Message; }
-			finally { done = true; }
 		}
 
 		public bool isDone => done;

@@ -22,25 +22,29 @@ public class EventDelegate
 		mMethodName = methodName;
 	}
 
-	public bool Execute()
+	// A method that takes a GameObject is given the sender (the clicked button), so one method can serve
+	// several buttons and tell them apart by name.
+	bool Execute(GameObject sender)
 	{
 		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
 		for (System.Type t = mTarget.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public
-				| BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+			BindingFlags flags = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+			MethodInfo m = t.GetMethod(mMethodName, flags, null, System.Type.EmptyTypes, null);
 			if (m != null) { m.Invoke(m.IsStatic ? null : mTarget, null); return true; }
+			m = t.GetMethod(mMethodName, flags, null, new[] { typeof(GameObject) }, null);
+			if (m != null && sender != null) { m.Invoke(m.IsStatic ? null : mTarget, new object[] { sender }); return true; }
 		}
 		Debug.LogError("EventDelegate: no method " + mMethodName + " on " + mTarget.GetType().Name);
 		return false;
 	}
 
-	public static void Execute(List<EventDelegate> list)
+	public static void Execute(List<EventDelegate> list, GameObject sender = null)
 	{
 		if (list == null) return;
 		foreach (EventDelegate del in list.ToArray())
-			if (del != null) del.Execute();
+			if (del != null) del.Execute(sender);
 	}
 
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)

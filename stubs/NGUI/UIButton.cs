@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIButton (and UIButtonColor, its base): a clickable that can be disabled;
-// isEnabled turns its collider on or off, and a click runs its onClick list while enabled.
+// isEnabled turns its collider on or off, and a click runs its onClick list while enabled (with the button
+// as the sender).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +23,6 @@ public class UIButton : UIButtonColor
 
 	void OnClick()
 	{
-		if (isEnabled) EventDelegate.Execute(onClick);
+		if (isEnabled) EventDelegate.Execute(onClick, gameObject);
 	}
 }

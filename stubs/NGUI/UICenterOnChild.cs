@@ -36,7 +36,7 @@ public class UICenterOnChild : MonoBehaviour
 		}
 		Vector4 clip = panel.clipRange;
 		Transform closest = null, last = null;
-		Vector3 closestPos = Vector3.zero, lastPos = Vector3.zero;
+		Vector3 lastPos = Vector3.zero;
 		float best = float.MaxValue;
 		for (int i = 0; i < transform.childCount; i++)
 		{
@@ -44,16 +44,35 @@ public class UICenterOnChild : MonoBehaviour
 			if (!t.gameObject.activeInHierarchy) continue;
 			Vector3 p = NGUITools.PointIn(panel.transform, t, Vector3.zero);
 			float d = (p.x - clip.x) * (p.x - clip.x) + (p.y - clip.y) * (p.y - clip.y);
-			if (d < best) { best = d; closest = t; closestPos = p; }
+			if (d < best) { best = d; closest = t; }
 			last = t; lastPos = p;
 		}
 		if (closest == null) return;
-		mCenteredObject = closest.gameObject;
 		bool past = mScrollView != null && (mScrollView.movement == UIScrollView.Movement.Vertical
 			? lastPos.y > clip.y + 1f : lastPos.x < clip.x - 1f);
-		Vector3 pos = panel.transform.localPosition;
-		SpringPanel.Begin(panel.gameObject, new Vector3(pos.x - (closestPos.x - clip.x), pos.y - (closestPos.y - clip.y), pos.z),
-			8f).onFinished = onFinished;
+		CenterOn(closest);
 		if (closest == last && past && DragTheLastOneHandle != null) DragTheLastOneHandle(mCenteredObject);
+	}
+
+	/// <summary>Springs the panel so that the child sits in the centre (UICenterOnClick, a tapped row).</summary>
+	public void CenterOn(Transform child)
+	{
+		UIPanel panel = NGUITools.FindInParents<UIPanel>(transform);
+		if (panel == null) return;
+		mCenteredObject = child.gameObject;
+		Vector4 clip = panel.clipRange;
+		Vector3 p = NGUITools.PointIn(panel.transform, child, Vector3.zero);
+		Vector3 pos = panel.transform.localPosition;
+		SpringPanel.Begin(panel.gameObject, new Vector3(pos.x - (p.x - clip.x), pos.y - (p.y - clip.y), pos.z), 8f).onFinished = onFinished;
+	}
+}
+
+// Stand-in for NGUI's UICenterOnClick: a tap on a row of a wheel centres it (the UICenterOnChild above it).
+public class UICenterOnClick : MonoBehaviour
+{
+	void OnClick()
+	{
+		UICenterOnChild center = NGUITools.FindInParents<UICenterOnChild>(transform);
+		if (center != null) center.CenterOn(transform);
 	}
 }

@@ -160,14 +160,14 @@ namespace UnityEngine
 
 		// ---- NAME lookup: a name or a path a/b/c matched against the end of active objects' paths ----
 		// With orText, when no name matches, the objects that show exactly that text (rows copied from one prefab
-		// share their names; the user picks one by what it says).
+		// share their names; the user picks one by what it says), or a/b/TEXT: those below a and b.
 		static GameObject Find(string path, bool orText = false)
 		{
 			string text = path.Trim().Trim('"');
 			var parts = text.Split('/', StringSplitOptions.RemoveEmptyEntries);
 			var matches = Loop.ActiveObjects().Where(g => g.PathEndsWith(parts)).ToList();
-			if (matches.Count == 0 && orText)
-				matches = Loop.ActiveObjects().Where(g => g.comps.Any(c => c is IShown s && !(c is Behaviour b && !b.enabled) && s.Shown() == text)).ToList();
+			if (matches.Count == 0 && orText) matches = Showing(text, new string[0]);
+			if (matches.Count == 0 && orText && parts.Length > 1) matches = Showing(parts.Last(), parts.SkipLast(1).ToArray());
 			if (matches.Count == 0) { Print("error: no active object " + path); return null; }
 			var shown = new HashSet<GameObject>();
 			foreach (var g in Loop.objects.ToArray())
@@ -175,6 +175,17 @@ namespace UnityEngine
 			var ordered = matches.Where(shown.Contains).Concat(matches.Where(g => !shown.Contains(g))).ToList();
 			if (ordered.Count > 1) Debug.Log(ordered.Count + " objects match " + path + "; taking " + PathOf(ordered[0]));
 			return ordered[0];
+		}
+
+		static List<GameObject> Showing(string text, string[] above) => Loop.ActiveObjects()
+			.Where(g => g.comps.Any(c => c is IShown s && !(c is Behaviour b && !b.enabled) && s.Shown() == text) && Below(g, above)).ToList();
+
+		// Whether g has ancestors of these names, in this order (at any depth).
+		static bool Below(GameObject g, string[] above)
+		{
+			int i = above.Length - 1;
+			for (var t = g.tr.parentT; t != null && i >= 0; t = t.parentT) if (t.go.name == above[i]) i--;
+			return i < 0;
 		}
 
 		static string PathOf(GameObject g) => g.tr.parentT == null ? g.name : PathOf(g.tr.parentT.go) + "/" + g.name;
@@ -191,13 +202,18 @@ namespace UnityEngine
 		{
 			var g = Find(name, true);
 			if (g == null) return;
-			// A text takes the tap of the nearest object holding it that has a collider or takes clicks.
-			while (g.name != name.Trim().Trim('"').Split('/').Last() && g.tr.parentT != null && !g.comps.Any(c => c is Collider || c is MonoBehaviour m && Receives(m))) g = g.tr.parentT.go;
+			// A text takes the tap of the nearest object holding it that has a collider or takes clicks, or of a blank
+			// sibling with a collider there (a row's background under its labels).
+			while (g.name != name.Trim().Trim('"').Split('/').Last() && g.tr.parentT != null && !g.comps.Any(c => c is Collider || c is MonoBehaviour m && Receives(m)))
+				g = Behind(g) ?? g.tr.parentT.go;
 			foreach (var c in g.comps) if (c is Collider col && !col.enabled) { Print("error: " + name + " cannot be tapped now (its collider is off)"); return; }
 			Loop.Send(g, "OnPress", true);
 			if (!g.destroyed) Loop.Send(g, "OnPress", false);
 			if (!g.destroyed) Loop.Send(g, "OnClick", null);
 		}
+
+		static GameObject Behind(GameObject g) => g.tr.parentT.children.Select(t => t.go).FirstOrDefault(s => s != g && s.selfActive
+			&& s.comps.Any(c => c is Collider col && col.enabled) && s.GetComponentsInChildren<Component>().All(c => !(c is IShown)));
 
 		static void TypeInto(string args)
 		{

@@ -92,11 +92,11 @@ public class AccountTests
 		app.Do("tap SexRow");
 		app.Do("tap Male");
 		app.Do("tap BirthRow");
-		app.Do("call SelectBrithday.Confim");
+		app.Do("tap SelectBrithday/Confirm");
 		app.Do("tap AdvantageRow");
 		app.Do("tap AdvantageRow(Clone)");
 		app.Do("tap AdvantageTile(Clone)");
-		app.Do("call SelectAdvantage.Confirm");
+		app.Do("tap SelectAdvantage/Confirm");
 		app.Do("type NameInput 小明");
 		app.Do("type YearInput 2");
 		app.Do("tap 提交");
@@ -133,22 +133,23 @@ public class AccountTests
 		app.ToHome();
 		app.LogIn();
 		app.Do("tap 我的信息");
-		app.Do("call TopEdit.OpenApply");
+		app.Do("tap 编辑");
 		app.Do("tap SexRow");
 		app.Do("tap Female");
 		app.Do("tap BirthRow");
-		app.Do("call SelectBrithday.Confim");
+		// A tap on a row turns its wheel there (the day's 1 under its own wheel, not the month's).
+		app.Do("tap 2005", "tap MonthWheel/1", "tap DaySlider(Clone)/1", "wait 1", "tap SelectBrithday/Confirm");
 		app.Do("type NameRow 李大明");
 		app.Do("type AddrRow 北京市西城区");
 		app.Do("type YiageItem(Clone) 5");
 		app.Do("tap Save");
-		var today = DateTime.Today;
-		int age = today.Year - 2012 - (today < new DateTime(2012, 12, 31).AddYears(today.Year - 2012) ? 1 : 0);
 		string info = app.Do("show");
 		Assert.Contains("Name \"李大明\"", info);
 		Assert.Contains("Sex \"女\"", info);
-		Assert.Contains("Age \"" + age + "\"", info);
+		// Born on 1 January 2005: the age is the years since then.
+		Assert.Contains("Age \"" + (DateTime.Today.Year - 2005) + "\"", info);
 		var person = app.Server.Store.Find("persons", 1);
+		Assert.Equal(new DateTime(2005, 1, 1), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).ToLocalTime().Date);
 		Assert.Equal("李大明 1 北京市西城区 5", $"{person.Str("name")} {person.Str("sex")} {person.Str("place")} {person.Str("yiAge")}");
 	}
 
@@ -180,7 +181,7 @@ public class AccountTests
 		app.LogIn();
 		app.Do("tap 我的信息");
 		app.Do("tap HeadPhoto");
-		Assert.Contains("device: openPhoto headPhoto", app.Do("call SelectPhoto.OpenPhoto"));
+		Assert.Contains("device: openPhoto headPhoto", app.Do("tap 从相册选择"));
 		app.Do("send SelectPhoto message head.png");
 		string img = app.Server.Store.Find("persons", 1).Str("img");
 		Assert.Equal(png, app.Server.Store.Files[img]);

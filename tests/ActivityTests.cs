@@ -44,6 +44,18 @@ public class ActivityTests
 		Assert.DoesNotContain("小舞台", list);
 	}
 
+	// The 年龄 panel's wheel and filters: a tapped age (not the wheel's first, 18) and 免费 search again.
+	[Fact]
+	public void AgeAndFeeFiltersSearchAgain()
+	{
+		using var app = Open();
+		app.Do("tap Type", "tap 全部", "tap Age", "tap Years/12", "wait 1", "tap Fee/免费");
+		string list = app.Do("tap AgePanel/Confirm", "show");
+		Assert.Contains("少儿美术作品展评", list);
+		Assert.Contains("小小钢琴家选拔赛", list);
+		Assert.DoesNotContain("全国少儿才艺大赛", list);
+	}
+
 	// Job 18 and 19: the older hub's banners open the dream fund (one picture at a time, opening the older
 	// detail page) and the picture list of type 1 (opening ActivityDetail2).
 	[Fact]
@@ -87,7 +99,7 @@ public class ActivityTests
 		Assert.Contains("比赛时间 :", detail);
 		Assert.Contains("\"活动进行中\"", detail);
 		Assert.DoesNotContain("CollectionTopBar", detail);
-		app.Do("call ActivityDetail2.PubilcPageJump orgName");
+		app.Do("tap orgName");
 		string sponsor = app.Do("show");
 		Assert.Contains("北京市东城区王府井大街19号", sponsor);
 		Assert.Contains("少儿美术作品展评", sponsor);
@@ -111,7 +123,7 @@ public class ActivityTests
 	{
 		using var app = Open();
 		app.Do("tap 少儿美术作品展评");
-		app.Do("call ActivityDetail2.PubilcPageJump news");
+		app.Do("tap news");
 		string news = app.Do("show");
 		Assert.Contains("美术作品展评进入投票阶段", news);
 		app.Do("tap 投票规则说明");
@@ -125,7 +137,7 @@ public class ActivityTests
 	{
 		using var app = Open(logIn: true);
 		app.Do("tap 少儿美术作品展评");
-		app.Do("call ActivityDetail2.PubilcPageJump comment");
+		app.Do("tap comment");
 		app.Do("tap Send");
 		Assert.Contains("评论信息为空", app.Do("show"));
 		app.Do("type Input 这些作品真好看");
@@ -137,7 +149,7 @@ public class ActivityTests
 		Assert.Contains("\"您已评论\"", list);
 		Assert.DoesNotContain("Send [tap]", list);
 		app.Do("back");
-		app.Do("call ActivityDetail2.PubilcPageJump comment");
+		app.Do("tap comment");
 		Assert.Contains("\"您已评论\"", app.Do("show"));
 	}
 
@@ -147,7 +159,7 @@ public class ActivityTests
 	{
 		using var app = Open();
 		app.Do("tap 少儿美术作品展评");
-		app.Do("call ActivityDetail2.PubilcPageJump joinUser");
+		app.Do("tap joinUser");
 		Assert.Contains("张乐乐", app.Do("show"));
 		app.Do("type Input 陈");
 		app.Do("tap Search");
@@ -163,7 +175,7 @@ public class ActivityTests
 		Assert.Contains("海底世界", player);
 		app.Do("back");
 		app.Do("back");
-		app.Do("call ActivityDetail2.PubilcPageJump works");
+		app.Do("tap works");
 		string works = app.Do("show");
 		Assert.True(works.IndexOf("海底世界") < works.IndexOf("我的家乡"));
 		app.Do("tap Order");

@@ -123,7 +123,7 @@ public class InfoTests
 		app.Do("tap MenuActivity");
 		app.Do("tap 4");
 		app.Do("tap 少儿美术作品展评");
-		app.Do("call ActivityDetail2.PubilcPageJump joinUser");
+		app.Do("tap joinUser");
 		app.Do("tap 陈悦");
 		Assert.Contains("device: share WeChat garrivio 使用艺讯手机端，有惊喜！ " + app.Server.BaseUrl + "app/wechat.do?page=activity/userdetail&playerId=3&activityId=3", app.Do("tap 分享"));
 		Assert.Contains("\"分享成功\"", app.Do("show"));

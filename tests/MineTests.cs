@@ -21,6 +21,9 @@ public class MineTests
 		Assert.Contains("Fans \"3\"", mine);
 		Assert.Contains("Follow \"2\"", mine);
 		Assert.Contains("Rank \"" + Server.Areas.Practice.RankOf(app.Server.Store, 1) + "\"", mine);
+		// The album has nothing to show but its back button; the back key closes it.
+		Assert.DoesNotContain("Album [tap]", app.Do("tap 我的相册", "show"));
+		Assert.Contains("Album [tap]", app.Do("back", "show"));
 		Assert.Contains("MsgCenter(Clone)", app.Do("tap TopBtnMsg(Clone)", "show"));
 	}
 

@@ -18,7 +18,7 @@ public class OrgTests
 	}
 
 	// Opens the first organisation's first course; returns `show`.
-	static string FirstCourse(AppRun app) => app.Do("tap HotOrgItem(Clone)", "tap CoursesTab/Hit", "tap bg", "show");
+	static string FirstCourse(AppRun app) => app.Do("tap HotOrgItem(Clone)", "tap CoursesTab/Hit", "tap 少儿钢琴启蒙班", "show");
 
 	// Job 10: the organisation detail with its tabs, an album, the map and the phone (device stand-in).
 	[Fact]
@@ -28,7 +28,12 @@ public class OrgTests
 		string intro = app.Do("tap HotOrgItem(Clone)", "show");
 		Assert.Contains("星光钢琴艺术中心专注少儿艺术教育", intro);
 		Assert.Contains("Addr \"北京市海淀区中关村大街13号\"", intro);
-		Assert.Contains("钢琴考级提高班", app.Do("tap CoursesTab/Hit", "show"));
+		// Each course row opens its own course.
+		string course = app.Do("tap CoursesTab/Hit", "tap 钢琴考级提高班", "show");
+		Assert.Contains("TopTitle(Clone) \"课程详情\"", course);
+		Assert.Contains("Name \"钢琴考级提高班\"", course);
+		Assert.DoesNotContain("少儿钢琴启蒙班", course);
+		app.Do("back");
 		Assert.Contains("LabelPrice \"价格：399元\"", app.Do("tap DiscountsTab/Hit", "show"));
 		Assert.Contains("Sign \"1/2\"", app.Do("tap IntroTab/Hit", "tap Teachers", "show"));
 		app.Do("tap Close");

@@ -99,7 +99,7 @@ public class PayTests
 		Assert.Contains("YX20261107000004", app.Do("tap PayBtn", "show"));
 		var work = app.Server.Store.Rows("works").Single(w => w.Long("playerId") == 7);
 		Assert.Equal("recording", System.Text.Encoding.UTF8.GetString(app.Server.Store.Files[work.Str("content")]));
-		Assert.Contains(work.Str("title"), app.Do("back", "back", "call ActivityDetail2.PubilcPageJump joinUser", "tap 李小明", "tap Audio", "show"));
+		Assert.Contains(work.Str("title"), app.Do("back", "back", "tap joinUser", "tap 李小明", "tap Audio", "show"));
 	}
 
 	// A text work is typed (title and content required); the server counts it, and with the limit reached the

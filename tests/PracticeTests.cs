@@ -122,7 +122,7 @@ public class PracticeTests
 		app.Do("wait 300");
 		Assert.Contains("Time \"5 分钟\"", app.Do("show"));
 		app.Do("call TCalendar.CreateCalendar 2026-02-01");
-		app.Do("call TDayItem.Selected");
+		app.Do("tap DayItem(Clone)");
 		string s = app.Do("show");
 		Assert.Contains("FormatDate \"2026年02月01日 星期日 农历腊月十四\"", s);
 		Assert.Contains("Gregorian \"17\"\n                      Lunar \"初一\"", s.Replace("\r", ""));

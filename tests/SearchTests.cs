@@ -82,7 +82,7 @@ public class SearchTests
 		string courses = app.Do("tap Icon", "tap 北京", "tap ChooseCourse", "show");
 		Assert.Contains("芭蕾基础班", courses);
 		Assert.DoesNotContain("钢琴体验特惠课", courses);
-		string band = app.Do("tap Filter", "tap P1", "call SearchTopBar2.ShortCofirm", "show");
+		string band = app.Do("tap Filter", "tap P1", "tap FilterPanel/Confirm", "show");
 		Assert.Contains("少儿钢琴启蒙班", band);
 		Assert.DoesNotContain("芭蕾基础班", band);
 		string discounted = app.Do("tap Kind", "tap Kind2", "show");

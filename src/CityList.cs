@@ -14,6 +14,11 @@ public class CityList : YXPage {
 	void Start(){
 		// 查看是从哪个页面跳转过来的
 		searchCityScript = GetComponentInParent<SearchCityScript>();
+		if (searchCityScript == null) {
+			// On the type-ahead page the city page is no parent: it waits below it in the frame (the newest one).
+			SearchCityScript[] below = YXFrame.Instanse().GetComponentsInChildren<SearchCityScript>(true);
+			searchCityScript = below[below.Length - 1];
+		}
 		toPage = searchCityScript.toPage;
 	}
 	//设置所在城市，切换页面跳赚到主页或者直接返回到搜索页面
@@ -36,6 +41,9 @@ public class CityList : YXPage {
 			if (searchCityScript.isMenu) {
 				PageJump.ToPage("Home/Home");
 			}else{//否则返回上一页（还是搜索框的页面）
+				if (GetComponentInParent<SearchCityScript>() == null) {
+					YXFrame.Instanse().Back();// the type-ahead page first
+				}
 				YXFrame.Instanse().Back();
 			}
 		

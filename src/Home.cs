@@ -233,6 +233,18 @@ public class Home : YXPage
 		Http.Post<SearchHotOrgModel>(string.Empty, "organization/hotOrganization.do", postData, HotOrgSuccCallback, FailCallback, ErrCallback);
 	}
 	
+	/// <summary>
+	/// A city chosen on the city page: the organisations of that city from page 1, with 浏览更多 again.
+	/// </summary>
+	public override void UpdateInterface(List<string> list)
+	{
+		if (list.Contains("organization/hotOrganization.do")) {
+			currmentSearchHotOrgPage = 0;
+			liulanGenduoObj.SetActive(true);
+			RequestHotOrgInterface();
+		}
+	}
+	
 	private void HotOrgSuccCallback(SearchHotOrgModel result)
 	{
 		YXFrame.Instanse().HideLoading();

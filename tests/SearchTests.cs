@@ -26,13 +26,29 @@ public class SearchTests
 		app.ToHome();
 		string history = app.Do("tap Icon", "wait 2", "tap TopInputSearchCity(Clone)", "type TopInputSearchCity(Clone)/Input 广州", "wait 1", "show");
 		Assert.Contains("CityListItem(Clone) [tap] \"广州\"", history);
-		Assert.Contains("CityName \"广州\"", app.Do("tap CityGrid(Clone)/CityListItem(Clone)", "back", "show"));
+		// Picked there, as on the A-Z list, the city page opened from the home page's city button leads home.
+		string home = app.Do("tap CityGrid(Clone)/CityListItem(Clone)", "show");
+		Assert.Contains("CityName \"广州\"", home);
+		Assert.Contains("羊城钢琴艺术中心", home);
 		app.Restart();
 		history = app.Do("tap Icon", "wait 2", "tap TopInputSearchCity(Clone)", "wait 1", "show");
 		Assert.Contains("CityListItem(Clone) [tap] \"广州\"", history);
 		history = app.Do("tap ClearHistory(Clone)", "wait 2", "tap TopInputSearchCity(Clone)", "wait 1", "show");
 		Assert.Contains("暂无记录", history);
 		Assert.DoesNotContain("\"广州\"", history);
+	}
+
+	// A city picked on the city page that 试听 opened without a city: back on the home page the list is that
+	// city's from page 1, with 浏览更多 again.
+	[Fact]
+	public void CityPickedAfterThePromptRefreshesTheHomeList()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		string home = app.Do("tap MoreOrgs", "tap TrialClass", "wait 1", "tap G", "tap 广州", "show");
+		Assert.Contains("羊城钢琴艺术中心", home);
+		Assert.DoesNotContain("星光钢琴艺术中心", home);
+		Assert.Contains("MoreOrgs [tap]", home);
 	}
 
 	// Job 8 and 9: without a city the search entries send the user to the city page; the phone's own city
@@ -70,7 +86,8 @@ public class SearchTests
 		string one = app.Do("type TopInputSearch(Clone)/Input 学校48", "call TopInputSearch.Srarch", "show");
 		Assert.Contains("杭州钢琴艺术学校48", one);
 		Assert.DoesNotContain("杭州钢琴艺术学校04", one);
-		Assert.Contains("OrgDetail2.0(Clone)", app.Do("tap 杭州钢琴艺术学校48", "show"));
+		// The detail page fills in (its picture comes after the contact it reads).
+		Assert.Matches("Photo \".*upload-org-548.jpg\"", app.Do("tap 杭州钢琴艺术学校48", "show"));
 	}
 
 	// Job 9: courses (type 0) with a price band, then discounted courses (type 1), one opening its page.

@@ -12,5 +12,6 @@ public class ShareBtn : MonoBehaviour {
 
     void ShowShareMenu(GameObject go)
     {
+        share.QuXueShowShareMenu();
     }
 }

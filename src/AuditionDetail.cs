@@ -22,6 +22,7 @@ public class AuditionDetail : YXPage
     UITexture[] teacherImgs;
     string[] teacherImgsPath;
     ActivityList ac;
+    bool joined;//是否报名了该试听课(可以打分)
 
     GameObject topBtnCollection;
 
@@ -80,6 +81,7 @@ public class AuditionDetail : YXPage
             topBtnCollection.GetComponentInChildren<UISprite>().spriteName = "图标-试听-收藏";
         }
         ac = result.ac;
+        joined = result.regState == 1;
         ObletroTool.InitMapScript(addressObj, jwd, ac.organizationName);
         orgName.text = result.orgName;
         address.text = ac.addr;
@@ -104,6 +106,12 @@ public class AuditionDetail : YXPage
         // starts the image loads.
         Invoke("ReSign", 0.15f);
     }
+    //给试听课打分
+    public void GoEva(GameObject go)
+    {
+        OrgEva.Open(MarkType.AuditionCource, ac.id, joined, ac.title, null);
+    }
+
     /// <summary>
     /// 授课老师
     /// </summary>

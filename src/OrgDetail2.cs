@@ -85,6 +85,7 @@ public class OrgDetail2 : YXPage
     public Texture textureDef;
     TopShare topShare;
     string commentStatu;
+    bool joined;//是否加入了机构(可以打分).
 
     public override void OnOpen(Dictionary<string, object> data = null)
     {
@@ -133,6 +134,7 @@ public class OrgDetail2 : YXPage
 
         // Passed on to the comment page by GoComment and reset to "0" in UpdateInterface.
         this.commentStatu = list.status;   //获取更新评论的状态.
+        joined = list.regState == 1;
 
         Tab.GetComponent<TabPrefbs>().InitStart();//初始化四个分选项.
         this.AddBtnClick();
@@ -419,6 +421,16 @@ public class OrgDetail2 : YXPage
             data.Add("status", commentStatu);    //参数 机构ID.
             PageJump.ToPage("Mine1.0/OrgComment", data, false, true);
         }
+    }
+
+    //给机构打分: 成功后星星显示新的平均分.
+    public void GoEva(GameObject go)
+    {
+        OrgEva.Open(MarkType.Org, orgID, joined, orgName.text, delegate(int result)
+        {
+            Http.Post<OrganizationModel>(string.Empty, "organization/listInfo.do", new Dictionary<string, object> { { "orgId", orgID } },
+                delegate(OrganizationModel list) { Stars.GetComponent<SetStarts>().SetStartLength(list.org.gradeAve); });
+        });
     }
 
     //申请入园.

@@ -29,6 +29,21 @@ public class OrgEva : MonoBehaviour {
 	public delegate void StateCallback(int result);
 
 	/// <summary>
+	/// Opens the popup over the frame for a target of the organisation pages; its close button
+	/// removes it again.
+	/// </summary>
+	public static void Open(MarkType type, long markId, bool joinState, string titleName, StateCallback callback)
+	{
+		OrgEva eva = NGUITools.AddChild(YXFrame.Instanse().gameObject, ResourcesManager.LoadResource<GameObject>("Org/OrgEva")).GetComponent<OrgEva>();
+		eva.type = type;
+		eva.markId = markId;
+		eva.joinState = joinState;
+		eva.titleName = titleName;
+		eva.callback = callback;
+		eva.CloseEva = delegate(GameObject go) { Destroy(eva.gameObject); };
+	}
+
+	/// <summary>
 	/// Stars start at 3 in every category until one is clicked.
 	/// </summary>
 	void Start ()

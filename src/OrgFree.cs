@@ -24,6 +24,7 @@ public class OrgFree : YXPage {
 	public UILabel Click;						// 点击率
 	public UIGrid ImgsGrid;						// 图片墙网格
 	private TopShare topShare;					// 分享
+	private bool joined;						// 是否报名了(可以打分)
 
 
 	public override void OnOpen (Dictionary<string, object>data = null)
@@ -80,6 +81,14 @@ public class OrgFree : YXPage {
 	
 	
 	/// <summary>
+	/// 给特惠活动打分
+	/// </summary>
+	public void GoEva(GameObject go)
+	{
+		OrgEva.Open(MarkType.OrgActivity, id, joined, Name.text, null);
+	}
+
+	/// <summary>
 	/// 请求特惠课程成功后的回调，显示内容
 	/// </summary>
 	/// <param name="result"></param>
@@ -93,6 +102,7 @@ public class OrgFree : YXPage {
 		
 		// A non-null activityId means a linked activity exists; its details page then replaces the
 		// sign-up flow.
+		joined = result.regState == 1;
 		if (activityList.activityId != null)							//判断是否已经报名该课程
 		{
 			activityId = (long) activityList.activityId;

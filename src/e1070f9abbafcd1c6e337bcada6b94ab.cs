@@ -13,6 +13,7 @@ public class OrganizationModel:ResultModel{
 	public List<CourseBrief> courseBriefList;
 	public List<ActivityList> ActivityList;
 	public Nullable<int> colState;
+	public Nullable<int> regState;
 	public string status;
 	/// <summary>
 	/// Discounted classes reuse the KechenModel.Kechen shape rather than CourseBrief.
@@ -44,6 +45,7 @@ public class AuditionCourceDetailModel:ResultModel{
 	public ActivityList ac;
 	public string orgName;
 	public Nullable<int> colState;
+	public Nullable<int> regState;
 	public List<Teacher> list_tea;
 }
 /// <summary>

@@ -125,6 +125,19 @@ public class OrgTests
 		Assert.Contains("Text \"您已评论\"", app.Do("back", "tap Comment", "show"));
 	}
 
+	// Job 16: 评分 opens the rating popup: refused for an organisation the user has not joined, sent for one she has
+	// (organizationGrade/perGraOrg.do), whose stars then show the new average.
+	[Fact]
+	public void RatingAnOrganisationTheUserJoined()
+	{
+		using var app = Home("13900139000", "654321");
+		Assert.Contains("只有加入该机构的用户才能对机构打分", app.Do("tap 星光钢琴艺术中心", "tap Eva", "tap 提交", "show"));
+		Assert.Contains("start_y \"图标-星级2 40%\"", app.Do("back", "tap 小天鹅芭蕾舞蹈学校", "show"));
+		string org = app.Do("tap Eva", "tap environment4", "tap teacher4", "tap course4", "tap 提交", "show");
+		Assert.Contains("评分成功", org);
+		Assert.Contains("start_y \"图标-星级2 45%\"", org);
+	}
+
 	// Job 15: the tabs list reviews by grade; a tapped review shows whole, with its 24-hour time.
 	[Fact]
 	public void ReviewTabsAndDialog()
@@ -135,9 +148,8 @@ public class OrgTests
 		Assert.Contains("试听之后感觉一般", app.Do("tap BadTab/Hit", "show"));
 		string dialog = app.Do("tap GoodTab/Hit", "tap CommentItem(Clone)/Text", "show");
 		Assert.Contains("Name \"王小红:\"", dialog);
-		// 14:13:20 UTC on a 24-hour clock (the player runs in this process's time zone).
-		string time = System.DateTimeOffset.FromUnixTimeMilliseconds(1790000000000).ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss");
-		Assert.Contains("Time \"" + time + "\"", dialog);
+		// 1790000000000 ms on a 24-hour clock in China time, which the phone keeps.
+		Assert.Contains("Time \"2026-09-21 22:13:20\"", dialog);
 	}
 
 	// Job 10 (older page, opened with its data): its course opens the course detail, its audition the audition

@@ -53,10 +53,11 @@ public class UISprite : UIBasicSprite, IShown
 
 	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
 
-	// The picture's name is what a sprite shows (icons tell states: collected, selected, arrows).
+	// The picture's name is what a sprite shows (icons tell states: collected, selected, arrows), and how much
+	// of it is filled when not all (a half star).
 	public string Shown()
 	{
-		return mSpriteName;
+		return fillAmount < 1f ? mSpriteName + " " + System.Math.Round(fillAmount * 100) + "%" : mSpriteName;
 	}
 }
 

@@ -1,6 +1,7 @@
 // Stand-in for the app's backend: organisations' details, courses ("courses", type 0 course, 1 discounted),
 // auditions ("auditions" with "teachers"), trial classes ("orgActivities"), album photos ("orgPhotos", group_id
-// 1 school, 2 teachers, 3 activities), sign-ups ("registrations", type 0 org, 1 trial, 2 course), consultations,
+// 1 school, 2 teachers, 3 activities), sign-ups ("registrations", type 0 org, 1 trial, 2 course, 3 audition class,
+// booked by phone and seeded), consultations,
 // reviews ("comments" with t 0), ratings, suggestions and feedback, and collecting ("collects", type 0 org,
 // 1 trial, 2 activity, 3 audition, 4 course).
 using System;
@@ -27,7 +28,7 @@ namespace Server.Areas
 					result = 1, org,
 					// "0" when the user has already reviewed it (the review page then refuses another).
 					status = Reviewed(req, id) ? "0" : "1",
-					colState = Collected(req, 0, id) ? 1 : 0,
+					colState = Collected(req, 0, id) ? 1 : 0, regState = SignedUp(req, 0, id) ? 1 : 0,
 					courseBriefList = courses.Where(c => c.Long("type") == 0).ToList(),
 					disCourseBriefList = courses.Where(c => c.Long("type") == 1).Select(Kechen).ToList(),
 					schoolPhotoList = Photos(req, id, 1), TeacherPhotoList = Photos(req, id, 2), ActivityPhotoList = Photos(req, id, 3),
@@ -92,7 +93,8 @@ namespace Server.Areas
 					return Reply.Fail("试听课不存在");
 				ac["click"] = (ac.Long("click") ?? 0) + 1;
 				var teachers = (ac.Str("teacherIds") ?? "").Split(',').Select(t => req.Store.Find("teachers", Row.ToLong(t))).Where(t => t != null).ToList();
-				return new { result = 1, ac, orgName = ac.Str("organizationName"), colState = Collected(req, 3, ac.Long("id")) ? 1 : 0, list_tea = teachers };
+				return new { result = 1, ac, orgName = ac.Str("organizationName"), colState = Collected(req, 3, ac.Long("id")) ? 1 : 0,
+					regState = SignedUp(req, 3, ac.Long("id")) ? 1 : 0, list_tea = teachers };
 			});
 			// type 0 joins an organisation, 1 signs up for a trial class (relationId = its id).
 			api.PostUser("registration/reg.do", (req, user) =>
@@ -169,7 +171,7 @@ namespace Server.Areas
 
 		public static bool Collected(Req req, long type, long? id) => Collects(req).Any(c => c.Long("type") == type && c.Long("relationId") == id);
 
-		// Whether the user has signed up (registrations type 0 org, 1 trial, 2 course) for the relation.
+		// Whether the user has signed up (registrations type 0 org, 1 trial, 2 course, 3 audition) for the relation.
 		public static bool SignedUp(Req req, long type, long? id) =>
 			req.User != null && req.Store.Rows("registrations").Exists(r => r.Long("personId") == req.User.Long("id") && r.Long("type") == type && r.Long("relationId") == id);
 

@@ -1,6 +1,7 @@
-// The player: does the host's part only. It starts the stub server unless --server URL is given, points
-// DownloadText at the server, gives the engine its data folder, registers the two scenes of the prefab list
-// and runs the frame loop with typed commands (show, tap, type, call, send, back, wait, quit).
+// The player: does the host's part only. It keeps China time as the phone does, starts the stub server unless
+// --server URL is given, points DownloadText at the server, gives the engine its data folder, registers the two
+// scenes of the prefab list and runs the frame loop with typed commands (show, tap, type, call, send, back, wait,
+// quit).
 // Options: --server URL | --port N (the started server's port, default a free one) | --version V (the
 // version the started server announces, default the app's) | --data DIR (persistent data folder).
 using System;
@@ -11,6 +12,9 @@ static class Program
 {
 	static void Main(string[] args)
 	{
+		// The phone keeps China time: the app counts days and dates (practice records, activity dates) as there.
+		Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+		TimeZoneInfo.ClearCachedData();
 		string server = null, version = Settings.vision;
 		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) is string home && home != "" ? home : ".", ".artsapp");
 		int port = 0;

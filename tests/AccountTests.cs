@@ -103,7 +103,8 @@ public class AccountTests
 		Assert.Contains("Home(Clone)", app.Do("show"));
 		var person = app.Server.Store.Rows("persons").Find(p => p.Str("accountNo") == "13600136000");
 		Assert.Equal("小明 0 钢琴 2", $"{person.Str("name")} {person.Str("sex")} {person.Str("speciality")} {person.Str("yiAge")}");
-		Assert.Equal(new DateTime(2012, 12, 31), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).ToLocalTime().Date);
+		// The default date, a day of China time (the phone's).
+		Assert.Equal(new DateTime(2012, 12, 31), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).AddHours(8).Date);
 	}
 
 	// Job 6: 退出登录 on My_MainPage and on MineInfo end the session; 我的 asks for a login again.
@@ -146,10 +147,10 @@ public class AccountTests
 		string info = app.Do("show");
 		Assert.Contains("Name \"李大明\"", info);
 		Assert.Contains("Sex \"女\"", info);
-		// Born on 1 January 2005: the age is the years since then.
-		Assert.Contains("Age \"" + (DateTime.Today.Year - 2005) + "\"", info);
+		// Born on 1 January 2005: the age is the years since then (China's year, as the phone counts).
+		Assert.Contains("Age \"" + (DateTime.UtcNow.AddHours(8).Year - 2005) + "\"", info);
 		var person = app.Server.Store.Find("persons", 1);
-		Assert.Equal(new DateTime(2005, 1, 1), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).ToLocalTime().Date);
+		Assert.Equal(new DateTime(2005, 1, 1), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).AddHours(8).Date);
 		Assert.Equal("李大明 1 北京市西城区 5", $"{person.Str("name")} {person.Str("sex")} {person.Str("place")} {person.Str("yiAge")}");
 	}
 

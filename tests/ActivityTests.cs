@@ -165,13 +165,14 @@ public class ActivityTests
 		app.Do("tap Search");
 		string players = app.Do("show");
 		Assert.DoesNotContain("张乐乐", players);
+		// Born ten years ago tomorrow (China's day, as the phone counts): still 9.
+		var born = System.DateTime.UtcNow.AddHours(8).Date.AddYears(-10).AddDays(1);
+		app.Server.Store.Find("players", 3)["birth"] = (long)(born - System.DateTime.UnixEpoch).TotalMilliseconds - 8 * 3600000;
 		app.Do("tap 陈悦");
 		string player = app.Do("show");
 		Assert.Contains("\"得票数：1\"", player);
 		Assert.Contains("\"性别：女\"", player);
-		var born = System.DateTimeOffset.FromUnixTimeMilliseconds(1214841600000).LocalDateTime.Date;
-		var today = System.DateTime.Today;
-		Assert.Contains("\"年龄：" + (today.Year - born.Year - (today < born.AddYears(today.Year - born.Year) ? 1 : 0)) + "岁\"", player);
+		Assert.Contains("\"年龄：9岁\"", player);
 		Assert.Contains("海底世界", player);
 		app.Do("back");
 		app.Do("back");

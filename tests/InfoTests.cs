@@ -108,6 +108,17 @@ public class InfoTests
 		Assert.True(app.Server.Store.Files.ContainsKey("upload/share/1.jpg"));
 	}
 
+	// The compare page's share shares as 趣学's does: the screenshot with the QR mark.
+	[Fact]
+	public void ComparePageShares()
+	{
+		using var app = new AppRun();
+		app.ToHome();
+		app.LogIn();
+		app.Do("tap MenuHelper", "tap Compare");
+		Assert.Contains("device: share WeChat garrivio 使用艺讯手机端，有惊喜！ " + app.Server.BaseUrl + "upload/share/1.jpg", app.Do("tap ShareBtn(Clone)"));
+	}
+
 	// Job 39, the other share paths: 趣学's share (PhotoAndProcess) shares the screenshot with the QR mark and saves it
 	// again without (saveShaPho.do); a contestant's share sends the link of the player's page.
 	[Fact]

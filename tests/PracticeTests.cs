@@ -13,8 +13,8 @@ public class PracticeTests
 		return app.Do("tap MenuHelper");
 	}
 
-	// Today 07:00 in China (the app's +8 h), as Java ms: before 08:00, so the day's window must be China's day.
-	static long Today7() => (long)(DateTime.Today - new DateTime(1970, 1, 1)).TotalMilliseconds - 3600000;
+	// Today 07:00 in China (the phone's time), as Java ms: before 08:00, so the day's window must be China's day.
+	static long Today7() => (long)(DateTime.UtcNow.AddHours(8).Date - new DateTime(1970, 1, 1)).TotalMilliseconds - 3600000;
 
 	// Job 36: 趣学 shows this week's hours, the level, the week's top four; a top user opens their space.
 	[Fact]

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Picture carousel added by YXPage.AddBanner. SetNum makes one picture and one focus dot per slide,
-/// the slides turn every turnTime seconds, and tapping a picture reports its index.
+/// and tapping a picture reports its index.
 /// </summary>
 public class BannerSelectState : MonoBehaviour
 {
@@ -13,12 +13,10 @@ public class BannerSelectState : MonoBehaviour
     public GameObject bannerContainer;//图片的父物体，bannerScrollViewer的第一个子物体
     public GameObject bannerItemPrefab;//一张图片(UITexture和BoxCollider)
     public BannerFocusScript bannerFocus;//焦点
-    public float turnTime = 4f;
 
     private ClickDelegate clickDelegate;
     private List<UITexture> textures = new List<UITexture>();
     private int height;
-    private int current;
 
     public void Init(int height, ClickDelegate click)
     {
@@ -41,12 +39,6 @@ public class BannerSelectState : MonoBehaviour
             textures.Add(texture);
         }
         bannerFocus.SeFocus(count);
-        current = 0;
-        CancelInvoke("Turn");
-        if (count > 1)
-        {
-            InvokeRepeating("Turn", turnTime, turnTime);
-        }
     }
 
     public void DownLoadTexture(int index, string url)
@@ -60,13 +52,5 @@ public class BannerSelectState : MonoBehaviour
         {
             clickDelegate(textures.IndexOf(go.GetComponent<UITexture>()));
         }
-    }
-
-    //轮播下一张
-    private void Turn()
-    {
-        current = (current + 1) % textures.Count;
-        SpringPanel.Begin(bannerScrollViewer, new Vector3(-current * FrameConst.standardWidth, 0, 0), 8f);
-        bannerFocus.ChangeStatus(current);
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Text;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -126,7 +125,7 @@ public class Http
         else
         {
             AddSession(headers);
-            www = new WWW("http://" + host + action + Query(param), null, headers);
+            www = new WWW("http://" + host + action, null, headers);
         }
         loadings.Add(www);
         while (!www.isDone && timeOut > 0)
@@ -205,24 +204,6 @@ public class Http
         {
             headers["Cookie"] = session;
         }
-    }
-
-    private static string Query(Dictionary<string, object> param)
-    {
-        if (param == null || param.Count == 0)
-        {
-            return string.Empty;
-        }
-        StringBuilder query = new StringBuilder();
-        foreach (KeyValuePair<string, object> p in param)
-        {
-            if (p.Value != null)
-            {
-                query.Append(query.Length == 0 ? "?" : "&");
-                query.Append(WWW.EscapeURL(p.Key)).Append("=").Append(WWW.EscapeURL(Convert.ToString(p.Value, CultureInfo.InvariantCulture)));
-            }
-        }
-        return query.ToString();
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Sound effects for taps, pop-ups and list drags. It sits on the scene object "AudioSource" next to
-/// DownloadText; clips holds one clip per MusicType, in the enum's order.
+/// DownloadText.
 /// </summary>
 public class SelbeVexAudio : MonoBehaviour
 {
@@ -13,7 +13,6 @@ public class SelbeVexAudio : MonoBehaviour
 
     private static SelbeVexAudio instanse;
     public AudioSource audio;
-    public AudioClip[] clips;
 
     public static SelbeVexAudio Instanse()
     {
@@ -27,10 +26,5 @@ public class SelbeVexAudio : MonoBehaviour
 
     public void Play(MusicType type)
     {
-        int index = (int)type;
-        if (audio != null && clips != null && index < clips.Length && clips[index] != null)
-        {
-            audio.PlayOneShot(clips[index]);
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Stands in for Unity's component classes: Component, Behaviour, MonoBehaviour (Invoke, coroutines),
-// Collider, BoxCollider, Camera, AudioSource, AudioClip, plus yield instructions, attributes and engine exceptions.
+// Collider, BoxCollider, Camera, AudioSource, plus yield instructions, attributes and engine exceptions.
 using System;
 using System.Collections;
 
@@ -76,12 +76,7 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 	}
 
-	// The device has no speaker here: a clip played is not heard.
-	public class AudioSource : Behaviour
-	{
-		public void PlayOneShot(AudioClip clip) { }
-	}
-	public class AudioClip : Object { }
+	public class AudioSource : Behaviour { }
 
 	public class YieldInstruction { }
 

@@ -216,13 +216,13 @@ public class Activity_ZuopinPage : YXPage
         {
             UIListItemDataStruct item = new UIListItemDataStruct();
 
-            // Picture rows use content as their image and text rows use img (their thumbnail); video
-            // and audio rows show no image.
+            // Picture rows use content as their image and video rows use img; other types get no
+            // image.
             if(result.rows[i].type == (int)ActivityProductionType.Picture)
             {
                 item.img = result.rows[i].content;
             }
-            else if(result.rows[i].type == (int)ActivityProductionType.Text)
+            else if(result.rows[i].type == (int)ActivityProductionType.Video)
             {
                 item.img = result.rows[i].img;
             }

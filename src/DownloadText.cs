@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine;
 using System;
 using System.IO;
 using System.Collections;

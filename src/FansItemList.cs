@@ -38,11 +38,12 @@ public class FansItemList : UIList {
 	protected override void InitItemData(GameObject itemFrefab,object data)
 	{
 		info = (Fan)data;
+		// This checks the base pageScript, but the item is given mineFansScript.
 		if (pageScript == null) {
 			P.LogGreen("pageScroipt is null");
 			return;
 		}
-		itemFrefab.GetComponent<FanItem> ().SetInfo (info, pageScript as MineFans);
+		itemFrefab.GetComponent<FanItem> ().SetInfo (info, mineFansScript);
 	}
 	
 	protected override UITexture ItemPrefabGetTexture(GameObject itemPrefab)

@@ -274,9 +274,8 @@ public class ActivitySignUp : YXPage
             }
         }
 
-        // Accepts 11 digits starting with 1 and then 3, 4, 5, 7 or 8. The comma inside the class
-        // also matches a literal ",", which is why the length check below is kept.
-        Regex mobileRegex = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        // Accepts 11 digits starting with 1 and then 3, 4, 5, 7 or 8.
+        Regex mobileRegex = new Regex(@"^1[34578]\d{9}$");
 
         foreach (GameObject g in requisiteField)
         {

@@ -187,7 +187,7 @@ public class ApplyActivity : YXPage
     private void ShowTishi(GameObject go)
     {
         SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
-        Regex rx = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        Regex rx = new Regex(@"^1[34578]\d{9}$");
         // Every field must be non-null and non-empty before the phone check runs.
         if (this.Name.text == null || this.Sex.text == null || this.Brithdy.text == null || this.Phone.text == null || this.Advantage.text == null || this.Year.text == null || this.Name.text == string.Empty || this.Sex.text == string.Empty || this.Brithdy.text == string.Empty || this.Phone.text == string.Empty || this.Advantage.text == string.Empty || this.Year.text == string.Empty)
         {

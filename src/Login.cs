@@ -267,7 +267,7 @@ public class Login : YXPage
         {
             un = GetLabelText("UserNameFindPage");
         }
-        Regex r = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        Regex r = new Regex(@"^1[34578]\d{9}$");
         if (!r.IsMatch(un) || un == null || un.Length != 11)
         {
             ShowServerResponseState("用户名格式不正确");
@@ -427,7 +427,7 @@ public class Login : YXPage
         SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
         string un = GetLabelText("LabelUserNameRegisterPage");
-        Regex r = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        Regex r = new Regex(@"^1[34578]\d{9}$");
         if (!r.IsMatch(un) || un.Length != 11)
         {
             ShowServerResponseState("账号不是手机号码");
@@ -607,7 +607,7 @@ public class Login : YXPage
 
         //用户名的正则验证
         string un = GetLabelText("LabelUserNameLoginPage");
-        Regex r = new Regex(@"^1[3,4,5,7,8]\d{9}$");
+        Regex r = new Regex(@"^1[34578]\d{9}$");
         if (!r.IsMatch(un) || un.Length != 11)
         {
 

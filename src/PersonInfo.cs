@@ -136,10 +136,8 @@ public class PersonInfo : YXPage
 	/// </summary>
 	private void Apply (GameObject go)
 	{
-		// Accepts 11 digits starting with 1 and a second digit of 3, 4, 5, 7 or 8; the comma
-		// inside the class also matches a literal comma, so the length check below does no extra
-		// work.
-		System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex (@"^1[3,4,5,7,8]\d{9}$");
+		// Accepts 11 digits starting with 1 and a second digit of 3, 4, 5, 7 or 8.
+		System.Text.RegularExpressions.Regex rx = new System.Text.RegularExpressions.Regex (@"^1[34578]\d{9}$");
 
 		if (Name.text == null || Sex.text == null || Brithdy.text == null || Phone.text == null || Advantage.text == null || Year.text == null || Name.text == string.Empty || Sex.text == string.Empty || Brithdy.text == string.Empty || Phone.text == string.Empty || Advantage.text == string.Empty || Year.text == string.Empty)
 		{

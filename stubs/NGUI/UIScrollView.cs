@@ -148,14 +148,4 @@ public class UIDragScrollView : MonoBehaviour
 	{
 		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Press(pressed);
 	}
-
-	void OnDrag(Vector2 delta)
-	{
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Drag();
-	}
-
-	void OnScroll(float delta)
-	{
-		if (scrollView != null && NGUITools.GetActive(this)) scrollView.Scroll(delta);
-	}
 }

@@ -3,16 +3,15 @@
 // action (the platform picked from the menu, title, text, link) and answered Success, as when the user
 // completes it.
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace cn.sharesdk.unity3d
 {
 	public enum PlatformType { SinaWeibo, TencentWeibo, QZone, WeChat, WeChatMoments, QQ }
 
-	public enum ContentType { Text, Image, News }
+	public enum ContentType { Image = 1, News = 2 }
 
-	public enum MenuArrowDirection { Up, Down, Left, Right }
+	public enum MenuArrowDirection { Up }
 
 	public enum ResponseState { Success, Fail, Cancel }
 
@@ -22,15 +21,11 @@ namespace cn.sharesdk.unity3d
 
 	public class ShareSDK : MonoBehaviour
 	{
-		static readonly Dictionary<PlatformType, Hashtable> configs = new Dictionary<PlatformType, Hashtable>();
-		static string appKey;
-		static string callbackObjectName;
+		public static void open(string appKey) { }
 
-		public static void open(string appKey) { ShareSDK.appKey = appKey; }
+		public static void setCallbackObjectName(string objectName) { }
 
-		public static void setCallbackObjectName(string objectName) { callbackObjectName = objectName; }
-
-		public static void setPlatformConfig(PlatformType type, Hashtable configInfo) { configs[type] = configInfo; }
+		public static void setPlatformConfig(PlatformType type, Hashtable configInfo) { }
 
 		public static void showShareMenu(PlatformType[] types, Hashtable content, int x, int y, MenuArrowDirection direction, ShareResultEvent resultHandler)
 		{

@@ -21,10 +21,9 @@ public class UniWebView : MonoBehaviour, IShown
 	string mUrl;
 	string mTitle;
 	bool mShown;
-	bool mSpinner = true;
 	WWW mLoading;
 
-	public void SetShowSpinnerWhenLoading(bool show) { mSpinner = show; }
+	public void SetShowSpinnerWhenLoading(bool show) { }
 
 	public void Load(string aUrl)
 	{

@@ -9,7 +9,7 @@ namespace Server
 		static void Main(string[] args)
 		{
 			int port = 8080;
-			string version = "1.0";
+			string version = "1.0124.0110"; // the app's (Settings.vision)
 			for (int i = 0; i + 1 < args.Length; i++)
 				if (args[i] == "--port") port = int.Parse(args[++i]);
 				else if (args[i] == "--version") version = args[++i];

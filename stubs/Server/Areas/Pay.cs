@@ -156,7 +156,7 @@ namespace Server.Areas
 				["personId"] = user.Long("id"), ["goodsType"] = goodsType, ["activityId"] = id, ["relationId"] = id, ["name"] = name, ["orgName"] = orgName,
 				["amount"] = amount, ["aimg"] = img, ["state"] = 1, ["orderTime"] = req.Store.Now
 			});
-			order["sn"] = "YX" + DateTimeOffset.FromUnixTimeMilliseconds(req.Store.Now).ToOffset(TimeSpan.FromHours(8)).ToString("yyyyMMdd") + order.Long("id")?.ToString("D6");
+			order["sn"] = "SN" + DateTimeOffset.FromUnixTimeMilliseconds(req.Store.Now).ToOffset(TimeSpan.FromHours(8)).ToString("yyyyMMdd") + order.Long("id")?.ToString("D6");
 			return order;
 		}
 

@@ -24,7 +24,7 @@ namespace Server.Areas
 					step = Step(req.Store, person),
 					week = new { duration = person.Long("duration") ?? 0 },
 					top = ranked.Take(4).Select(p => new { id = p.Long("id"), personId = p.Long("id"), duration = p.Long("duration") ?? 0, name = p.Str("name"), img = p.Str("img") }),
-					last = new { rank, rankUpdate = 0, rate = (ranked.Count - rank) * 100 / ranked.Count }
+					last = new { rank }
 				};
 			});
 			api.PostUser("practice/start.do", (req, user) =>

@@ -86,8 +86,10 @@ public class Home : YXPage
 	private void ListContainerAddItems(List<SearchHotOrgModel.SearchOneData> datas)
 	{
 		try {
-			if (currmentSearchHotOrgPage <= 1) hotOrgTexture.Clear();
-			if (currmentSearchHotOrgPage <= 1) ObletroTool.ClearChildren(listContainer);
+			if (currmentSearchHotOrgPage <= 1) {
+				hotOrgTexture.Clear();
+				ObletroTool.ClearChildren(listContainer);
+			}
 			
 			int count = 0;
 			//添加子孩子

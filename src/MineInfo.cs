@@ -70,7 +70,13 @@ public class MineInfo : YXPage {
         {
             long timStamp = UserAccountInformation.birth.Value;
             System.DateTime dt = TimeUtil.GetDateTime(timStamp);
-            Age.text = System.DateTime.Now.Year - dt.Year - (System.DateTime.Today < dt.AddYears(System.DateTime.Now.Year - dt.Year) ? 1 : 0) + "";
+            int age = System.DateTime.Now.Year - dt.Year;
+            // One year less while this year's birthday is still to come.
+            if (System.DateTime.Today < dt.AddYears(age))
+            {
+                age--;
+            }
+            Age.text = age + "";
             // The birth date's parts are cached here so the edit form can rebuild the date from
             // them.
             UserAccountInformation.year = dt.Year;

@@ -39,7 +39,10 @@ public class StudyHelper : YXPage {
 
 		LeftButton.GetComponent<UIEventListener>().onClick = ChangeLeft;
 		RightButton.GetComponent<UIEventListener>().onClick = ChangeRight;
-		foreach (GameObject p in listPhoto) UIEventListener.Get(p).onClick = JumpToSpace;
+		foreach (GameObject p in listPhoto)
+		{
+			UIEventListener.Get(p).onClick = JumpToSpace;
+		}
 
         NextLevelTime = 3600000;
 	}

@@ -9,7 +9,7 @@ using System.Text;
 /// </summary>
 public class TextEncrypt
 {
-    private static readonly byte[] key = SHA256.HashData(Encoding.UTF8.GetBytes("YXFrame.NativeStorage"));
+    private static readonly byte[] key = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes("YXFrame.NativeStorage"));
 
     public static string EncryptString(string text)
     {
@@ -20,7 +20,8 @@ public class TextEncrypt
         using (Aes aes = Aes.Create())
         {
             aes.Key = key;
-            byte[] cipher = aes.EncryptCbc(Encoding.UTF8.GetBytes(text), aes.IV);
+            byte[] plain = Encoding.UTF8.GetBytes(text);
+            byte[] cipher = aes.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length);
             byte[] all = new byte[aes.IV.Length + cipher.Length];
             aes.IV.CopyTo(all, 0);
             cipher.CopyTo(all, aes.IV.Length);
@@ -38,8 +39,10 @@ public class TextEncrypt
         using (Aes aes = Aes.Create())
         {
             aes.Key = key;
-            int ivLength = aes.BlockSize / 8;
-            byte[] plain = aes.DecryptCbc(all.AsSpan(ivLength), all.AsSpan(0, ivLength));
+            byte[] iv = new byte[aes.BlockSize / 8];
+            Array.Copy(all, iv, iv.Length);
+            aes.IV = iv;
+            byte[] plain = aes.CreateDecryptor().TransformFinalBlock(all, iv.Length, all.Length - iv.Length);
             return Encoding.UTF8.GetString(plain);
         }
     }

@@ -5,7 +5,7 @@ using Xunit;
 
 public class AccountTests
 {
-	// Job 2: 我的 asks for a login; phone and password log in and the app goes on to the page asked for.
+	// 我的 asks for a login; phone and password log in and the app goes on to the page asked for.
 	[Fact]
 	public void LoginOpensTheRequestedPage()
 	{
@@ -17,7 +17,7 @@ public class AccountTests
 		Assert.DoesNotContain("LoginPage(Clone)", mine);
 	}
 
-	// Job 2: the stored phone and password log in silently at the next start (Home's auto-login).
+	// The stored phone and password log in silently at the next start (Home's auto-login).
 	[Fact]
 	public void NextStartLogsInSilently()
 	{
@@ -31,7 +31,7 @@ public class AccountTests
 		Assert.DoesNotContain("LoginPage(Clone)", mine);
 	}
 
-	// Job 2: QQ and WeChat sign-in ask the ShareSDK stand-in, which fails; the app logs its message and stays.
+	// QQ and WeChat sign-in ask the ShareSDK stand-in, which fails; the app logs its message and stays.
 	[Fact]
 	public void QqAndWeChatSignInFail()
 	{
@@ -44,7 +44,7 @@ public class AccountTests
 		Assert.Contains("GetUserInfoResultHandler: fail", app.Log);
 	}
 
-	// Job 3: register with the code the server sent; the stored new account logs in (跳过).
+	// Register with the code the server sent; the stored new account logs in (跳过).
 	[Fact]
 	public void RegisterWithSmsCode()
 	{
@@ -56,7 +56,7 @@ public class AccountTests
 		Assert.Contains("labelName \"用户6000\"", app.Do("show"));
 	}
 
-	// Job 4: forgot password: code, new password; the new one logs in, the old one no longer does.
+	// Forgot password: code, new password; the new one logs in, the old one no longer does.
 	[Fact]
 	public void ResetPassword()
 	{
@@ -80,7 +80,7 @@ public class AccountTests
 		Assert.Contains("labelName \"王小红\"", app.Do("show"));
 	}
 
-	// Job 5: after registering, 完善个人信息 opens PersonInfo; the picked and typed values are saved and Index
+	// After registering, 完善个人信息 opens PersonInfo; the picked and typed values are saved and Index
 	// starts again at Home.
 	[Fact]
 	public void CompleteProfile()
@@ -107,7 +107,7 @@ public class AccountTests
 		Assert.Equal(new DateTime(2012, 12, 31), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).AddHours(8).Date);
 	}
 
-	// Job 6: 退出登录 on My_MainPage and on MineInfo end the session; 我的 asks for a login again.
+	// 退出登录 on My_MainPage and on MineInfo end the session; 我的 asks for a login again.
 	[Fact]
 	public void LogOut()
 	{
@@ -126,7 +126,7 @@ public class AccountTests
 		Assert.Contains("LoginPage(Clone)", app.Do("show"));
 	}
 
-	// Job 35: the edit form (sex, birthday, name, address, years of practice) saves and the profile shows it.
+	// The edit form (sex, birthday, name, address, years of practice) saves and the profile shows it.
 	[Fact]
 	public void EditProfile()
 	{
@@ -154,7 +154,7 @@ public class AccountTests
 		Assert.Equal("李大明 1 北京市西城区 5", $"{person.Str("name")} {person.Str("sex")} {person.Str("place")} {person.Str("yiAge")}");
 	}
 
-	// Job 35: 密码修改 changes the password on the server.
+	// 密码修改 changes the password on the server.
 	[Fact]
 	public void ChangePassword()
 	{
@@ -170,7 +170,7 @@ public class AccountTests
 		Assert.Contains("My_MainPage(Clone)", app.Do("show"));
 	}
 
-	// Job 35: the head photo: the device is asked for a picture, its file name comes back from the native side,
+	// The head photo: the device is asked for a picture, its file name comes back from the native side,
 	// the upload stores it and the profile shows the served picture.
 	[Fact]
 	public void HeadPhoto()

@@ -1,7 +1,7 @@
 using Server;
 using Xunit;
 
-// Issue 7: the activity hub and lists, details, news, comments, players and works, votes, collecting.
+// The activity hub and lists, details, news, comments, players and works, votes, collecting.
 public class ActivityTests
 {
 	// From the start: (logged in,) a city from the phone, 活动 in the bottom menu, a category tile (4 = 美术).
@@ -16,7 +16,7 @@ public class ActivityTests
 		return app;
 	}
 
-	// Job 18: a tile lists its category in the city; the bar's type and subject filters search again; scrolling
+	// A tile lists its category in the city; the bar's type and subject filters search again; scrolling
 	// down loads the next page (52 activities in 北京, 50 a page).
 	[Fact]
 	public void HubTileListsItsCategoryAndTheBarFiltersAndPages()
@@ -56,7 +56,7 @@ public class ActivityTests
 		Assert.DoesNotContain("全国少儿才艺大赛", list);
 	}
 
-	// Job 18 and 19: the older hub's banners open the dream fund (one picture at a time, opening the older
+	// The older hub's banners open the dream fund (one picture at a time, opening the older
 	// detail page) and the picture list of type 1 (opening ActivityDetail2).
 	[Fact]
 	public void OlderHubOpensTheDreamFundAndThePictureLists()
@@ -85,7 +85,7 @@ public class ActivityTests
 		Assert.Contains("小小钢琴家选拔赛", app.Do("show"));
 	}
 
-	// Job 19: the detail page, what a guest may do (the contest is running: no sign-up, no collect star), the
+	// The detail page, what a guest may do (the contest is running: no sign-up, no collect star), the
 	// sponsor with its activities, a similar activity.
 	[Fact]
 	public void DetailShowsTheActivityItsSponsorAndSimilarOnes()
@@ -108,7 +108,7 @@ public class ActivityTests
 		Assert.Contains("\"我要报名\"", app.Do("show"));
 	}
 
-	// Job 19: an ended activity offers nothing at its bottom button.
+	// An ended activity offers nothing at its bottom button.
 	[Fact]
 	public void EndedActivityShowsEnded()
 	{
@@ -117,7 +117,7 @@ public class ActivityTests
 		Assert.Contains("\"已结束\"", app.Do("show"));
 	}
 
-	// Job 20: the news time line; an item opens its page in WebPage.
+	// The news time line; an item opens its page in WebPage.
 	[Fact]
 	public void NewsOpenInTheWebPage()
 	{
@@ -131,7 +131,7 @@ public class ActivityTests
 		Assert.Contains(app.Server.BaseUrl.Substring(4) + "app/page/activityNews/4.html", app.Log);
 	}
 
-	// Job 27: an empty comment gets the app's message; a comment is listed on top and the bar refuses a second.
+	// An empty comment gets the app's message; a comment is listed on top and the bar refuses a second.
 	[Fact]
 	public void CommentIsListedAndASecondOneIsRefused()
 	{
@@ -153,7 +153,7 @@ public class ActivityTests
 		Assert.Contains("\"您已评论\"", app.Do("show"));
 	}
 
-	// Job 25: players searched by name, a player's page, all works by order, a picture in the viewer (counted).
+	// Players searched by name, a player's page, all works by order, a picture in the viewer (counted).
 	[Fact]
 	public void PlayersTheirPageAndTheWorks()
 	{
@@ -188,7 +188,7 @@ public class ActivityTests
 		Assert.Equal(41, app.Server.Store.Find("works", 4).Long("click"));
 	}
 
-	// Job 26: a vote on the vote list counts once and disables the button; a player page opened before the vote
+	// A vote on the vote list counts once and disables the button; a player page opened before the vote
 	// still offers it, and the server refuses the second vote.
 	[Fact]
 	public void VoteCountsOnceAndTheServerRefusesASecond()
@@ -211,7 +211,7 @@ public class ActivityTests
 		Assert.Equal(3, app.Server.Store.Rows("votes").FindAll(v => v.Long("playerId") == 1).Count);
 	}
 
-	// Job 28: collecting an activity; the star shows it again when the page reopens; a second tap uncollects.
+	// Collecting an activity; the star shows it again when the page reopens; a second tap uncollects.
 	[Fact]
 	public void CollectingShowsAgainWhenThePageReopens()
 	{

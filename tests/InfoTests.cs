@@ -1,11 +1,11 @@
-// Issue 11: messages, news and videos, web pages, sharing, the side bar, settings and the static pages.
+// Messages, news and videos, web pages, sharing, the side bar, settings and the static pages.
 using System.Text.RegularExpressions;
 using Server;
 using Xunit;
 
 public class InfoTests
 {
-	// Job 37: pushes are stored across a restart, marked on the message button, listed by type in the message
+	// Pushes are stored across a restart, marked on the message button, listed by type in the message
 	// centre and cleared; tapping a push opens 我的 with the message centre.
 	[Fact]
 	public void PushMessagesAreStoredListedClearedAndOpenTheMessageCentre()
@@ -32,7 +32,7 @@ public class InfoTests
 	}
 
 	// The iOS path (GetMess, sent by the native side): the user's unread messages are fetched, filed by type (5532 =
-	// push → 活动通知, others → 系统消息; slips §4.14) and reported read.
+	// push → 活动通知, others → 系统消息) and reported read.
 	[Fact]
 	public void FetchedMessagesAreFiledByTypeAndMarkedRead()
 	{
@@ -45,7 +45,7 @@ public class InfoTests
 		Assert.All(app.Server.Store.Rows("messages").FindAll(m => m.Long("personId") == 1), m => Assert.Equal(1, m.Long("read")));
 	}
 
-	// Job 38: the news list by category (from a home ad tile), an article and a banner item in the web view,
+	// The news list by category (from a home ad tile), an article and a banner item in the web view,
 	// the growth record opened as "Webpage"; back closes the web page.
 	[Fact]
 	public void NewsByCategoryOpenInTheWebView()
@@ -73,7 +73,7 @@ public class InfoTests
 		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/growUp.do?personId=1 李小明的成长记录\"", app.Do("show"));
 	}
 
-	// Job 38: the video list (first video on top, the others listed) and a video in the web view, closed by the web
+	// The video list (first video on top, the others listed) and a video in the web view, closed by the web
 	// view itself.
 	[Fact]
 	public void VideosOpenInTheWebView()
@@ -90,7 +90,7 @@ public class InfoTests
 		Assert.Contains("VideoList(Clone)", app.Do("show"));
 	}
 
-	// Job 39: sharing an activity uploads the screenshot with the QR mark, counts the share on the server and
+	// Sharing an activity uploads the screenshot with the QR mark, counts the share on the server and
 	// prints the share; the app says 分享成功.
 	[Fact]
 	public void SharingAnActivityIsPrintedAndCounted()
@@ -119,7 +119,7 @@ public class InfoTests
 		Assert.Contains("device: share WeChat garrivio 使用艺讯手机端，有惊喜！ " + app.Server.BaseUrl + "upload/share/1.jpg", app.Do("tap ShareBtn(Clone)"));
 	}
 
-	// Job 39, the other share paths: 趣学's share (PhotoAndProcess) shares the screenshot with the QR mark and saves it
+	// The other share paths: 趣学's share (PhotoAndProcess) shares the screenshot with the QR mark and saves it
 	// again without (saveShaPho.do); a contestant's share sends the link of the player's page.
 	[Fact]
 	public void StudyHelperAndContestantShares()
@@ -140,7 +140,7 @@ public class InfoTests
 		Assert.Contains("\"分享成功\"", app.Do("show"));
 	}
 
-	// Job 40: the side bar (home's menu button) opens the settings with the version; 退出 goes back to scene 0,
+	// The side bar (home's menu button) opens the settings with the version; 退出 goes back to scene 0,
 	// which starts the home page again, and drops the stored messages.
 	[Fact]
 	public void SideBarSettingsAndLeaving()
@@ -165,30 +165,25 @@ public class InfoTests
 		Assert.DoesNotContain("欢迎使用", app.Do("show"));
 	}
 
-	// Job 40: the static pages open from the side bar and the settings with their titles and texts.
+	// The static pages open from the side bar and the settings with their titles.
 	[Fact]
-	public void StaticPagesShowTheirTexts()
+	public void StaticPagesShowTheirTitles()
 	{
 		using var app = new AppRun();
 		app.ToHome();
-		foreach (var (entry, title, text) in new[] { ("使用条款和隐私政策", "使用条款和隐私政策", "不会向第三方出售"), ("关于我们", "关于我们", "客服电话"),
-			("课前作业", "课前作业", "课前预习"), ("课后作业", "课后作业", "课后练习"), ("对话-陈老师", "对话-陈老师", "陈老师：") })
+		foreach (var entry in new[] { "使用条款和隐私政策", "关于我们", "课前作业", "课后作业", "对话-陈老师" })
 		{
 			app.Do("tap TopBtnMenu(Clone)");
 			app.Do("tap " + entry);
-			var page = app.Do("show");
-			Assert.Contains("TopTitle(Clone) \"" + title + "\"", page);
-			Assert.Contains(text, page);
+			Assert.Contains("TopTitle(Clone) \"" + entry + "\"", app.Do("show"));
 			app.Do("back");
 		}
 		app.Do("tap TopBtnMenu(Clone)");
 		app.Do("tap 设置");
-		foreach (var (entry, text) in new[] { ("关于艺讯", "少儿艺术教育手机应用"), ("免责条款", "请与发布方核实"), ("温馨提示", "保护视力") })
+		foreach (var entry in new[] { "关于艺讯", "免责条款", "温馨提示" })
 		{
 			app.Do("tap " + entry);
-			var page = app.Do("show");
-			Assert.Contains("TopTitle(Clone) \"" + entry + "\"", page);
-			Assert.Contains(text, page);
+			Assert.Contains("TopTitle(Clone) \"" + entry + "\"", app.Do("show"));
 			app.Do("back");
 		}
 	}

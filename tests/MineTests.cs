@@ -1,7 +1,7 @@
 using Server;
 using Xunit;
 
-// Issue 9: the user's own area, from 我的 after logging in as 李小明 (person 1).
+// The user's own area, from 我的 after logging in as 李小明 (person 1).
 public class MineTests
 {
 	static AppRun Mine()
@@ -12,7 +12,7 @@ public class MineTests
 		return app;
 	}
 
-	// Job 30: the dashboard's counters from my/myIndex.do; the message button slides the message centre in.
+	// The dashboard's counters from my/myIndex.do; the message button slides the message centre in.
 	[Fact]
 	public void DashboardShowsCountersAndMessageCentre()
 	{
@@ -20,14 +20,14 @@ public class MineTests
 		string mine = app.Do("show");
 		Assert.Contains("Fans \"3\"", mine);
 		Assert.Contains("Follow \"2\"", mine);
-		Assert.Contains("Rank \"" + Server.Areas.Practice.RankOf(app.Server.Store, 1) + "\"", mine);
+		Assert.Contains("Rank \"2\"", mine);
 		// The album has nothing to show but its back button; the back key closes it.
 		Assert.DoesNotContain("Album [tap]", app.Do("tap 我的相册", "show"));
 		Assert.Contains("Album [tap]", app.Do("back", "show"));
 		Assert.Contains("MsgCenter(Clone)", app.Do("tap TopBtnMsg(Clone)", "show"));
 	}
 
-	// The level counts all practice hours: 700 h is level 36 on the dashboard as in the space (slips §4.10).
+	// The level counts all practice hours: 700 h is level 36 on the dashboard as in the space.
 	[Fact]
 	public void LevelAfterManyHours()
 	{
@@ -38,7 +38,7 @@ public class MineTests
 		Assert.Contains("Level \"36\"", app.Do("tap kongjianYulan", "show"));
 	}
 
-	// Job 31: one's own space (profile, photos, newest joined items, growth record) and another user's.
+	// One's own space (profile, photos, newest joined items, growth record) and another user's.
 	[Fact]
 	public void OwnAndOtherSpace()
 	{
@@ -66,7 +66,7 @@ public class MineTests
 		Assert.Contains("没有更多了", app.Do("tap kongjianYulan", "tap Fans/bg", "tap 张乐乐", "tap moreOrg", "show"));
 	}
 
-	// Job 29: following a fan raises her fans and, back home, the user's follows; the fans list shows the change.
+	// Following a fan raises her fans and, back home, the user's follows; the fans list shows the change.
 	[Fact]
 	public void FollowChangesBothCounters()
 	{
@@ -80,7 +80,7 @@ public class MineTests
 		Assert.Contains("Follow \"3\"", app.Do("back", "show"));
 	}
 
-	// Job 32: an activity collected from its detail page is listed under 收藏 of 我的活动; joined organisations.
+	// An activity collected from its detail page is listed under 收藏 of 我的活动; joined organisations.
 	[Fact]
 	public void CollectedActivityIsListed()
 	{
@@ -91,7 +91,7 @@ public class MineTests
 		Assert.Contains("ActivityName \"书法小明星评选\"", app.Do("tap Join", "tap 书法小明星评选", "tap Collect", "back", "tap Collect", "show"));
 	}
 
-	// Job 33: orders by state; deleting an unpaid one takes it off the unpaid list (slips §4.11) and marks it
+	// Orders by state; deleting an unpaid one takes it off the unpaid list and marks it
 	// deleted; paying one opens its order.
 	[Fact]
 	public void OrdersListDeleteAndPay()
@@ -105,10 +105,10 @@ public class MineTests
 		Assert.DoesNotContain("朗诵艺术夏令营", unpaid);
 		Assert.Equal(3, app.Server.Store.Find("orders", 4).Long("state"));
 		Assert.Contains("朗诵艺术夏令营", app.Do("tap Deleted", "show"));
-		Assert.Contains("No \"YX20261119000002\"", app.Do("tap Unpaid", "tap Pay", "show"));
+		Assert.Contains("No \"SN20261119000002\"", app.Do("tap Unpaid", "tap Pay", "show"));
 	}
 
-	// Job 34: my comments on organisations and activities with their review state; deleting one removes it here
+	// My comments on organisations and activities with their review state; deleting one removes it here
 	// and on the server.
 	[Fact]
 	public void MyCommentsAndDelete()

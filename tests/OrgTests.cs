@@ -1,7 +1,7 @@
 using Server;
 using Xunit;
 
-// Issue 6: organisation and course jobs, from the home page's hot organisations and banners.
+// Organisation and course jobs, from the home page's hot organisations and banners.
 public class OrgTests
 {
 	// From the start to the home page, logged in when a phone is given.
@@ -20,7 +20,7 @@ public class OrgTests
 	// Opens the first organisation's first course; returns `show`.
 	static string FirstCourse(AppRun app) => app.Do("tap HotOrgItem(Clone)", "tap CoursesTab/Hit", "tap 少儿钢琴启蒙班", "show");
 
-	// Job 10: the organisation detail with its tabs, an album, the map and the phone (device stand-in).
+	// The organisation detail with its tabs, an album, the map and the phone (device stand-in).
 	[Fact]
 	public void OrganisationDetailShowsTabsAlbumMapAndPhone()
 	{
@@ -41,7 +41,7 @@ public class OrgTests
 		Assert.Contains("device: Phone 010-60001117", app.Do("tap Left"));
 	}
 
-	// Job 11: a course's bottom button follows the user (已报名 for a signed-up course); the discounted course
+	// A course's bottom button follows the user (已报名 for a signed-up course); the discounted course
 	// shows its price and asks to pay while its order is unpaid.
 	[Fact]
 	public void CourseButtonFollowsTheUsersState()
@@ -56,7 +56,7 @@ public class OrgTests
 		Assert.Contains("Label \"支付\"", tehui);
 	}
 
-	// Job 13 (course): signing up posts courseBrief/reg.do; back on the course it reads 已报名 and lists the user.
+	// Signing up for a course posts courseBrief/reg.do; back on the course it reads 已报名 and lists the user.
 	[Fact]
 	public void SigningUpForACourseShowsTheUserSignedUp()
 	{
@@ -71,7 +71,7 @@ public class OrgTests
 		Assert.Single(course.Split('\n'), l => l.Contains("StudentName \"李小明\""));
 	}
 
-	// Job 13 (organisation): 我要入园 sends a guest to the login page and back; the user then joins (type 0).
+	// Joining an organisation: 我要入园 sends a guest to the login page and back; the user then joins (type 0).
 	[Fact]
 	public void JoiningAnOrganisationStoresTheRegistration()
 	{
@@ -83,7 +83,7 @@ public class OrgTests
 		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
 	}
 
-	// Jobs 12 and 13 (trial): the home banner opens the trial class; signing up makes it read 已报名 when opened again.
+	// A trial class: the home banner opens the trial class; signing up makes it read 已报名 when opened again.
 	[Fact]
 	public void TrialClassSignUpShowsSignedUpWhenOpenedAgain()
 	{
@@ -96,7 +96,7 @@ public class OrgTests
 		Assert.Contains("Label \"已报名\"", app.Do("tap Apply", "back", "back", banner, "show"));
 	}
 
-	// Job 14: a guest's course page offers 预约咨询; an empty form or a wrong phone (a comma, slips §4.20) shows the
+	// A guest's course page offers 预约咨询; an empty form or a wrong phone (a comma) shows the
 	// app's message; a filled one books.
 	[Fact]
 	public void BookingAConsultation()
@@ -109,7 +109,7 @@ public class OrgTests
 		Assert.Contains(app.Server.Store.Rows("reservations"), r => r.Str("phone") == "13812345678" && r.Long("organizationId") == 1);
 	}
 
-	// Job 15: a short review and one with a sensitive word (RuleText.txt) are refused; a good one is listed under
+	// A short review and one with a sensitive word (RuleText.txt) are refused; a good one is listed under
 	// 好评; a second one is refused, also when the page is opened again.
 	[Fact]
 	public void PostingAReview()
@@ -125,7 +125,7 @@ public class OrgTests
 		Assert.Contains("Text \"您已评论\"", app.Do("back", "tap Comment", "show"));
 	}
 
-	// Job 16: 评分 opens the rating popup: refused for an organisation the user has not joined, sent for one she has
+	// 评分 opens the rating popup: refused for an organisation the user has not joined, sent for one she has
 	// (organizationGrade/perGraOrg.do), whose stars then show the new average.
 	[Fact]
 	public void RatingAnOrganisationTheUserJoined()
@@ -138,7 +138,7 @@ public class OrgTests
 		Assert.Contains("start_y \"图标-星级2 45%\"", org);
 	}
 
-	// Job 15: the tabs list reviews by grade; a tapped review shows whole, with its 24-hour time.
+	// The tabs list reviews by grade; a tapped review shows whole, with its 24-hour time.
 	[Fact]
 	public void ReviewTabsAndDialog()
 	{
@@ -152,7 +152,7 @@ public class OrgTests
 		Assert.Contains("Time \"2026-09-21 22:13:20\"", dialog);
 	}
 
-	// Job 10 (older page, opened with its data): its course opens the course detail, its audition the audition
+	// The older organisation page (opened with its data): its course opens the course detail, its audition the audition
 	// detail, where collecting (type 3) shows again when the page is opened again.
 	[Fact]
 	public void OlderOrganisationPageOpensCourseAndAudition()
@@ -169,7 +169,7 @@ public class OrgTests
 		Assert.Contains("Collect [tap] \"图标-试听-收藏\"", app.Do("back", "tap Auditions/Grid/BriefItem(Clone)", "show"));
 	}
 
-	// Job 28: collecting an organisation and a course; the star shows the stored state when opened again.
+	// Collecting an organisation and a course; the star shows the stored state when opened again.
 	[Fact]
 	public void CollectingShowsTheStoredStateWhenOpenedAgain()
 	{
@@ -184,7 +184,7 @@ public class OrgTests
 		Assert.DoesNotContain(collects, c => c.Long("personId") == 1 && c.Long("type") == 0 && c.Long("relationId") == 1);
 	}
 
-	// Job 17: feedback from the side bar: empty and sensitive texts are refused; the preview sends it once.
+	// Feedback from the side bar: empty and sensitive texts are refused; the preview sends it once.
 	[Fact]
 	public void FeedbackThroughThePreview()
 	{
@@ -201,7 +201,7 @@ public class OrgTests
 		Assert.Single(app.Server.Store.Rows("feedbacks"), f => f.Str("content") == "希望增加更多书法课程" && f.Long("person_id") == 2);
 	}
 
-	// Job 17: a suggestion and a consult message to an organisation (opened with its id): empty is refused; each
+	// A suggestion and a consult message to an organisation (opened with its id): empty is refused; each
 	// preview sends it to that organisation.
 	[Fact]
 	public void SuggestionAndConsultReachTheOrganisation()

@@ -3,7 +3,7 @@ using System.Linq;
 using Server;
 using Xunit;
 
-// Issue 8: signing up for activities (new and older form), uploading works, paying orders.
+// Signing up for activities (new and older form), uploading works, paying orders.
 public class PayTests
 {
 	// From the start, logged in, the activities of the city (all types), then one activity's detail page.
@@ -36,7 +36,7 @@ public class PayTests
 		app.Do("send UploadWork message " + Path.Combine(app.Data, name), "tap UploadBtn");
 	}
 
-	// Job 21: the new form of a fee activity with audio works and venues wants a work, then the venue row filled;
+	// The new form of a fee activity with audio works and venues wants a work, then the venue row filled;
 	// 缴费报名 signs up and opens the order; back on the detail the user is signed up with the fee unpaid.
 	[Fact]
 	public void SignUpWithAWorkAndAVenueOpensTheOrder()
@@ -60,7 +60,7 @@ public class PayTests
 		Assert.Contains(app.Server.Store.Rows("works"), w => w.Long("playerId") == player.Long("id"));
 	}
 
-	// Job 22: the older form (from the dream fund's detail) checks the phone, asks to confirm, and a fee activity
+	// The older form (from the dream fund's detail) checks the phone, asks to confirm, and a fee activity
 	// gets an order, opened for paying; back on the detail the sign-up waits for its fee.
 	[Fact]
 	public void OlderFormMakesAnOrder()
@@ -81,7 +81,7 @@ public class PayTests
 		Assert.Contains("\"未支付\"", app.Do("back", "back", "show"));
 	}
 
-	// Job 23: a signed-up player's audio work: the device's file manager hands over the file, the upload stores it,
+	// A signed-up player's audio work: the device's file manager hands over the file, the upload stores it,
 	// the page then allows one more and offers paying, and the work is listed among the player's works.
 	[Fact]
 	public void UploadedWorkIsListedAmongThePlayersWorks()
@@ -96,7 +96,7 @@ public class PayTests
 		Assert.NotNull(Until(app, "\"活动详情\""));
 		page = app.Do("tap 上传并支付", "show");
 		Assert.Contains("您还可以上传1个作品", page);
-		Assert.Contains("YX20261107000004", app.Do("tap PayBtn", "show"));
+		Assert.Contains("SN20261107000004", app.Do("tap PayBtn", "show"));
 		var work = app.Server.Store.Rows("works").Single(w => w.Long("playerId") == 7);
 		Assert.Equal("recording", System.Text.Encoding.UTF8.GetString(app.Server.Store.Files[work.Str("content")]));
 		Assert.Contains(work.Str("title"), app.Do("back", "back", "tap joinUser", "tap 李小明", "tap Audio", "show"));
@@ -131,20 +131,20 @@ public class PayTests
 		Assert.Equal(2, app.Server.Store.Rows("works").Count(w => w.Long("activityId") == 2 && w.Long("personId") == 1));
 	}
 
-	// Job 24: the fee's order from the detail's 立即支付; Alipay's order string reaches the device; the provider
+	// The fee's order from the detail's 立即支付; Alipay's order string reaches the device; the provider
 	// answers unpaid, so the order page says 支付失败 and goes back to the detail, which still asks for the fee.
 	[Fact]
 	public void UnpaidOrderShowsPaymentFailed()
 	{
 		using var app = Detail("全国少儿才艺大赛", "13900139000", "654321");
-		Assert.Contains("\"YX20261112000008\"", app.Do("tap 立即支付", "show"));
-		Assert.Contains("device: alipay out_trade_no=\"YX20261112000008\"", app.Do("tap Btn_alipay"));
+		Assert.Contains("\"SN20261112000008\"", app.Do("tap 立即支付", "show"));
+		Assert.Contains("device: alipay out_trade_no=\"SN20261112000008\"", app.Do("tap Btn_alipay"));
 		Assert.Contains("支付失败", app.Do("send \"UI Root\" PayFailCallBack 4000", "show"));
 		Assert.Matches("Mask\\s+Label \"支付失败\"", app.Do("send OrderInfo(Clone) CheckOrderState 4000", "show"));
 		Assert.Contains("\"立即支付\"", app.Do("wait 3", "show"));
 	}
 
-	// Job 24, paid: WeChat's parameters reach the device; once the order is paid (the server's own method, as a
+	// WeChat's parameters reach the device; once the order is paid (the server's own method, as a
 	// provider's notice would) WeChat refuses it (the button stays usable), the order page says 付款成功 and the
 	// refreshed detail shows the user taking part.
 	[Fact]
@@ -153,7 +153,7 @@ public class PayTests
 		using var app = Detail("全国少儿才艺大赛", "13900139000", "654321");
 		Assert.Contains("device: wxpay stub-app", app.Do("tap 立即支付", "tap Btn_wx"));
 		Assert.Contains("支付成功", app.Do("send \"UI Root\" PaySuccessCallBack 0", "show"));
-		app.Server.MarkPaid("YX20261112000008");
+		app.Server.MarkPaid("SN20261112000008");
 		Assert.Contains("Btn_wx [tap]", app.Do("tap Btn_wx", "show"));
 		Assert.Matches("Mask\\s+Label \"付款成功\"", app.Do("send OrderInfo(Clone) CheckOrderState 0", "show"));
 		Assert.Contains("\"活动参与中\"", app.Do("wait 3", "show"));
@@ -177,7 +177,7 @@ public class PayTests
 		Assert.Contains("device: alipay out_trade_no=\"" + sn + "\"&subject=\"钢琴体验特惠课\"", app.Do("tap Btn_alipay"));
 	}
 
-	// Job 22, the order's view (the older form opened with the sign-up's activity and order): payLog/info.do fills
+	// The order's view (the older form opened with the sign-up's activity and order): payLog/info.do fills
 	// the sign-up as stored; 支付 opens that order.
 	[Fact]
 	public void OrderViewOfTheOlderFormLeadsToPaying()
@@ -185,13 +185,13 @@ public class PayTests
 		using var app = new AppRun();
 		app.ToHome();
 		app.LogIn("13900139000", "654321");
-		string view = app.Do("call YXFrame.ToPage Activity/ApplyActivity/ApplyActivity pageType=2 id=1 sn=YX20261112000008", "show");
+		string view = app.Do("call YXFrame.ToPage Activity/ApplyActivity/ApplyActivity pageType=2 id=1 sn=SN20261112000008", "show");
 		Assert.Contains("TopTitle(Clone) \"订单详情\"", view);
 		Assert.Contains("Sex \"女\"", view);
 		Assert.Contains("Place \"星光钢琴艺术中心\"", view);
 		Assert.Contains("name \"实际支付￥50\"", view);
 		string order = app.Do("tap ActivityBottomBar(Clone)/Right", "show");
-		Assert.Contains("No \"YX20261112000008\"", order);
+		Assert.Contains("No \"SN20261112000008\"", order);
 		Assert.Contains("Content \"全国少儿才艺大赛\"", order);
 	}
 }

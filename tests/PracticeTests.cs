@@ -16,7 +16,7 @@ public class PracticeTests
 	// Today 07:00 in China (the phone's time), as Java ms: before 08:00, so the day's window must be China's day.
 	static long Today7() => (long)(DateTime.UtcNow.AddHours(8).Date - new DateTime(1970, 1, 1)).TotalMilliseconds - 3600000;
 
-	// Job 36: 趣学 shows this week's hours, the level, the week's top four; a top user opens their space.
+	// 趣学 shows this week's hours, the level, the week's top four; a top user opens their space.
 	[Fact]
 	public void StudyHelperShowsWeekTotalsAndTopUsers()
 	{
@@ -34,7 +34,7 @@ public class PracticeTests
 		Assert.DoesNotContain("我的空间", s);
 	}
 
-	// Job 36: a practice of 5 simulated minutes shows at its end, in the day's records (practice/dur.do) and in
+	// A practice of 5 simulated minutes shows at its end, in the day's records (practice/dur.do) and in
 	// the week's total (practice/my.do); an End right after Start is ignored.
 	[Fact]
 	public void PracticeShowsInTheDaysRecordsAndTotals()
@@ -62,7 +62,7 @@ public class PracticeTests
 		Assert.Equal(36300000, app.Server.Store.Find("persons", 1).Long("duration"));
 	}
 
-	// Job 36: the clock counts time spent in the background (native Pause/Resume with ms times).
+	// The clock counts time spent in the background (native Pause/Resume with ms times).
 	[Fact]
 	public void ResumeAddsTheTimeInTheBackground()
 	{
@@ -76,7 +76,7 @@ public class PracticeTests
 		Assert.Contains("练习了7分钟，", app.Do("show"));
 	}
 
-	// Job 36: reaching the next level's hours (陈悦: 2 h, level 2 at 3 h) posts the level and shows the level-up.
+	// Reaching the next level's hours (陈悦: 2 h, level 2 at 3 h) posts the level and shows the level-up.
 	[Fact]
 	public void LevelUpAfterTheNextLevelsHours()
 	{
@@ -89,7 +89,7 @@ public class PracticeTests
 		Assert.Equal(2, app.Server.Store.Find("persons", 4).Long("level"));
 	}
 
-	// Job 36: while the clock is open the session is kept alive every st (60) seconds.
+	// While the clock is open the session is kept alive every st (60) seconds.
 	[Fact]
 	public void KeepSessionRepeats()
 	{
@@ -104,7 +104,7 @@ public class PracticeTests
 		Assert.Equal(t, app.Server.Store.Find("persons", 1).Long("seen"));
 	}
 
-	// Job 36: the countdown runs the chosen 5 minutes, pauses, and tells the time practised; the calendar
+	// The countdown runs the chosen 5 minutes, pauses, and tells the time practised; the calendar
 	// shows lunar dates.
 	[Fact]
 	public void CountdownAndLunarCalendar()
@@ -128,7 +128,7 @@ public class PracticeTests
 		Assert.Contains("Gregorian \"17\"\n                      Lunar \"初一\"", s.Replace("\r", ""));
 	}
 
-	// Job 36: weekly rank achievements, newest week first; a user without any gets the app's message.
+	// Weekly rank achievements, newest week first; a user without any gets the app's message.
 	[Fact]
 	public void WeekAchievements()
 	{
@@ -146,7 +146,7 @@ public class PracticeTests
 		Assert.Contains("抱歉，您还没有成就。", other.Do("show"));
 	}
 
-	// Job 36: the ranking lists persons by this week's practice with level and rank; a photo opens the space.
+	// The ranking lists persons by this week's practice with level and rank; a photo opens the space.
 	[Fact]
 	public void RankingByThisWeeksPractice()
 	{

@@ -1,11 +1,11 @@
 using Xunit;
 
-// Issue 5: choosing a city and searching organisations, courses and discounted courses (jobs 8 and 9), and the
+// Choosing a city and searching organisations, courses and discounted courses, and the
 // search pages with local content only.
 public class SearchTests
 {
-	// Job 8: the home page's city button, the A-Z index and a city (one that the old list named with 市, slips
-	// §4.24): the home page then lists that city's organisations.
+	// The home page's city button, the A-Z index and a city (one that the old list named with 市): the home page
+	// then lists that city's organisations.
 	[Fact]
 	public void ChosenCityChangesTheHomePagesOrganisations()
 	{
@@ -17,7 +17,7 @@ public class SearchTests
 		Assert.DoesNotContain("星光钢琴艺术中心", home);
 	}
 
-	// Job 8: the type-ahead keeps typed cities in its history (kept over a restart, until cleared); picking one
+	// The type-ahead keeps typed cities in its history (kept over a restart, until cleared); picking one
 	// sets the city.
 	[Fact]
 	public void TypedCityIsKeptInTheHistoryAndChosen()
@@ -51,7 +51,7 @@ public class SearchTests
 		Assert.Contains("MoreOrgs [tap]", home);
 	}
 
-	// Job 8 and 9: without a city the search entries send the user to the city page; the phone's own city
+	// Without a city the search entries send the user to the city page; the phone's own city
 	// (native callback) then limits the search.
 	[Fact]
 	public void SearchNeedsACityAndTakesThePhonesCity()
@@ -66,7 +66,7 @@ public class SearchTests
 		Assert.DoesNotContain("星光钢琴艺术中心", found);
 	}
 
-	// Job 9: organisations of the city, the next page on scrolling down, a subject filter, a keyword, and a result
+	// Organisations of the city, the next page on scrolling down, a subject filter, a keyword, and a result
 	// opening its detail page.
 	[Fact]
 	public void SearchOrganisationsPagedFilteredAndOpened()
@@ -90,7 +90,7 @@ public class SearchTests
 		Assert.Matches("Photo \".*upload-org-548.jpg\"", app.Do("tap 杭州钢琴艺术学校48", "show"));
 	}
 
-	// Job 9: courses (type 0) with a price band, then discounted courses (type 1), one opening its page.
+	// Courses (type 0) with a price band, then discounted courses (type 1), one opening its page.
 	[Fact]
 	public void SearchCoursesAndDiscountedCourses()
 	{
@@ -108,7 +108,7 @@ public class SearchTests
 		Assert.Contains("TehuiKechenXiangqin_Page(Clone)", app.Do("tap 钢琴体验特惠课", "show"));
 	}
 
-	// Job 9: the home page's keyword box searches organisations of any age; a keyword without results shows the
+	// The home page's keyword box searches organisations of any age; a keyword without results shows the
 	// empty picture.
 	[Fact]
 	public void KeywordSearchAndItsEmptyResult()

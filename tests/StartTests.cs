@@ -2,7 +2,7 @@ using Xunit;
 
 public class StartTests
 {
-	// Job 1 and 7: the first start goes through the advertisement, the config check and the guide to the home
+	// The first start goes through the advertisement, the config check and the guide to the home
 	// page, which lists the server's banners, ad tiles and hot organisations; 浏览更多 adds the next page;
 	// the next start goes straight to the home page.
 	[Fact]
@@ -25,7 +25,7 @@ public class StartTests
 		Assert.Contains("星光钢琴艺术中心", app.Do("show"));
 	}
 
-	// Job 1: a server announcing another version stops the app at the update dialog.
+	// A server announcing another version stops the app at the update dialog.
 	[Fact]
 	public void AnotherVersionStopsAtTheUpdateDialog()
 	{

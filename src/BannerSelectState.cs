@@ -9,8 +9,7 @@ public class BannerSelectState : MonoBehaviour
 {
     public delegate void ClickDelegate(int index);
 
-    public GameObject bannerScrollViewer;//带裁剪的UIScrollView
-    public GameObject bannerContainer;//图片的父物体，bannerScrollViewer的第一个子物体
+    public GameObject bannerContainer;//图片的父物体，带裁剪的UIScrollView的第一个子物体
     public GameObject bannerItemPrefab;//一张图片(UITexture和BoxCollider)
     public BannerFocusScript bannerFocus;//焦点
 

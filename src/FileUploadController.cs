@@ -198,9 +198,9 @@ public class FileUploadController : MonoBehaviour
         P.LogGreen("result b length: " + b.Length);
         WWWForm form = new WWWForm();
         P.LogGreen("file length: " + b.Length);
-        form.headers.Add("Cookie", Http.Instance().session);
         form.AddBinaryData("myfile", b, fileName, "application/octet-stream");
         HTTP.Request postwww = new HTTP.Request("post", address, form);
+        postwww.AddHeader("Cookie", Http.Instance().session);
         postwww.Send();
         P.LogGreen(333);
         while (!postwww.isDone)

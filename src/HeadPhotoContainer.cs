@@ -85,12 +85,12 @@ public class HeadPhotoContainer : MonoBehaviour
         Texture2D t = new Texture2D (HeadPhoto.width, HeadPhoto.height, ImgFormat, false);
         t.LoadImage (imageData);
         WWWForm form = new WWWForm();
-        // The session cookie has to be sent for the server to know who is uploading.
-        form.headers["Cookie"] = Http.Instance().session;
         form.AddField("personId" , UserAccountInformation.id.ToString());
         form.AddBinaryData("file", imageData, name, "image/png");	
         string url = "http://"+Http.Instance().host+"savePortrait.do";
         HTTP.Request postwww = new HTTP.Request("post" , url, form);
+        // The session cookie has to be sent for the server to know who is uploading.
+        postwww.AddHeader("Cookie", Http.Instance().session);
         postwww.Send();
         // timeOut is never given a value, so the retry branch below never runs and the loop waits
         // until the request completes.

@@ -148,7 +148,6 @@ public class Share : MonoBehaviour {
         yield return StartCoroutine(Screenshot());
         byte[] imageData = _ScreenShot.EncodeToJPG();
         WWWForm form = new WWWForm();
-        form.headers.Add("Cookie", Http.Instance().session);
         form.AddBinaryData("file", imageData, "screenShot.jpg", "image/png");
         string url;
         if (!WithQR)
@@ -162,6 +161,7 @@ public class Share : MonoBehaviour {
         
         YXFrame.Instanse().ShowLoading("正在处理");
         HTTP.Request postwww = new HTTP.Request("post",url, form);
+        postwww.AddHeader("Cookie", Http.Instance().session);
         postwww.Send();
         float? timeOut = null;
         while (!postwww.isDone)

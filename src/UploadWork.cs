@@ -355,10 +355,10 @@ public class UploadWork : YXPage
 	IEnumerator uploadtext (string address)
 	{
 		WWWForm form = new WWWForm ();
+		HTTP.Request postwww = new HTTP.Request ("post", address, form);
 		// The session cookie is added by hand because this request goes through HTTP.Request
 		// rather than Http.Post.
-		form.headers.Add ("Cookie", Http.Instance ().session);
-		HTTP.Request postwww = new HTTP.Request ("post", address, form);
+		postwww.AddHeader ("Cookie", Http.Instance ().session);
 		postwww.Send ();
 		while (!postwww.isDone) {
 			yield return null;

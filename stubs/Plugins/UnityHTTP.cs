@@ -1,7 +1,8 @@
 // Stand-in for the UnityHTTP library's HTTP.Request and HTTP.Response: Send() makes the request
-// through the engine's WWW (a POST carries the WWWForm's body, form or multipart, and its headers,
-// e.g. Cookie). isDone turns true when it ends; response is the reply (status, text), null when no
-// reply came.
+// through the engine's WWW (a POST carries the WWWForm's body, form or multipart, the form's headers as
+// they were when the request was made, and those added with AddHeader, e.g. Cookie). isDone turns true
+// when it ends; response is the reply (status, text), null when no reply came.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace HTTP
@@ -11,6 +12,7 @@ namespace HTTP
 		readonly string method;
 		readonly string uri;
 		readonly WWWForm form;
+		readonly Dictionary<string, string> headers;
 		WWW www;
 		Response mResponse;
 
@@ -19,12 +21,18 @@ namespace HTTP
 			this.method = method;
 			this.uri = uri;
 			this.form = form;
+			headers = form != null ? form.headers : new Dictionary<string, string>();
+		}
+
+		public void AddHeader(string name, string value)
+		{
+			headers[name] = value;
 		}
 
 		public void Send()
 		{
 			mResponse = null;
-			www = form != null && method.ToUpperInvariant() == "POST" ? new WWW(uri, form) : new WWW(uri);
+			www = form != null && method.ToUpperInvariant() == "POST" ? new WWW(uri, form.data, headers) : new WWW(uri, null, headers);
 		}
 
 		public bool isDone { get { return www != null && www.isDone; } }

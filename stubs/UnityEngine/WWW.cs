@@ -101,7 +101,6 @@ namespace UnityEngine
 	public sealed class WWWForm
 	{
 		readonly List<(string name, byte[] data, string file, string mime)> fields = new List<(string, byte[], string, string)>();
-		readonly Dictionary<string, string> extra = new Dictionary<string, string>();
 		readonly string boundary = "UnityForm" + Guid.NewGuid().ToString("N");
 		bool multipart;
 
@@ -112,14 +111,10 @@ namespace UnityEngine
 			fields.Add((fieldName, contents ?? new byte[0], fileName ?? "file.dat", mimeType ?? "application/octet-stream"));
 		}
 
-		// The same dictionary each time, so headers the caller adds (Cookie) go with the form.
+		// A new dictionary each read, as the engine gives it: what a caller adds to it does not go with the form.
 		public Dictionary<string, string> headers
 		{
-			get
-			{
-				extra["Content-Type"] = multipart ? "multipart/form-data; boundary=" + boundary : "application/x-www-form-urlencoded";
-				return extra;
-			}
+			get { return new Dictionary<string, string> { { "Content-Type", multipart ? "multipart/form-data; boundary=" + boundary : "application/x-www-form-urlencoded" } }; }
 		}
 
 		public byte[] data

@@ -313,12 +313,20 @@ public class UIList : MonoBehaviour
     /// <param name="datas">下一页的数据集合</param>
     private void AddNotfirstpageData(List<UIListItemDataStruct> datas)
     {
+        int oldMaxRow = GetMaxRowLines(this.requestDatas.Count);
         this.requestDatas.AddRange(datas);
         int maxRow = GetMaxRowLines(this.requestDatas.Count);
         if (this.listWrapScript != null)
         {
             this.listWrapScript.maxIndex = 0;
             this.listWrapScript.minIndex = -maxRow + 1;
+            // WrapC fills only the rows it moves, so rows already placed from the old last row down
+            // (such as one DeleteData emptied) take the new data here.
+            for (int i = 0; i < allItems.Count; i++)
+            {
+                int realIndex = (int)Math.Round(allItems[i].transform.localPosition.y / (oneItemHeight + oneItemVDistance));
+                if (-realIndex >= oldMaxRow - 1) UpdateResultItem(allItems[i], i, realIndex);
+            }
         }
         //列表设置列表框的最后位置
         SetPageBottomPosition();
@@ -372,8 +380,8 @@ public class UIList : MonoBehaviour
 
         if (preEmptyGameObjectIndex != -1)
         {
-            // This removes by the slot index used as a key, not by the old last data index.
-            currmentValid_Dic_DataIndex_GameObjectIndex.Remove(preEmptyGameObjectIndex);
+            // The old last data index, now past the end, no longer maps to the freed slot.
+            currmentValid_Dic_DataIndex_GameObjectIndex.Remove(requestDatas.Count);
             if (preEmptyGameObject != null)
             {
                 // When the remaining count fills whole rows exactly, the whole row container of
@@ -397,8 +405,8 @@ public class UIList : MonoBehaviour
     public int GetDataIndexFromGameObject(GameObject itemPrefab)
     {
         int wrapIndex = 0;
-        // Only keys within the current data range are checked. The loop stops at the first key
-        // past the end, so the result depends on the dictionary's order.
+        // Only keys within the current data range are checked. Keys past the end are skipped,
+        // whatever the dictionary's order.
         int minRealIndex = requestDatas.Count - 1;
 
         foreach (int dataIndex in currmentValid_Dic_DataIndex_GameObjectIndex.Keys)
@@ -410,7 +418,7 @@ public class UIList : MonoBehaviour
                     return dataIndex;
                 }
             }
-            else if (dataIndex > minRealIndex) break;
+            else if (dataIndex > minRealIndex) continue;
         }
         return -1;
     }
@@ -726,19 +734,17 @@ public class UIList : MonoBehaviour
 
     /// <summary>
     /// The images are shifted down by one after dataIndex so the cache keys line up with the
-    /// shifted requestDatas again. The shift stops at the first gap, and the last contiguous key is
-    /// removed.
+    /// shifted requestDatas again. An index whose next item has no image loses its entry, and so
+    /// does the old last index.
     /// </summary>
     private void RemovePicData(int dataIndex)
     {
-        if (!pics.ContainsKey(dataIndex)) return;
-        for (int i = dataIndex; i < requestDatas.Count; i++)
+        for (int i = dataIndex; i <= requestDatas.Count; i++)
         {
-            if (!pics.ContainsKey(i)) break;
             if (!pics.ContainsKey(i + 1))
             {
                 pics.Remove(i);
-                return;
+                continue;
             }
             pics[i] = pics[i + 1];
         }

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -92,7 +93,9 @@ public class MineTests
 	}
 
 	// Orders by state; deleting an unpaid one takes it off the unpaid list and marks it
-	// deleted; paying one opens its order.
+	// deleted; paying one opens its order. In a longer unpaid list (two pages) each row keeps
+	// its own picture after a deletion, the next page fills the emptied row, and rows taken off
+	// after scrolling down go.
 	[Fact]
 	public void OrdersListDeleteAndPay()
 	{
@@ -106,6 +109,16 @@ public class MineTests
 		Assert.Equal(3, app.Server.Store.Find("orders", 4).Long("state"));
 		Assert.Contains("朗诵艺术夏令营", app.Do("tap Deleted", "show"));
 		Assert.Contains("No \"SN20261119000002\"", app.Do("tap Unpaid", "tap Pay", "show"));
+		for (int id = 9; id <= 25; id++)
+			app.Server.Store.Add("orders", new JsonObject { ["id"] = id, ["sn"] = "SN" + id, ["personId"] = 1, ["goodsType"] = 1, ["state"] = 1, ["relationId"] = 12, ["name"] = "订单" + id, ["amount"] = 10, ["aimg"] = id == 25 ? null : "upload/order/" + id + ".jpg" });
+		string first = app.Do("back", "back", "tap MyOrders", "tap Unpaid", "tap Delete", "show");
+		Assert.DoesNotContain("订单25", first);
+		Assert.Matches("Picture \"[^\"]*order-23\\.jpg\"\n *Name \"订单23\"", first.Replace("\r", ""));
+		string next = app.Do("call UIScrollView.Scroll -200", "call UIScrollView.Scroll -200", "show");
+		Assert.Matches("Picture \"[^\"]*order[-/]10\\.jpg\"\n *Name \"订单10\"", next.Replace("\r", ""));
+		Assert.Contains("声乐特惠小班课", next);
+		Assert.DoesNotContain("订单22", app.Do("tap Delete", "tap Delete", "tap Delete", "show"));
+		Assert.Equal(3, app.Server.Store.Find("orders", 22).Long("state"));
 	}
 
 	// My comments on organisations and activities with their review state; deleting one removes it here

@@ -260,6 +260,7 @@ public class UIList : MonoBehaviour
         // for at least one data item in the first row. Otherwise the special objects are ignored.
         if (isFirstPage && specialItems != null && specialItems.Count < lineItemCount)
         {
+            dataTotalCount = datas.Count;
             AddFirstPageData(datas, specialItems);
         }
         else
@@ -430,11 +431,13 @@ public class UIList : MonoBehaviour
     public void DeleteData(List<int> dataIndexList)
     {
         if (dataIndexList == null) return;
-        // Each deletion shifts later indices down by one. Indices given in ascending order
-        // therefore end up pointing one item further along after each removal.
-        for (int i = 0; i < dataIndexList.Count; i++)
+        // Each deletion shifts later indices down by one, so the highest index is deleted first
+        // and the indices still to delete keep pointing at their items.
+        List<int> sortedIndexList = new List<int>(dataIndexList);
+        sortedIndexList.Sort();
+        for (int i = sortedIndexList.Count - 1; i >= 0; i--)
         {
-            DeleteData(dataIndexList[i]);
+            DeleteData(sortedIndexList[i]);
         }
     }
 

@@ -495,11 +495,11 @@ public class YXFrame : MonoBehaviour
 
             msgCenter = (GameObject)Instantiate(MsgCenter, new Vector3(1000f,0,0), Quaternion.identity);
             msgCenter.transform.parent = transform;
-            // Parked at x = 610 inside the frame, so it appears as the frame slides to -500.
+            // Parked at x = 610 inside the frame, so it appears as the frame slides to pageMoveToLeftX.
             msgCenter.transform.localPosition = new Vector3(610f,0,0);
             msgCenter.transform.localScale = new Vector3(1, 1, 1);
         }
-        PageEffect.Instance().Execute_Pos(gameObject, Vector3.zero, new Vector3(-500f, 0, 0), 0.15f, OnFinishCallback);
+        PageEffect.Instance().Execute_Pos(gameObject, Vector3.zero, new Vector3(pageMoveToLeftX, 0, 0), 0.15f, OnFinishCallback);
         msgCenter.SetActive(true);
     }
 

@@ -20,6 +20,10 @@ public class ScollViewItemShowOrHide : MonoBehaviour
         mScroll.GetComponent<UIPanel>().onClipMove = OnMove;
         mPanel = mScroll.gameObject.GetComponent<UIPanel>();
         mTrans = transform;
+        for (int i = 0; i < mTrans.childCount; i++)
+        {
+            mChildren.Add(mTrans.GetChild(i));
+        }
     }
 
     void OnMove(UIPanel panel)
@@ -39,12 +43,13 @@ public class ScollViewItemShowOrHide : MonoBehaviour
 
             
 
-            // Figure out the distance of the child from the center
+            // Figure out the distance of the child from the center; a child more than 700 above or
+            // below it is culled
             if (cullContent)
             {
                  distance += mPanel.clipOffset.y - mTrans.localPosition.y;
               
-                if (!UICamera.IsPressed(t.gameObject)) NGUITools.SetActive(t.gameObject,(distance > 700f), false);
+                if (!UICamera.IsPressed(t.gameObject)) NGUITools.SetActive(t.gameObject,(Mathf.Abs(distance) < 700f), false);
             }
          
         }

@@ -84,7 +84,7 @@ public class NativeStorage
     {
         // Expects a value written by PutObject: it decrypts first, then parses the JSON as T.
         string encryptedCS = PlayerPrefs.GetString(key);
-        if (encryptedCS == null)
+        if (string.IsNullOrEmpty(encryptedCS))
         {
             return default(T);
         }

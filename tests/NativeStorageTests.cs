@@ -21,6 +21,7 @@ public class NativeStorageTests
 		Assert.Equal("活动报名开始", NativeStorage.GetObject<Dictionary<int, List<string>>>("message")[1][0]);
 		Assert.Equal("13800138000", NativeStorage.GetString("userName"));
 		Assert.Null(NativeStorage.GetObject<Dictionary<int, List<string>>>("newMessageCount"));
+		Assert.False(NativeStorage.GetObject<bool>("IsShowAdt"));
 		Assert.Null(NativeStorage.GetString("password"));
 	}
 }

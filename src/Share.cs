@@ -70,7 +70,6 @@ public class Share : MonoBehaviour {
         File.WriteAllBytes(fileName, bytes);
         YXFrame.Instanse().erWeima.SetActive(false);
         yield return screenShot;
-        Destroy(screenShot);
     }
     public void ShowShareMenu(string contentText, long actId)
     {
@@ -147,6 +146,7 @@ public class Share : MonoBehaviour {
         }
         yield return StartCoroutine(Screenshot());
         byte[] imageData = _ScreenShot.EncodeToJPG();
+        Destroy(_ScreenShot);
         WWWForm form = new WWWForm();
         form.headers.Add("Cookie", Http.Instance().session);
         form.AddBinaryData("file", imageData, "screenShot.jpg", "image/png");

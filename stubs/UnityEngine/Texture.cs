@@ -1,5 +1,6 @@
 // Stands in for Unity's Texture and Texture2D: a texture keeps its encoded bytes and reads a PNG's or JPEG's
-// width and height; the pixels are blank. Encoding gives the kept bytes or a blank PNG of the texture's size.
+// width and height; the pixels are blank. Encoding gives the kept bytes or a blank PNG of the texture's size
+// (a destroyed texture throws, as Unity's does).
 using System;
 using System.IO;
 using System.IO.Compression;
@@ -59,7 +60,8 @@ namespace UnityEngine
 		public void ReadPixels(Rect source, int destX, int destY) { encoded = null; }
 		public void Apply() { }
 		public void Compress(bool highQuality) { }
-		public byte[] EncodeToPNG() => encoded ?? BlankPng(Math.Max(width, 1), Math.Max(height, 1));
+		public byte[] EncodeToPNG() => destroyed ? throw new MissingReferenceException("The object of type 'Texture2D' has been destroyed but you are still trying to access it.")
+			: encoded ?? BlankPng(Math.Max(width, 1), Math.Max(height, 1));
 		public byte[] EncodeToJPG() => EncodeToPNG();
 
 		// A valid PNG of that size, all white.

@@ -291,7 +291,7 @@ public class Share : MonoBehaviour {
                     _param.Add("img", user["headimgurl"]);
                 }
             }
-            P.LogGreen("openid=" + _param["openid"] + ";name=" + _param["name"] + ";sex=" + _param["sex"]);
+            P.LogGreen(JsonConvert.SerializeObject(_param));
             Http.Post<PersionAccountHttpPostModel>(string.Empty, "personAccount/sso.do", _param, loginSuccCallback);
         }
         else if (state == ResponseState.Fail)

@@ -42,8 +42,8 @@ public class SelectBrithday : MonoBehaviour {
 		Day.transform.localPosition = new Vector3(429f, -228f, 0f);
 
 
-		// The leap-year flag is only set when the year wheel stops, so February reads the year
-		// last settled. For example, 2000 is leap and 1900 is not.
+		// The leap-year flag is set when the year wheel stops, and the month's day count is set
+		// again for it. For example, 2000 is leap and 1900 is not.
 		Year.onFinished = delegate() {
 			int year = int.Parse(SelectYear.CenterLabel.text);
 
@@ -53,6 +53,7 @@ public class SelectBrithday : MonoBehaviour {
 			}else{
 				isYear = false;
 			}
+			Month.onFinished();
 		};
 
 
@@ -121,8 +122,6 @@ public class SelectBrithday : MonoBehaviour {
 		string month = SelectMonth.CenterLabel.text;
 		string day = Day.CenterLabel.text;
 
-		// DateTime throws if the day is past the month's end, which happens if the year changes to
-		// a non-leap one while day 29 of February is still shown.
 		UserAccountInformation.applyBirth = TimeUtil.GetTimeStamp(new DateTime(int.Parse(year),int.Parse(month),int.Parse(day)));
 		UserAccountInformation.birth = UserAccountInformation.applyBirth;
 		UserAccountInformation.year = int.Parse(year);

@@ -138,6 +138,10 @@ public class AccountTests
 		app.Do("tap SexRow");
 		app.Do("tap Female");
 		app.Do("tap BirthRow");
+		// 29 February, then a year that is not leap: the day wheel ends at 28 and the date is taken.
+		app.Do("tap 2004", "wait 1", "tap MonthWheel/2", "wait 1", "tap DaySlider(Clone)/29", "wait 1", "tap 2005", "wait 1");
+		Assert.Contains("right \"2005-2-28\"", app.Do("tap SelectBrithday/Confirm", "show"));
+		app.Do("tap BirthRow");
 		// A tap on a row turns its wheel there (the day's 1 under its own wheel, not the month's).
 		app.Do("tap 2005", "tap MonthWheel/1", "tap DaySlider(Clone)/1", "wait 1", "tap SelectBrithday/Confirm");
 		app.Do("type NameRow 李大明");

@@ -26,4 +26,7 @@ public class UIRoot : MonoBehaviour
 	public int manualHeight;
 
 	public int activeHeight { get { return manualHeight > 0 ? manualHeight : Screen.height; } }
+
+	// As NGUI's, the root is scaled so that the UI's height is two world units.
+	void Start() { float s = 2f / activeHeight; transform.localScale = new Vector3(s, s, s); }
 }

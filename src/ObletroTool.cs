@@ -247,12 +247,12 @@ public class ObletroTool{
 				}
 
 				//重要城市需要特殊处理
-				UserAccountInformation.cityList.Add("北京市",5);
-				UserAccountInformation.cityList.Add("天津市",6);
-				UserAccountInformation.cityList.Add("上海市",13);
-				UserAccountInformation.cityList.Add("重庆市",26);
-				UserAccountInformation.cityList.Add("澳门市",37);
-				UserAccountInformation.cityList.Add("香港市",36);
+				UserAccountInformation.cityList["北京市"]=5;
+				UserAccountInformation.cityList["天津市"]=6;
+				UserAccountInformation.cityList["上海市"]=13;
+				UserAccountInformation.cityList["重庆市"]=26;
+				UserAccountInformation.cityList["澳门市"]=37;
+				UserAccountInformation.cityList["香港市"]=36;
 
 				//保存到本地，以便下次进入系统使用
 				NativeStorage.PutObject("cityList",UserAccountInformation.cityList);

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Xunit;
 
 // Choosing a city and searching organisations, courses and discounted courses, and the
@@ -5,16 +6,19 @@ using Xunit;
 public class SearchTests
 {
 	// The home page's city button, the A-Z index and a city (one that the old list named with 市): the home page
-	// then lists that city's organisations.
+	// then lists that city's organisations. The server's list may name a city that the app adds itself (北京市).
 	[Fact]
 	public void ChosenCityChangesTheHomePagesOrganisations()
 	{
 		using var app = new AppRun();
+		app.Server.Store.Add("dic.CITY", new JsonObject { ["id"] = 5, ["data_dic_id"] = 1, ["code"] = "CITY", ["name"] = "北京市", ["parentid"] = 0 });
 		Assert.Contains("星光钢琴艺术中心", app.ToHome());
 		string home = app.Do("tap Icon", "wait 1", "tap Z", "tap 枣阳", "show");
 		Assert.Contains("CityName \"枣阳\"", home);
 		Assert.Contains("枣阳少儿美术学校", home);
 		Assert.DoesNotContain("星光钢琴艺术中心", home);
+		home = app.Do("tap Icon", "wait 1", "tap S", "tap 上海", "show");
+		Assert.Contains("申城小提琴学校", home);
 	}
 
 	// The type-ahead keeps typed cities in its history (kept over a restart, until cleared); picking one

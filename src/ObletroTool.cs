@@ -121,6 +121,7 @@ public class ObletroTool{
 				cityId=null;
 				string jwd;
 				if (UserAccountInformation.cityId == null) {
+						YXFrame.Instanse().HideLoading();
 						YXFrame.Instanse().ShowMsgBox("城市参数错误");
 						return;
 				}

@@ -68,6 +68,12 @@ public class SearchTests
 		string found = app.Do("back", "send \"UI Root\" PushMyCityNameFromAndroid 上海", "tap FindOrg", "show");
 		Assert.Contains("申城小提琴学校", found);
 		Assert.DoesNotContain("星光钢琴艺术中心", found);
+		// A phone city that the city list lacks: a keyword search says so and leaves no loading box.
+		app.Restart();
+		app.Do("send \"UI Root\" PushMyCityNameFromAndroid 纽约", "tap FindOrg", "wait 13");
+		string lacking = app.Do("type TopInputSearch(Clone)/Input 钢琴", "call TopInputSearch.Srarch", "show");
+		Assert.Contains("城市参数错误", lacking);
+		Assert.DoesNotContain("Loading(Clone)", lacking);
 	}
 
 	// Organisations of the city, the next page on scrolling down, a subject filter, a keyword, and a result

@@ -38,7 +38,7 @@ public class WebPage : YXPage
 	}
 	//写一个前往相应url的 函数 
 	private void Goto(string url){
-		if(!url.ToLower().Contains("http://")){
+		if(!url.ToLower().Contains("http://") && !url.ToLower().Contains("https://")){
 			url="http://"+Http.Instance().host+url;
 		}
 		Debug.LogError(url);

@@ -79,6 +79,9 @@ public class InfoTests
 	public void VideosOpenInTheWebView()
 	{
 		using var app = new AppRun();
+		// A video kept at a secure address opens at that address.
+		string secure = "https" + app.Server.BaseUrl.Substring(4) + "page/videos/1.html";
+		app.Server.Store.Find("videos", 1)["path"] = secure;
 		app.ToHome();
 		app.Do("tap Ad0");
 		var list = app.Do("show");
@@ -88,6 +91,7 @@ public class InfoTests
 		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/page/videos/2.html 芭蕾基础训练示范\"", app.Do("show"));
 		app.Do("send WebPage(Clone) WebViewDone x");
 		Assert.Contains("VideoList(Clone)", app.Do("show"));
+		Assert.Contains("WebPage(Clone) \"" + secure, app.Do("tap 少儿钢琴演奏会精选", "show"));
 	}
 
 	// Sharing an activity uploads the screenshot with the QR mark, counts the share on the server and

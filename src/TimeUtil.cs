@@ -23,9 +23,9 @@ public class TimeUtil
     /// <returns></returns>
     public static long GetMonthStartTimeStamp(DateTime time)
     {
-        // Steps back to day 1 of the same month while keeping the time of day; e.g. the 15th at
-        // 10:00 becomes the 1st at 10:00.
-        DateTime monthStart = time.AddDays(1 - time.Day);
+        // Steps back to midnight of day 1 of the same month; e.g. the 15th at 10:00 becomes the
+        // 1st at 00:00.
+        DateTime monthStart = time.Date.AddDays(1 - time.Day);
         P.LogGreen("monthStart" + monthStart);
         return GetTimeStamp(monthStart);
     }
@@ -37,7 +37,7 @@ public class TimeUtil
     /// <returns></returns>
     public static long GetMonthEndTimeStamp(DateTime time)
     {
-        DateTime monthStart = time.AddDays(1 - time.Day);
+        DateTime monthStart = time.Date.AddDays(1 - time.Day);
         // AddMonths on day 1 always lands on day 1 of the next month, so the end is exclusive.
         DateTime monthEnd = monthStart.AddMonths(1);
         P.LogGreen("monthEnd:" + monthEnd);

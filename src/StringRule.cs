@@ -42,7 +42,7 @@ public abstract class StringRule
             for (int i = 0; i < rules.Length; ++i)
             {
                 // 判断字符串是否为空，以及去除多余空格
-                if (rules[i] == null || rules[i] == string.Empty) continue;
+                if (rules[i] == null || rules[i].Trim() == string.Empty) continue;
                 if (input.Contains(rules[i].Trim()))
                 {
                     result = true;

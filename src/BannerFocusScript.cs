@@ -35,9 +35,8 @@ public class BannerFocusScript : MonoBehaviour
     }
     public void ChangeStatus(int index)
     {
-        // Out-of-range indexes are ignored; a negative index, for example -1 from IndexOf, still
-        // fails this check.
-        if (index < focusList.Count)
+        // Out-of-range indexes are ignored, including -1 from IndexOf.
+        if (index >= 0 && index < focusList.Count)
         {
             focusList[index].GetComponent<UIToggle>().value = true;
         }

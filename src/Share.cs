@@ -70,7 +70,6 @@ public class Share : MonoBehaviour {
         File.WriteAllBytes(fileName, bytes);
         YXFrame.Instanse().erWeima.SetActive(false);
         yield return screenShot;
-        Destroy(screenShot);
     }
     public void ShowShareMenu(string contentText, long actId)
     {
@@ -147,6 +146,7 @@ public class Share : MonoBehaviour {
         }
         yield return StartCoroutine(Screenshot());
         byte[] imageData = _ScreenShot.EncodeToJPG();
+        Destroy(_ScreenShot);
         WWWForm form = new WWWForm();
         form.AddBinaryData("file", imageData, "screenShot.jpg", "image/png");
         string url;
@@ -291,7 +291,7 @@ public class Share : MonoBehaviour {
                     _param.Add("img", user["headimgurl"]);
                 }
             }
-            P.LogGreen("openid=" + _param["openid"] + ";name=" + _param["name"] + ";sex=" + _param["sex"]);
+            P.LogGreen(JsonConvert.SerializeObject(_param));
             Http.Post<PersionAccountHttpPostModel>(string.Empty, "personAccount/sso.do", _param, loginSuccCallback);
         }
         else if (state == ResponseState.Fail)

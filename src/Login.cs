@@ -128,7 +128,7 @@ public class Login : YXPage
     void FindPasswordCommit(GameObject obj)
     {
         SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
-        if (pageState[pageState.Count - 1] == LoginPageState.FindPasswordCommitPassword)
+        if (currmentPageState == LoginPageState.FindPasswordCommitPassword)
         {
             string mima1 = findPasswordInputMima1.GetComponent<UIInput>().value;
             string mima2 = findPasswordInputMima2.GetComponent<UIInput>().value;
@@ -248,7 +248,7 @@ public class Login : YXPage
         findPasswordResetBtn.GetComponent<BoxCollider>().enabled = true;
         if (r.result == 1)
         {
-            pageState.Add(LoginPageState.FindPasswordCommitPassword);
+            pageState.Add(LoginPageState.FindPasswordGetYanzhenma);
             SetPage(LoginPageState.FindPasswordCommitPassword);
         }
     }
@@ -398,7 +398,7 @@ public class Login : YXPage
         tipDialog.SetActive(false);
         if (pageState.Count > 0)
         {
-            SetPage(pageState[pageState.Count - 1]);
+            SetPage(pageState[pageState.Count - 1], phoneNo);
             pageState.RemoveAt(pageState.Count - 1);
         }
         else

@@ -118,22 +118,17 @@ public class MineInfoApply : MonoBehaviour {
 
         dict.Add("id", UserAccountInformation.id);
         dict.Add("name", Name.text);
-        UserAccountInformation.name = Name.text;
         // Anything other than 男, including an empty label, is saved as 1.
         if (Sex.text == "男")
         {
             dict.Add("sex", 0);
-            UserAccountInformation.sex = (byte)0;
         }
         else
         {
             dict.Add("sex", 1);
-            UserAccountInformation.sex = (byte)1;
         }
         dict.Add("contact", Tel.text);
-        UserAccountInformation.contact = Tel.text;
         dict.Add("place", Addr.text);
-        UserAccountInformation.address = Addr.text;
         dict.Add("speciality", UserAccountInformation.speciality);
         // The birth date comes from the year, month and day cached in UserAccountInformation, not
         // from the Age label.
@@ -154,25 +149,28 @@ public class MineInfoApply : MonoBehaviour {
         }
         
         dict.Add("yiAge",Yiage.text);
-        UserAccountInformation.yiAge = Yiage.text;
         Http.Post<PersionAccountHttpPostModel>(string.Empty,"person/personedit.do", dict, PPCallback, FailCallback,ErrCallback, false, null);
-
-        // The cached account fields are already updated, so the profile page is refreshed at once
-        // without waiting for the server reply.
-        GameObject.Find("MineInfo(Clone)").GetComponent<MineInfo>().ReadMineInfo();
-
-        Destroy(this.gameObject);
       
     }
 
+    // Saved: the cached account fields take the form's values, the profile page shows them and the
+    // form closes.
     public void PPCallback(PersionAccountHttpPostModel list){
+        UserAccountInformation.name = Name.text;
+        UserAccountInformation.sex = (byte)(Sex.text == "男" ? 0 : 1);
+        UserAccountInformation.contact = Tel.text;
+        UserAccountInformation.address = Addr.text;
+        UserAccountInformation.yiAge = Yiage.text;
+        GameObject.Find("MineInfo(Clone)").GetComponent<MineInfo>().ReadMineInfo();
 
+        Destroy(this.gameObject);
     }
+    // Not saved: the message is shown and the form stays open with what was typed.
     public void FailCallback(string list){
-
+        YXFrame.Instanse().ShowMsgBox(list);
     }
     public void ErrCallback(string list){
-
+        YXFrame.Instanse().ShowMsgBox(list);
     }
     public void DeleteMajor(GameObject go) {
         // The last remaining row cannot be deleted.
@@ -185,6 +183,10 @@ public class MineInfoApply : MonoBehaviour {
         Destroy(Yiages[Index]);
         Majors.RemoveAt(Index);
         Yiages.RemoveAt(Index);
+        // The first remaining pair is the one saved and the one the speciality picker writes into.
+        Major = Majors[0].transform.Find("right").GetComponent<UILabel>();
+        Yiage = Yiages[0].transform.Find("right").GetComponent<UILabel>();
+        selectAdvantage.GetComponent<SelectAdvantage>().AdvantageLabel = this.Major;
         count--;
         Arrange();
         AddMajorBtn.SetActive(true);

@@ -192,8 +192,7 @@ public class PersonInfo : YXPage
 
 
 	/// <summary>
-	/// Only name, sex and yiAge are written back to the cache; contact, speciality and birth keep
-	/// their old cached values.
+	/// Every submitted field is written back to the cache, so later forms show what was saved.
 	/// </summary>
 	private void ApplySucessBack (ActivityModels result)
 	{
@@ -201,6 +200,9 @@ public class PersonInfo : YXPage
         UserAccountInformation.name = registration.name;
         UserAccountInformation.sex = registration.sex;
         UserAccountInformation.yiAge = registration.yiAge;
+        UserAccountInformation.contact = registration.contact;
+        UserAccountInformation.speciality = registration.speciality;
+        UserAccountInformation.birth = registration.birth;
 		// Restores the start page saved in tempPagePath before the Index scene is reloaded.
 		UserAccountInformation.initPagePath = UserAccountInformation.tempPagePath;
 

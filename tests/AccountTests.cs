@@ -68,6 +68,9 @@ public class AccountTests
 		app.Do("tap FindSendCode");
 		app.Do("type FindCode " + Code(app, "13900139000"));
 		app.Do("tap FindCommit");
+		// Back from the new password goes to the code, which is sent again.
+		Assert.Contains("LabelTitle \"忘记密码\"", app.Do("tap LoginBack", "show"));
+		Assert.Contains("LabelTitle \"重置密码\"", app.Do("tap FindCommit", "show"));
 		app.Do("type FindMima1 888888");
 		app.Do("type FindMima2 888888");
 		app.Do("tap FindCommit");
@@ -80,13 +83,16 @@ public class AccountTests
 		Assert.Contains("labelName \"王小红\"", app.Do("show"));
 	}
 
-	// After registering, 完善个人信息 opens PersonInfo; the picked and typed values are saved and Index
-	// starts again at Home.
+	// After registering (on a phone whose earlier user was logged in at its start), 完善个人信息 opens
+	// PersonInfo; the picked and typed values are saved, Index starts again at Home and 我的信息 shows them.
 	[Fact]
 	public void CompleteProfile()
 	{
 		using var app = new AppRun();
 		app.ToHome();
+		app.LogIn();
+		app.Restart();
+		app.Do("tap MenuMine", "tap Exit");
 		Register(app, "13600136000");
 		app.Do("tap UserInfo");
 		app.Do("tap SexRow");
@@ -98,13 +104,15 @@ public class AccountTests
 		app.Do("tap AdvantageTile(Clone)");
 		app.Do("tap SelectAdvantage/Confirm");
 		app.Do("type NameInput 小明");
+		app.Do("type PhoneInput 13700001111");
 		app.Do("type YearInput 2");
 		app.Do("tap 提交");
 		Assert.Contains("Home(Clone)", app.Do("show"));
 		var person = app.Server.Store.Rows("persons").Find(p => p.Str("accountNo") == "13600136000");
-		Assert.Equal("小明 0 钢琴 2", $"{person.Str("name")} {person.Str("sex")} {person.Str("speciality")} {person.Str("yiAge")}");
+		Assert.Equal("小明 0 钢琴 2 13700001111", $"{person.Str("name")} {person.Str("sex")} {person.Str("speciality")} {person.Str("yiAge")} {person.Str("contact")}");
 		// The default date, a day of China time (the phone's).
 		Assert.Equal(new DateTime(2012, 12, 31), DateTime.UnixEpoch.AddMilliseconds(person.Long("birth").Value).AddHours(8).Date);
+		Assert.Contains("Tel \"13700001111\"", app.Do("tap MenuMine", "tap 我的信息", "show"));
 	}
 
 	// 退出登录 on My_MainPage and on MineInfo end the session; 我的 asks for a login again.
@@ -126,7 +134,8 @@ public class AccountTests
 		Assert.Contains("LoginPage(Clone)", app.Do("show"));
 	}
 
-	// The edit form (sex, birthday, name, address, years of practice) saves and the profile shows it.
+	// The edit form (sex, birthday, name, address, years of practice) saves and the profile shows it; a save
+	// the server refuses keeps the form open and the profile as it was.
 	[Fact]
 	public void EditProfile()
 	{
@@ -142,7 +151,13 @@ public class AccountTests
 		app.Do("tap 2005", "tap MonthWheel/1", "tap DaySlider(Clone)/1", "wait 1", "tap SelectBrithday/Confirm");
 		app.Do("type NameRow 李大明");
 		app.Do("type AddrRow 北京市西城区");
+		// A second speciality row, then the first one deleted: the row left is the one saved.
+		app.Do("tap AddMajor", "tap MajorItem(Clone)/Delete", "tap MajorItem(Clone)", "tap AdvantageRow(Clone)", "tap AdvantageTile(Clone)", "tap SelectAdvantage/Confirm");
 		app.Do("type YiageItem(Clone) 5");
+		string refused = app.WithoutSessions("tap Save", "show");
+		Assert.Contains("\"请先登录\"", refused);
+		Assert.Contains("MineInfoApply(Clone)", refused);
+		Assert.Contains("Name \"李小明\"", refused);
 		app.Do("tap Save");
 		string info = app.Do("show");
 		Assert.Contains("Name \"李大明\"", info);

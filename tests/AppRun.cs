@@ -2,6 +2,7 @@
 // a separate process (dotnet Player.dll --server URL --data DIR) with typed commands in and the screen out.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -73,6 +74,17 @@ public sealed class AppRun : IDisposable
 		Do("type LoginSpriteMimaBg " + password);
 		Do("tap LoginButton");
 		return Do("show");
+	}
+
+	// Runs the commands while the server has forgotten its sessions (so its requests for a logged-in user
+	// fail with 请先登录), then gives the sessions back; returns what the last command printed.
+	public string WithoutSessions(params string[] commands)
+	{
+		Dictionary<string, long> kept;
+		lock (Server.Store) { kept = new Dictionary<string, long>(Server.Store.Sessions); Server.Store.Sessions.Clear(); }
+		string screen = Do(commands);
+		lock (Server.Store) foreach (var s in kept) Server.Store.Sessions[s.Key] = s.Value;
+		return screen;
 	}
 
 	string Answer()

@@ -112,8 +112,7 @@ public class FanItem : MonoBehaviour {
 	/// </summary>
 	private void AttBtnClick(GameObject go){
 		SelbeVexAudio.Instanse().Play( SelbeVexAudio.MusicType.Button);
-		// The collider stays off until the request succeeds, which blocks repeat taps. The failure
-		// callbacks do not turn it back on.
+		// The collider stays off until the request answers, which blocks repeat taps.
 		AttBtn.GetComponent<BoxCollider> ().enabled = false;
 		Dictionary<string, object> hashtable = new Dictionary<string, object>();
 		hashtable.Add("attentionId",id);
@@ -165,6 +164,9 @@ public class FanItem : MonoBehaviour {
 			if(this.gameObject != null)
 				YXFrame.Instanse().ShowMsgBox(message);
 		}
+		// The button tapped can be tapped again.
+		AttBtn.GetComponent<BoxCollider> ().enabled = true;
+		CalAttBtn.GetComponent<BoxCollider> ().enabled = true;
 	}
 	/// <summary>
 	/// 请求错误
@@ -178,5 +180,7 @@ public class FanItem : MonoBehaviour {
 			if(this.gameObject != null)
 				YXFrame.Instanse().ShowMsgBox(message);
 		}
+		AttBtn.GetComponent<BoxCollider> ().enabled = true;
+		CalAttBtn.GetComponent<BoxCollider> ().enabled = true;
 	}
 }

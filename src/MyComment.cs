@@ -86,6 +86,9 @@ public class MyComment : YXPage
             return;
         }
         index = tabList.IndexOf(go);
+        // Each tab starts at its first page and sends no cursor until it pages on.
+        page = 1;
+        itemId = 0;
         switch (tabList.IndexOf(go))
         {
             //团评论
@@ -93,9 +96,11 @@ public class MyComment : YXPage
                 type = 0;
                 if ( requestDatas.ContainsKey( type.ToString()) )
                 {
-                    // Cached rows are shown without a request; page is never reset here, so the
-                    // second argument is true only while page is still 1.
+                    // Cached rows are shown without a request, as the tab's first page; they give
+                    // the paging cursor for its next page.
                     commentUIList_org.AddData(requestDatas[type.ToString()],page == 1);
+                    tempList.Clear();
+                    tempList.AddRange(requestDatas[type.ToString()].ConvertAll(d => (OrgCommet_my)d.data));
                     next = nextDatas[type.ToString() + "next"];
                 }
                 else
@@ -115,6 +120,8 @@ public class MyComment : YXPage
                 if (requestDatas.ContainsKey(type.ToString()))
                 {
                     commentUIList_activity.AddData(requestDatas[type.ToString()],page == 1);
+                    tempList.Clear();
+                    tempList.AddRange(requestDatas[type.ToString()].ConvertAll(d => (OrgCommet_my)d.data));
                     next = nextDatas[type.ToString() + "next"];
                 }
                 else
@@ -152,17 +159,22 @@ public class MyComment : YXPage
         data.Add("pid", UserAccountInformation.id);
         data.Add("t", type);
         data.Add("rows", rows);
-        // itemId is never assigned in this class, so it stays 0 and "id" is not sent.
+        // For a later page itemId is the last comment shown, the paging cursor.
         if (itemId != 0)
         {
             data.Add("id", itemId);
         }
 
         YXFrame.Instanse().ShowLoading();
-        // Only the success callback enables the blocked tab again, so after a failure or error it
-        // stays disabled.
-        Http.Post<MyCommetModel>(string.Empty, "comment/my.do", data, new Http.HttpRequestSuccCallback<MyCommetModel>(CommetSuccessCallBack), FailCallback, ErrCallback);
+        Http.Post<MyCommetModel>(string.Empty, "comment/my.do", data, new Http.HttpRequestSuccCallback<MyCommetModel>(CommetSuccessCallBack), CommetFailCallBack, CommetFailCallBack);
        
+    }
+
+    // A failed request shows its message and enables the other tab again.
+    void CommetFailCallBack(string message)
+    {
+        FailCallback(message);
+        tabList[type == 0 ? 1 : 0].gameObject.GetComponent<BoxCollider>().enabled = true;
     }
 
     /// <summary>
@@ -307,11 +319,15 @@ public class MyComment : YXPage
             }
             else
             {
-                // isReash becomes true after the first successful response; page goes up here but
-                // no request is sent.
+                // isReash becomes true after a successful response; the next page is asked for
+                // after the last comment shown, one request at a time.
                 if (isReash)
                 {
                     page++;
+                    isReash = false;
+                    itemId = tempList[tempList.Count - 1].id;
+                    tabList[type == 0 ? 1 : 0].gameObject.GetComponent<BoxCollider>().enabled = false;
+                    DoPost();
                 }
             }
 

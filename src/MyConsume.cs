@@ -79,6 +79,8 @@ public class MyConsume : YXPage
         if (requestDatas.ContainsKey(tempType.ToString()))
         {
             consumUIList.AddData(requestDatas[tempType.ToString()],page == 1);
+            // The tab's cached rows give the paging cursor for its next page.
+            consumeInfoList.AddRange(requestDatas[tempType.ToString()].ConvertAll(d => (MyConsumeInfo)d.data));
             next = nextDatas[tempType.ToString() + "next"];
         }
         else
@@ -123,7 +125,13 @@ public class MyConsume : YXPage
             data.Add("id", consumeInfoList[consumeInfoList.Count - 1].id);
         }
         YXFrame.Instanse().ShowLoading();
-        Http.Post<MyConsumeModel>(string.Empty, "Orders/my.do", data, new Http.HttpRequestSuccCallback<MyConsumeModel>(ConsumeSuccessCallBack), FailCallback, ErrCallback);
+        Http.Post<MyConsumeModel>(string.Empty, "Orders/my.do", data, new Http.HttpRequestSuccCallback<MyConsumeModel>(ConsumeSuccessCallBack), ConsumeFailCallBack, ConsumeFailCallBack);
+    }
+    // A failed request shows its message and enables the tabs again.
+    void ConsumeFailCallBack(string message)
+    {
+        FailCallback(message);
+        SetEnable(true);
     }
     void ConsumeSuccessCallBack(MyConsumeModel result)
     {
@@ -176,8 +184,6 @@ public class MyConsume : YXPage
         {
             consumUIList.AddData(UIDatalist, page == 1);
         }
-        // Only a non-null response enables the tabs again; after a failure or error they stay
-        // disabled.
         SetEnable( true );
     }
     /// <summary>

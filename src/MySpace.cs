@@ -47,7 +47,7 @@ public class MySpace : YXPage
         // Another member's id loads their space. A missing id, or the viewer's own id, falls back
         // to the viewer and their fixed title. A visitor's title is set later, once the person's
         // name arrives.
-        if (data != null && data["id"] != null && (((long) data["id"]) != UserAccountInformation.id))
+        if (data != null && data.ContainsKey("id") && data["id"] != null && (((long) data["id"]) != UserAccountInformation.id))
         {
             this.id = (long) data["id"];
         }

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -56,6 +57,8 @@ public class MineTests
 		Assert.Contains("Speciality \"芭蕾\"", other);
 		Assert.Contains("MainTitle \"芭蕾基础班\"", other);
 		Assert.Contains("CalAttBtn [tap] \"取消关注\"", other);
+		// Opened with data that names no one, the space is one's own.
+		Assert.Contains("TopTitle(Clone) \"我的空间\"", app.Do("call YXFrame.ToPage Mine/MySpace from=1", "show"));
 	}
 
 	// An empty section of another user's space answers the app's own 没有更多了.
@@ -78,6 +81,11 @@ public class MineTests
 		Assert.Contains(app.Server.Store.Rows("attentions"), a => a.Long("personId") == 1 && a.Long("attentionId") == 4);
 		Assert.DoesNotContain(" AttBtn [tap]", app.Do("back", "show"));
 		Assert.Contains("Follow \"3\"", app.Do("back", "show"));
+		// A refused cancel in the fans list can be tapped again.
+		app.Do("tap Fans/Button");
+		Assert.Contains("\"请先登录\"", app.WithoutSessions("tap CalAttBtn", "show"));
+		Assert.Contains("AttBtn [tap] \"关注\"", app.Do("tap CalAttBtn", "show"));
+		Assert.DoesNotContain(app.Server.Store.Rows("attentions"), a => a.Long("personId") == 1 && a.Long("attentionId") == 4);
 	}
 
 	// An activity collected from its detail page is listed under 收藏 of 我的活动; joined organisations.
@@ -92,7 +100,8 @@ public class MineTests
 	}
 
 	// Orders by state; deleting an unpaid one takes it off the unpaid list and marks it
-	// deleted; paying one opens its order.
+	// deleted; paying one opens its order. A refused request leaves the tabs usable; a tab back from
+	// the cache pages on after its last order.
 	[Fact]
 	public void OrdersListDeleteAndPay()
 	{
@@ -106,6 +115,13 @@ public class MineTests
 		Assert.Equal(3, app.Server.Store.Find("orders", 4).Long("state"));
 		Assert.Contains("朗诵艺术夏令营", app.Do("tap Deleted", "show"));
 		Assert.Contains("No \"SN20261119000002\"", app.Do("tap Unpaid", "tap Pay", "show"));
+		for (int i = 0; i < 16; i++)
+			app.Server.Store.Add("orders", new JsonObject { ["sn"] = "SN2026120100" + (10 + i), ["personId"] = 1, ["goodsType"] = 1, ["state"] = 2, ["orderTime"] = 1796140800000, ["activityId"] = 9, ["relationId"] = 9, ["name"] = "小提琴课" + i, ["orgName"] = "星光钢琴艺术中心", ["amount"] = 100 });
+		Assert.Contains("\"请先登录\"", app.WithoutSessions("back", "tap Paid", "show"));
+		app.Do("tap All", "tap Paid", "tap All", "tap Paid");
+		string paid = app.Do("call UIScrollView.Scroll -3000", "call UIScrollView.Scroll -3000", "show");
+		Assert.Contains("钢琴体验特惠课", paid);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(paid, "\"小提琴课0\""));
 	}
 
 	// My comments on organisations and activities with their review state; deleting one removes it here
@@ -122,5 +138,12 @@ public class MineTests
 		Assert.DoesNotContain("书法评选很有意义", after);
 		Assert.Contains("去年参加了舞蹈大赛", after);
 		Assert.DoesNotContain(app.Server.Store.Rows("comments"), c => c.Long("id") == 106);
+		// A refused first request leaves the other tab usable; a tab back from the cache pages on after its
+		// last comment.
+		for (int i = 0; i < 16; i++)
+			app.Server.Store.Add("comments", new JsonObject { ["t"] = 3, ["relationId"] = 2, ["personId"] = 1, ["content"] = "比赛感想" + i, ["orgEnv"] = 0, ["service"] = 0, ["quality"] = 0, ["cost"] = 0, ["commentTime"] = 1796140800000, ["status"] = 0 });
+		Assert.Contains("\"请先登录\"", app.WithoutSessions("back", "tap MyComments", "show"));
+		app.Do("tap Activity", "tap Org", "tap Activity");
+		Assert.Contains("去年参加了舞蹈大赛", app.Do("call UIScrollView.Scroll -3000", "call UIScrollView.Scroll -3000", "show"));
 	}
 }

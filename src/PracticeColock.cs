@@ -137,7 +137,14 @@ public class PracticeColock : YXPage
 
 		Dictionary<string, object> data=new Dictionary<string,object> ();
 		data.Add("personId",UserAccountInformation.id);
-		Http.Post<PracticeDetailGetModel>(string.Empty,"practice/start.do",data,STCallback,FailCallback,ErrCallback);
+		Http.Post<PracticeDetailGetModel>(string.Empty,"practice/start.do",data,STCallback,STFailCallback,STFailCallback);
+	}
+
+	// The start was not confirmed: the Start button comes back so the user can try again.
+	void STFailCallback(string message){
+		FailCallback(message);
+		StratBtn.SetActive(true);
+		EndBtn.SetActive(false);
 	}
 
 	public void STCallback(PracticeDetailGetModel list){
@@ -159,7 +166,7 @@ public class PracticeColock : YXPage
 			InvokeRepeating("RoundColock",1,1);
 		}
 		else{
-			YXFrame.Instanse().ShowMsgBox("请链接网络!");
+			STFailCallback("请链接网络!");
 		}
 		
 	}

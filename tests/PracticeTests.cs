@@ -62,13 +62,15 @@ public class PracticeTests
 		Assert.Equal(36300000, app.Server.Store.Find("persons", 1).Long("duration"));
 	}
 
-	// The clock counts time spent in the background (native Pause/Resume with ms times).
+	// The clock counts time spent in the background (native Pause/Resume with ms times); a start the
+	// server refuses brings the Start button back.
 	[Fact]
 	public void ResumeAddsTheTimeInTheBackground()
 	{
 		using var app = new AppRun();
 		ToHelper(app);
 		app.Do("tap Practice");
+		Assert.Contains("Start [tap] \"开始\"", app.WithoutSessions("tap 开始", "show"));
 		app.Do("tap 开始");
 		app.Do("send PracticeColock(Clone) SendMessageRecordTime Pause,1000");
 		app.Do("send PracticeColock(Clone) SendMessageRecordTime Resume,421000");

@@ -186,7 +186,10 @@ public class MsgCenter : MonoBehaviour {
         {            
             for (int i = 0,length=temp.Length; i < length; i++)
             {
-                currmentRight += temp[i].height;
+                // Only the messages shown count: not labels destroyed this frame, nor the one
+                // being placed.
+                if (labels.Contains(temp[i]))
+                    currmentRight += temp[i].height;
             }
         }
 
@@ -224,8 +227,8 @@ public class MsgCenter : MonoBehaviour {
 		shang.rightAnchor.Set (1, 0);
 		shang.alignment = NGUIText.Alignment.Left;
         shang.text = message;
-        // The y position is measured before this label is added to labels, but GetCurrmentPos
-        // already counts its height. The label's own half height then centres it below the others.
+        // The y position is measured before this label is added to labels, so GetCurrmentPos
+        // counts only the messages above it; its own half height then centres it below them.
         shang.transform.localPosition = new Vector3(0, -GetCurrmentPos(type)-shang.height/2, 0);
         labels.Add(shang);
     }

@@ -269,9 +269,8 @@ public class PhotoGround : MonoBehaviour
         uTransform.localPosition = Vector3.zero;
         uTransform.localScale = Vector3.one;
         UITexture ut = t.GetComponent<UITexture>();
-        uiTexture.width = ut.mainTexture.width;
-        uiTexture.height = ut.mainTexture.height;
         uiTexture.mainTexture = ut.mainTexture;
+        ResetSize();
         index = textures.IndexOf(ut.mainTexture);
         sign.text = (index + 1).ToString() + "/" + textures.Count.ToString();
 

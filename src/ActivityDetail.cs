@@ -469,10 +469,12 @@ public class ActivityDetail : YXPage
     /// <summary>
     /// A rank list takes priority over recent sign-ups. One ranked entry is shown centred as the
     /// champion. Several are laid out left to right, 87 units apart from x = -174, so the first
-    /// five land at -174, -87, 0, 87 and 174.
+    /// five land at -174, -87, 0, 87 and 174. A reload first drops the photos shown before.
     /// </summary>
     private void ShowStudyList()
     {
+        ObletroTool.ClearChildren(StudyListScrollView);
+        StudyListScrollView.GetComponent<StudyList>().ClearCache();
         if (activityDetailData.rankList != null)
         {
             if (activityDetailData.rankList.Count == 1)

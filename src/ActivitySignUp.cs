@@ -221,11 +221,14 @@ public class ActivitySignUp : YXPage
         {
             uploadWork.SetActive(true);
             getWorkNum();
-            // Places the upload button 100 units below the last shown row. This assumes at least
-            // one row is shown; with none, the index is -1 and this throws.
-            Vector3 pos = requisiteField[requisiteField.Count - 1].transform.localPosition;
-            pos.y -= 100;
-            uploadWork.transform.localPosition = pos;
+            // Places the upload button 100 units below the last shown row; with no row shown it
+            // keeps its place.
+            if (requisiteField.Count > 0)
+            {
+                Vector3 pos = requisiteField[requisiteField.Count - 1].transform.localPosition;
+                pos.y -= 100;
+                uploadWork.transform.localPosition = pos;
+            }
             UIEventListener.Get(uploadWork).onClick = OpenUploadWorkPage;
         }
         else

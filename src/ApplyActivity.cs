@@ -504,9 +504,9 @@ public class ApplyActivity : YXPage
     void OnDestroy()
     {
         // Clears the shared place name so the next sign-up page does not start with it, and hides
-        // the shared dialog left open.
+        // the shared dialog left open (the order view never takes the dialog).
         UserAccountInformation.placeName = null;
-        if (updateVersion.gameObject.activeInHierarchy)
+        if (updateVersion != null && updateVersion.gameObject.activeInHierarchy)
         {
             updateVersion.gameObject.SetActive(false);
         }

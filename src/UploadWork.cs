@@ -138,8 +138,8 @@ public class UploadWork : YXPage
 			UploadFilel ();
 		};
 		// An upload still running from an earlier visit (status 1) is picked up again so the
-		// progress bar keeps moving.
-		if (FileUploadController.Instanse ().httpStatus == 1) {
+		// progress bar keeps moving; the text page has no file label to show it in.
+		if (FileUploadController.Instanse ().httpStatus == 1 && type != 3) {
 			showProcess = true;
 		}
 		// A finished upload (status 2) from before is cleared so Update does not treat it as this

@@ -61,7 +61,7 @@ public class PayTests
 	}
 
 	// The older form (from the dream fund's detail) checks the phone, asks to confirm, and a fee activity
-	// gets an order, opened for paying; back on the detail the sign-up waits for its fee.
+	// gets an order, opened for paying; back on the detail the sign-up waits for its fee, each player once.
 	[Fact]
 	public void OlderFormMakesAnOrder()
 	{
@@ -78,7 +78,9 @@ public class PayTests
 		var sn = app.Server.Store.Rows("orders").Single(o => o.Long("personId") == 1 && o.Long("activityId") == 1 && o.Long("state") == 1).Str("sn");
 		Assert.Contains("\"" + sn + "\"", order);
 		Assert.Contains("全国少儿才艺大赛", order);
-		Assert.Contains("\"未支付\"", app.Do("back", "back", "show"));
+		string detail = app.Do("back", "back", "show");
+		Assert.Contains("\"未支付\"", detail);
+		Assert.Equal(app.Server.Store.Rows("players").Count(p => p.Long("activityId") == 1), detail.Split("HeadPhoto(Clone)").Length - 1);
 	}
 
 	// A signed-up player's audio work: the device's file manager hands over the file, the upload stores it,
@@ -115,12 +117,15 @@ public class PayTests
 	}
 
 	// The new form forgets works uploaded on an earlier visit, the server does not: past the limit it refuses
-	// the upload, and tapping upload again sends the file again.
+	// the upload, and tapping upload again sends the file again. (The form here asks for no field but the
+	// fixed ones: no venue, none of the optional rows.)
 	[Fact]
 	public void ServerRefusesWorksPastTheLimitAndARetryIsSent()
 	{
 		using var app = Detail("小小钢琴家选拔赛");
-		app.Do("tap 我要报名", "tap UploadWorkBtn");
+		app.Server.Store.Find("activities", 2)["regField"] = "0";
+		app.Server.Store.Find("activities", 2)["exportOrg"] = 1;
+		app.Do("back", "tap 小小钢琴家选拔赛", "tap 我要报名", "tap UploadWorkBtn");
 		Upload(app, "etude.mp4");
 		Assert.NotNull(Until(app, "您还可以上传1个作品"));
 		app.Do("tap UploadWorkBtn");
@@ -178,7 +183,7 @@ public class PayTests
 	}
 
 	// The order's view (the older form opened with the sign-up's activity and order): payLog/info.do fills
-	// the sign-up as stored; 支付 opens that order.
+	// the sign-up as stored; 支付 opens that order; the view closes cleanly.
 	[Fact]
 	public void OrderViewOfTheOlderFormLeadsToPaying()
 	{
@@ -193,5 +198,7 @@ public class PayTests
 		string order = app.Do("tap ActivityBottomBar(Clone)/Right", "show");
 		Assert.Contains("No \"SN20261112000008\"", order);
 		Assert.Contains("Content \"全国少儿才艺大赛\"", order);
+		app.Do("back", "back");
+		Assert.DoesNotContain("ApplyActivity.OnDestroy", app.Log);
 	}
 }

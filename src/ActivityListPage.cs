@@ -801,11 +801,12 @@ public class Activity_XuanshouZuopin_UIList : UIList
 			Dictionary<string,object> l = new Dictionary<string, object>();
 			l.Add("workId" , workId);
 			
-			// The request is sent without any callbacks, so its result is ignored.
+			// The request is sent without any callbacks, so its result is ignored; without the
+			// cache, so a second view of the same work is sent (and counted) too.
 			Http.Post<PersionAccountHttpPostModel>(string.Empty,
 			                                       "PlayerPhaseWork/view.do"
 			                                       ,l
-			                                       ,null,null,null);
+			                                       ,null,null,null,false);
 		}
 	}
 	void viewZuoPinSuccCallback(ResultModel result)

@@ -22,6 +22,7 @@ public class Activity_ZuopinPage : YXPage
     private bool isRequestList = false;
     private ActivityZuopinSort sortRegular = ActivityZuopinSort.Liulancishu;//默认选手作品以 入围时间 排序
     private long? activityId = null;
+    private string keyWord = null;//搜索关键字，每次请求都带上
 
     /// <summary>
     /// 作品列表数据缓存，按 作品类型*2+排序方式 取下标
@@ -69,8 +70,13 @@ public class Activity_ZuopinPage : YXPage
     private void OnSearchInput(string inputText)
     {
         // A search always restarts at page 1, so the reply replaces the cached slot instead of
-        // appending to it.
+        // appending to it; the other slots were not filtered by it and are dropped.
         currmentPage = 1;
+        keyWord = inputText;
+        for (int i = 0; i < requestDatas.Count; i++)
+        {
+            requestDatas[i] = new KeyValuePair<int?, List<UIListItemDataStruct>>(null, null);
+        }
         RequestInterface(inputText);
     }
     int GetDataIndex(ActivityProductionType zuopinType)
@@ -142,7 +148,7 @@ public class Activity_ZuopinPage : YXPage
 		else//没有则去请求
 		{
             currmentPage = 1;
-			RequestInterface();
+			RequestInterface(keyWord);
 		}
 	}
     void DropDownControlSelect(int index)
@@ -175,12 +181,15 @@ public class Activity_ZuopinPage : YXPage
     }
    
     /// <summary>
-    /// Clears the list before posting, so the visible items vanish until the reply arrives even
-    /// when fetching a later page.
+    /// Clears the list before posting page 1, so the visible items vanish until the reply arrives;
+    /// a later page is added below them.
     /// </summary>
     void RequestInterface(string nameKeyWord = null)
     {
-        ObletroTool.ClearChildren(listContainer);
+        if (currmentPage == 1)
+        {
+            ObletroTool.ClearChildren(listContainer);
+        }
         YXFrame.Instanse().ShowLoading();
         Dictionary<string, object> dict = new Dictionary<string, object>();
         dict.Add("page", currmentPage);
@@ -194,10 +203,23 @@ public class Activity_ZuopinPage : YXPage
         dict.Add("type", (int)currmentSelectType);
         dict.Add("order", (int)sortRegular);//0 时间   1 投票数(入围以后进行排序)
         
-        Http.Post<Activity_XuanshouZuopinListModel>("activity/player/work/list.do", string.Empty, dict, requestCallback, FailCallback, ErrCallback);
+        // The reply fills the slot and page it was asked for, even when the tab or sort has
+        // changed before it arrives.
+        int dataIndex = GetDataIndex(currmentSelectType), page = currmentPage;
+        Http.Post<Activity_XuanshouZuopinListModel>("activity/player/work/list.do", string.Empty, dict, result => requestCallback(result, dataIndex, page), RequestErrorOrFail, RequestErrorOrFail);
 
     }
-    void requestCallback(Activity_XuanshouZuopinListModel result)
+    void RequestErrorOrFail(string message)
+    {
+        // A failed later page is asked again by the next scroll.
+        if (currmentPage > 1)
+        {
+            currmentPage--;
+        }
+        isRequestList = false;
+        FailCallback(message);
+    }
+    void requestCallback(Activity_XuanshouZuopinListModel result, int dataIndex, int page)
     {
         YXFrame.Instanse().HideLoading();
         isRequestList = false;
@@ -205,10 +227,11 @@ public class Activity_ZuopinPage : YXPage
         {
             return;
         }
-
-        // The slot comes from the type echoed in the reply, not the current tab, so a late reply
-        // for an old tab still fills its own cache.
-        int dataIndex = GetDataIndex((ActivityProductionType)result.type);
+        // A later page of a list that a search has dropped since is not kept.
+        if (page > 1 && requestDatas[dataIndex].Key == null)
+        {
+            return;
+        }
 
         var list = new List<UIListItemDataStruct>();
         //返回数据=》整理下，构造ui list数据
@@ -232,7 +255,7 @@ public class Activity_ZuopinPage : YXPage
         }
 
         //缓存数据
-        if(currmentPage == 1)//页数位1的请求,覆盖缓存数据
+        if(page == 1)//页数位1的请求,覆盖缓存数据
         {
             // A missing total is stored as 0, which keeps isEnd from ever reporting the end for
             // that slot.
@@ -245,12 +268,12 @@ public class Activity_ZuopinPage : YXPage
         }
 
         //显示数据
-        if (currmentSelectType == (ActivityProductionType)result.type)
+        if (dataIndex == GetDataIndex(currmentSelectType))
         {
             var mList = listContainer.GetComponent<Activity_XuanshouZuopin_UIList>();
             mList.SetListActionFinished(false);
 
-            if (currmentPage == 1)
+            if (page == 1)
             {
                 ShowFirstPageData(list, (int)requestDatas[dataIndex].Key);
             }
@@ -279,10 +302,12 @@ public class Activity_ZuopinPage : YXPage
             if (isEnd()) return;
             if (!isRequestList)
             {
-                // The page counter is only advanced here, for the next request.
+                // The page counter is only advanced here, for the next request; the flag keeps a
+                // second scroll from asking again before the reply.
+                isRequestList = true;
                 currmentPage++;
 
-                RequestInterface();
+                RequestInterface(keyWord);
             }
         }
         else

@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -186,6 +187,16 @@ public class ActivityTests
 		app.Do("tap 海底世界");
 		Assert.Matches("ShowBigPicturePrefab.*\\n.*work.4.jpg", app.Do("show"));
 		Assert.Equal(41, app.Server.Store.Find("works", 4).Long("click"));
+		app.Do("tap Close", "tap 海底世界", "tap Close");
+		Assert.Equal(42, app.Server.Store.Find("works", 4).Long("click"));
+		for (int i = 0; i < 110; i++)
+			app.Server.Store.Add("works", new JsonObject { ["activityId"] = 3, ["playerId"] = 2, ["type"] = 3, ["title"] = (i % 2 == 0 ? "花" : "树") + i, ["content"] = "诗" + i, ["createTime"] = 1700000000000L - i });
+		app.Do("back", "tap works", "tap Text");
+		Assert.Contains("\"树41\"", app.Do("call UIScrollView.Scroll -300", "show"));
+		app.Do("type Input 花", "tap Search", "call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300");
+		works = app.Do("show");
+		Assert.Contains("\"花108\"", works);
+		Assert.DoesNotContain("树", works);
 	}
 
 	// A vote on the vote list counts once and disables the button; a player page opened before the vote

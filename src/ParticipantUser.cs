@@ -37,7 +37,7 @@ public class ParticipantUser : YXPage
         searchMenu.OnSearchInput += DoPost;
 
         //读取传到界面的数据
-        if (data["activityId"] != null)
+        if (data != null && data.ContainsKey("activityId") && data["activityId"] != null)
         {
             actId = (long)data["activityId"];//活动ID
             participantUserUIList.actId = actId;

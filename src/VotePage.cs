@@ -65,9 +65,6 @@ public class VotePage : YXPage
         if (keyValue != null && keyValue != string.Empty)
         {
             toSend.Add("name", keyValue);
-            // A non-empty name always requests page 1, even when UIListRefresh has just advanced
-            // page.
-            page = 1;
         }
         toSend.Add("page", page);
         toSend.Add("rows", rows);
@@ -86,8 +83,8 @@ public class VotePage : YXPage
     {
        
 
-        // The bottom text is hidden only when both order and count are missing.
-        if (result.order==null&&result.count==null) 
+        // The bottom text is hidden when order or count is missing.
+        if (result.order==null||result.count==null) 
         {
             voteBottom.ShowOrHideText(false);
         }
@@ -98,14 +95,14 @@ public class VotePage : YXPage
         }
         voteInfoList = result.rows;
         Total = result.total.Value;
-        if (result != null && voteInfoList.Count != 0)
+        if (result != null)
         {
             UIDatalist.Clear();
             if (voteInfoList.Count >= 0)
             {
  
-                // The first response also keeps its first entry in info.
-                if (isFirst == true)
+                // The first response with rows also keeps its first entry in info.
+                if (isFirst == true && voteInfoList.Count != 0)
                 {
            
                     info = voteInfoList [0];

@@ -200,7 +200,7 @@ public class ActivityTests
 	}
 
 	// A vote on the vote list counts once and disables the button; a player page opened before the vote
-	// still offers it, and the server refuses the second vote.
+	// still offers it, and the server refuses the second vote. A search's next page; a search that finds no one.
 	[Fact]
 	public void VoteCountsOnceAndTheServerRefusesASecond()
 	{
@@ -220,6 +220,11 @@ public class ActivityTests
 		app.Do("tap Vote");
 		Assert.Contains("您已为该选手投过票", app.Do("show"));
 		Assert.Equal(3, app.Server.Store.Rows("votes").FindAll(v => v.Long("playerId") == 1).Count);
+		for (int i = 0; i < 45; i++)
+			app.Server.Store.Add("players", new JsonObject { ["activityId"] = 3, ["personId"] = 100 + i, ["name"] = "同学" + i });
+		app.Do("back", "type Input 同学", "tap Search", "call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300");
+		Assert.Contains("\"同学44\"", app.Do("show"));
+		Assert.DoesNotContain("同学", app.Do("type Input 无此人", "tap Search", "show"));
 	}
 
 	// Collecting an activity; the star shows it again when the page reopens; a second tap uncollects.

@@ -280,12 +280,18 @@ public class ActivityListPage : YXPage
 	}
 	void SearchErrorOrFailedCallback(string message)
 	{
+		YXFrame.Instanse().HideLoading();
 		if(loadingObj!= null)
 		{
 			loadingObj.SetActive(false);
 		}
 		
 		isRequestList = false;
+		// The next scroll asks for the failed page again.
+		if(Search_Org_Course_Experience_Activity_Param.page > 1)
+		{
+			Search_Org_Course_Experience_Activity_Param.page--;
+		}
 	}
 	public override bool isEnd ()
 	{

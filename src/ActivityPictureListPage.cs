@@ -103,8 +103,13 @@ public class ActivityPictureListPage : YXPage {
     /// </summary>
     private void RequestErrorOrFail(string message)
     {
-        // Clearing the flag lets the next scroll refresh start another request.
+        // Clearing the flag lets the next scroll refresh start another request, for the failed
+        // page again.
         isRequestList = false;
+        if (currmentPage > 1)
+        {
+            currmentPage--;
+        }
     }
 
     /// <summary>

@@ -79,6 +79,11 @@ public class Activity_Dream : YXPage
     private void RequestErrorOrFailCallback(string messsgae)
     {
         isRequest = false;
+        // The next request asks for the failed page again, so the slots stay contiguous.
+        if (currmentPage > 1)
+        {
+            currmentPage--;
+        }
     }
 
     //请求网络接口

@@ -93,6 +93,10 @@ public class Activity_Pinlun : YXPage
 	private void RequestErrorOrFail (string message)
 	{
 		isRequestList = false;
+		// The next scroll asks for the failed page again.
+		if (currmentPage > 1) {
+			currmentPage--;
+		}
 	}
 	
 	private void RequestSuccCallback (ActivityPinlunModel result)

@@ -18,7 +18,7 @@ public class ActivityTests
 	}
 
 	// A tile lists its category in the city; the bar's type and subject filters search again; scrolling
-	// down loads the next page (52 activities in 北京, 50 a page).
+	// down loads the next page (52 activities in 北京, 50 a page), again after the server failed to give it.
 	[Fact]
 	public void HubTileListsItsCategoryAndTheBarFiltersAndPages()
 	{
@@ -33,6 +33,8 @@ public class ActivityTests
 		Assert.Contains("全国少儿才艺大赛", list);
 		Assert.DoesNotContain("书法小明星评选", list);
 		Assert.DoesNotContain("第48期", list);
+		app.Server.FailNext("search/q.do");
+		Assert.DoesNotContain("正在搜索", app.Do("call UIScrollView.Scroll -300", "show"));
 		app.Do("call UIScrollView.Scroll -300");
 		app.Do("call UIScrollView.Scroll -300");
 		Assert.Contains("周末模特小舞台第48期", app.Do("show"));
@@ -58,7 +60,8 @@ public class ActivityTests
 	}
 
 	// The older hub's banners open the dream fund (one picture at a time, opening the older
-	// detail page) and the picture list of type 1 (opening ActivityDetail2).
+	// detail page) and the picture list of type 1 (opening ActivityDetail2); a page the server failed to
+	// give is asked for again by both.
 	[Fact]
 	public void OlderHubOpensTheDreamFundAndThePictureLists()
 	{
@@ -84,6 +87,20 @@ public class ActivityTests
 		Assert.Matches("activity.4.jpg", pictures);
 		app.Do("tap TextureMain");
 		Assert.Contains("小小钢琴家选拔赛", app.Do("show"));
+		for (int i = 0; i < 70; i++)
+			app.Server.Store.Add("activities", new JsonObject { ["title"] = "梦想" + i, ["type"] = 0, ["phase"] = 2, ["img"] = "upload/activity/d" + i + ".jpg" });
+		for (int i = 0; i < 55; i++)
+			app.Server.Store.Add("activities", new JsonObject { ["title"] = "童星" + i, ["type"] = 1, ["phase"] = 2, ["img"] = "upload/activity/s" + i + ".jpg" });
+		app.Do("back", "back", "tap TextureA");
+		app.Server.FailNext("activity/listApp.do");
+		for (int i = 0; i < 31; i++)
+			app.Do("tap Right");
+		Assert.DoesNotContain("KeyNotFoundException", app.Log);
+		app.Do("back", "tap TextureB");
+		app.Server.FailNext("activity/listApp.do");
+		for (int i = 0; i < 4; i++)
+			app.Do("call UIScrollView.Scroll -300");
+		Assert.Matches("activity.s54.jpg", app.Do("show"));
 	}
 
 	// The detail page, what a guest may do (the contest is running: no sign-up, no collect star), the
@@ -133,6 +150,7 @@ public class ActivityTests
 	}
 
 	// An empty comment gets the app's message; a comment is listed on top and the bar refuses a second.
+	// Scrolling loads older comments, a page again after the server failed to give it.
 	[Fact]
 	public void CommentIsListedAndASecondOneIsRefused()
 	{
@@ -152,9 +170,17 @@ public class ActivityTests
 		app.Do("back");
 		app.Do("tap comment");
 		Assert.Contains("\"您已评论\"", app.Do("show"));
+		for (int i = 0; i < 53; i++)
+			app.Server.Store.Add("comments", new JsonObject { ["t"] = 3, ["relationId"] = 3, ["personId"] = 3, ["content"] = "旧评论" + i, ["commentTime"] = 1700000000000L + i, ["status"] = 0 });
+		app.Do("back", "tap comment");
+		app.Server.FailNext("comment/activity.do");
+		for (int i = 0; i < 3; i++)
+			app.Do("call UIScrollView.Scroll -300");
+		Assert.Contains("\"旧评论0\"", app.Do("show"));
 	}
 
-	// Players searched by name, a player's page, all works by order, a picture in the viewer (counted).
+	// Players searched by name, a player's page, all works by order, a picture in the viewer (counted each
+	// time); the next page of works keeps those shown and a search's next page keeps to the search.
 	[Fact]
 	public void PlayersTheirPageAndTheWorks()
 	{

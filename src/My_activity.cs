@@ -32,6 +32,9 @@ public class My_activity : YXPage, ITopTabControlClicked {
 	private ActiviyUIList listScript;
 
 	private int? totalDataCount;
+	private int? joinTotal;
+	private int? colTotal;
+	private int page = 1;
 
 	private TopActType topActType;
 
@@ -94,6 +97,7 @@ public class My_activity : YXPage, ITopTabControlClicked {
 		// same type.
 		if(this.TypeId != go.name) {
 			this.Datalist.Clear();
+			this.page = 1;
 			this.RequestInterface();
 			this.TypeId = this.topActType.GetID();
 		}
@@ -104,7 +108,10 @@ public class My_activity : YXPage, ITopTabControlClicked {
 		Dictionary<string, object> vars = new Dictionary<string, object>();
 		vars.Add("personId", UserAccountInformation.id);
 		vars.Add("type", Convert.ToUInt64(this.topActType.GetID()));
+		vars.Add("page", this.page);
+		vars.Add("rows", My_activity.requestRows);
 		// Two requests share one loading overlay; httpCount hides it only once both have replied.
+		this.httpCount = 0;
 		Http.Post<SearchRequestModel>(string.Empty, "my/v2/joinAct.do", vars, SearchJoinSuccCallback, SearchErrorOrFailedCallback, SearchErrorOrFailedCallback);
 		Http.Post<SearchRequestModel>(string.Empty, "my/v2/colAct.do", vars, SearchColSuccCallback, SearchErrorOrFailedCallback, SearchErrorOrFailedCallback);
 	}
@@ -116,6 +123,7 @@ public class My_activity : YXPage, ITopTabControlClicked {
 		this.httpCount++;		
 		if(this.httpCount>=2) {
 			YXFrame.Instanse().HideLoading();
+			this.isRequestList = false;
 		}
 		int total;
 		if(result.total != null) {
@@ -124,16 +132,27 @@ public class My_activity : YXPage, ITopTabControlClicked {
 			// Without a total, the row count is used, so rows must not be null here.
 			total = result.rows.Count;
 		}
-		this.CollectActivityList = result.rows;
+		this.colTotal = total;
+		// A later page goes after the rows held, unless the list holds it already (asked again after
+		// the other request of its pair failed).
+		if(this.page == 1) {
+			this.CollectActivityList = result.rows;
+		}else if(this.CollectActivityList != null && this.CollectActivityList.Count <= (this.page - 1) * My_activity.requestRows) {
+			this.CollectActivityList.AddRange(result.rows);
+		}else{
+			return;
+		}
 		// Both lists are kept, but only the visible tab's rows are added to the display.
 		if(!isJoin) {
-			for(int i=0; i<this.CollectActivityList.Count; i++) {
+			this.totalDataCount = total;
+			Datalist.Clear();
+			for(int i=0; i<result.rows.Count; i++) {
 				UIListItemDataStruct listItem = new UIListItemDataStruct ();
-				listItem.img = this.CollectActivityList [i].img;
-				listItem.data = this.CollectActivityList [i];
+				listItem.img = result.rows [i].img;
+				listItem.data = result.rows [i];
 				Datalist.Add (listItem);
 			}
-			this.listScript.AddData(Datalist, total, true);
+			this.listScript.AddData(Datalist, total, this.page == 1);
 		}
 	}
 
@@ -141,6 +160,7 @@ public class My_activity : YXPage, ITopTabControlClicked {
 		this.httpCount++;
 		if(this.httpCount>=2) {
 			YXFrame.Instanse().HideLoading();
+			this.isRequestList = false;
 		}
 		int total;
 		if(result.total != null) {
@@ -149,15 +169,26 @@ public class My_activity : YXPage, ITopTabControlClicked {
 			total = result.rows.Count;
 		}
 
-		this.JoinActivityList = result.rows;
+		this.joinTotal = total;
+		// A later page goes after the rows held, unless the list holds it already (asked again after
+		// the other request of its pair failed).
+		if(this.page == 1) {
+			this.JoinActivityList = result.rows;
+		}else if(this.JoinActivityList != null && this.JoinActivityList.Count <= (this.page - 1) * My_activity.requestRows) {
+			this.JoinActivityList.AddRange(result.rows);
+		}else{
+			return;
+		}
 		if(isJoin) {
-			for(int i=0; i<this.JoinActivityList.Count; i++) {
+			this.totalDataCount = total;
+			Datalist.Clear();
+			for(int i=0; i<result.rows.Count; i++) {
 				UIListItemDataStruct listItem = new UIListItemDataStruct ();
-				listItem.img = this.JoinActivityList [i].img;
-				listItem.data = this.JoinActivityList [i];
+				listItem.img = result.rows [i].img;
+				listItem.data = result.rows [i];
 				Datalist.Add (listItem);
 			}
-			this.listScript.AddData(Datalist, total, true);
+			this.listScript.AddData(Datalist, total, this.page == 1);
 		}
 
 	}
@@ -171,7 +202,8 @@ public class My_activity : YXPage, ITopTabControlClicked {
 					listItem.data = this.JoinActivityList [i];
 					Datalist.Add (listItem);
 				}
-				this.listScript.AddData(Datalist, true);
+				this.totalDataCount = this.joinTotal;
+				this.listScript.AddData(Datalist, this.joinTotal.Value, true);
 			}
 		}else{
 			if(this.CollectActivityList!=null) {
@@ -181,24 +213,32 @@ public class My_activity : YXPage, ITopTabControlClicked {
 					listItem.data = this.CollectActivityList [i];
 					Datalist.Add (listItem);
 				}
-				this.listScript.AddData(this.Datalist, true);
+				this.totalDataCount = this.colTotal;
+				this.listScript.AddData(this.Datalist, this.colTotal.Value, true);
 			}
 		}
 	}
 
 	private void SearchErrorOrFailedCallback(string message) {
+		this.httpCount++;
+		if(this.httpCount>=2) {
+			YXFrame.Instanse().HideLoading();
+		}
 		if(this.loadingObj != null) { //隐藏加载完毕图标
 			this.loadingObj.SetActive(false);
+		}
+		// A failed later page is asked again by the next scroll (once for the pair).
+		if(this.isRequestList) {
+			this.page --;
 		}
 		this.isRequestList = false;
 	}
 
 	
 	public override bool isEnd () {
-		// Paging state lives in the static Search_Org_Course_Experience_Activity_Param, shared
-		// with other screens using it.
+		// totalDataCount is the shown tab's total; both tabs load the same pages.
 		bool re = this.totalDataCount.HasValue
-			&& (Search_Org_Course_Experience_Activity_Param.page * Search_Org_Course_Experience_Activity_Param.searchRows >= this.totalDataCount.Value)
+			&& (this.page * My_activity.requestRows >= this.totalDataCount.Value)
 			&& (this.totalDataCount.Value > 0);
 		return re;
 	}
@@ -208,7 +248,8 @@ public class My_activity : YXPage, ITopTabControlClicked {
 				return;
 			}
 			if(!this.isRequestList) {
-				Search_Org_Course_Experience_Activity_Param.page ++;
+				this.isRequestList = true;
+				this.page ++;
 				this.RequestInterface();
 			}
 		}else{
@@ -250,6 +291,7 @@ public class My_activity : YXPage, ITopTabControlClicked {
 	public override void UpdateInterface (List<string> list) {
 		if(list.Contains("my/v2/colAct.do")) {
 			this.Datalist.Clear();
+			this.page = 1;
 			this.RequestInterface();
 		}
 	}

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -80,15 +82,25 @@ public class MineTests
 		Assert.Contains("Follow \"3\"", app.Do("back", "show"));
 	}
 
-	// An activity collected from its detail page is listed under 收藏 of 我的活动; joined organisations.
+	// An activity collected from its detail page is listed under 收藏 of 我的活动 (a failed list leaves no
+	// loading box); a long list loads its next page when scrolled; joined organisations.
 	[Fact]
 	public void CollectedActivityIsListed()
 	{
 		using var app = Mine();
 		Assert.Contains("星光钢琴艺术中心", app.Do("tap MyOrg", "show"));
-		string before = app.Do("back", "tap MyActivity", "tap Icon", "tap 书法", "tap Collect", "show");
+		app.Server.FailNext("my/v2/colAct.do");
+		Assert.DoesNotContain("加载中", app.Do("back", "tap MyActivity", "show"));
+		string before = app.Do("tap Icon", "tap 书法", "tap Collect", "show");
 		Assert.DoesNotContain("书法小明星评选", before);
 		Assert.Contains("ActivityName \"书法小明星评选\"", app.Do("tap Join", "tap 书法小明星评选", "tap Collect", "back", "tap Collect", "show"));
+		foreach (var a in app.Server.Store.Rows("activities").ToList())
+		{
+			a["actType"] = 6;
+			app.Server.Store.Add("collects", new JsonObject { ["personId"] = 1, ["relationId"] = a.Long("id"), ["type"] = 2 });
+		}
+		app.Do("tap Icon", "tap 戏剧表演", "call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300");
+		Assert.Contains("ActivityName \"周末戏剧小舞台第1期\"", app.Do("show"));
 	}
 
 	// Orders by state; deleting an unpaid one takes it off the unpaid list and marks it

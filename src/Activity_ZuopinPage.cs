@@ -128,8 +128,8 @@ public class Activity_ZuopinPage : YXPage
 	{
         var v = requestDatas[GetDataIndex(currmentSelectType)];
 
-		// A null total marks a slot never loaded; a loaded slot always has a non-null list,
-		// because it is only written on page 1.
+		// A null total marks a slot not loaded (or dropped by a search); a loaded slot always has a
+		// non-null list, because it is only written on page 1.
 		if (v.Key.HasValue)//这个key是数据总数，如果有数据总数说明有数据
 		{
 			int count = v.Value.Count;

@@ -280,12 +280,18 @@ public class ActivityListPage : YXPage
 	}
 	void SearchErrorOrFailedCallback(string message)
 	{
+		YXFrame.Instanse().HideLoading();
 		if(loadingObj!= null)
 		{
 			loadingObj.SetActive(false);
 		}
 		
 		isRequestList = false;
+		// The next scroll asks for the failed page again.
+		if(Search_Org_Course_Experience_Activity_Param.page > 1)
+		{
+			Search_Org_Course_Experience_Activity_Param.page--;
+		}
 	}
 	public override bool isEnd ()
 	{
@@ -801,11 +807,12 @@ public class Activity_XuanshouZuopin_UIList : UIList
 			Dictionary<string,object> l = new Dictionary<string, object>();
 			l.Add("workId" , workId);
 			
-			// The request is sent without any callbacks, so its result is ignored.
+			// The request is sent without any callbacks, so its result is ignored; without the
+			// cache, so a second view of the same work is sent (and counted) too.
 			Http.Post<PersionAccountHttpPostModel>(string.Empty,
 			                                       "PlayerPhaseWork/view.do"
 			                                       ,l
-			                                       ,null,null,null);
+			                                       ,null,null,null,false);
 		}
 	}
 	void viewZuoPinSuccCallback(ResultModel result)

@@ -116,8 +116,8 @@ public class ApplyOrg : YXPage
         {
             Year.text = UserAccountInformation.yiAge;
         }
-        // applyBirth is only seeded here when birth is set and nonzero; Apply casts it to long, so
-        // it must hold a value by then.
+        // applyBirth is only seeded here when birth is set and nonzero; Apply asks for the
+        // birthday while it holds no value.
         if (UserAccountInformation.birth != null && UserAccountInformation.birth != 0)
         {
             Brithdy.text = TimeUtil.GetDateTime((long)UserAccountInformation.birth).ToString("yyyy-MM-dd");
@@ -159,8 +159,9 @@ public class ApplyOrg : YXPage
         // Requires 11 digits starting with 1, then 3, 4, 5, 7 or 8.
         Regex regex = new Regex(@"^1[34578]\d{9}$");
         
-        // Label text is checked for null only, so empty strings pass.
-        if(Name.text == null || Sex.text == null || Brithdy.text == null || Phone.text == null || Advantage.text == null || Year.text == null)
+        // Label text is checked for null only, so empty strings pass; a birthday never given (none
+        // stored and none picked) also counts as missing.
+        if(Name.text == null || Sex.text == null || Brithdy.text == null || UserAccountInformation.applyBirth == null || Phone.text == null || Advantage.text == null || Year.text == null)
         {
             YXFrame.Instanse().ShowMsgBox("请填写完整信息");
             return;

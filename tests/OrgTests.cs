@@ -71,16 +71,20 @@ public class OrgTests
 		Assert.Single(course.Split('\n'), l => l.Contains("StudentName \"李小明\""));
 	}
 
-	// Joining an organisation: 我要入园 sends a guest to the login page and back; the user then joins (type 0).
+	// Joining an organisation: 我要入园 sends a guest to the login page and back; the user, who has no birthday
+	// stored, is asked for one, picks it and then joins (type 0).
 	[Fact]
 	public void JoiningAnOrganisationStoresTheRegistration()
 	{
 		using var app = Home();
+		app.Server.Store.Find("persons", 2).Remove("birth");
 		Assert.Contains("加入机构请先登录.", app.Do("tap HotOrgItem(Clone)", "tap StudyIn", "show"));
 		string apply = app.Do("type SpriteUserNameBg 13900139000", "type LoginSpriteMimaBg 654321", "tap LoginButton", "tap StudyIn", "show");
 		Assert.Contains("TopTitle(Clone) \"学员加入\"", apply);
-		Assert.Contains("报名成功", app.Do("tap Apply", "show"));
-		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
+		Assert.Contains("请填写完整信息", app.Do("tap Apply", "show"));
+		Assert.DoesNotContain(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
+		Assert.Contains("报名成功", app.Do("tap BirthRow", "tap BirthChoice/Confirm", "tap Apply", "show"));
+		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1 && r.Long("birth") > 0);
 	}
 
 	// A trial class: the home banner opens the trial class; signing up makes it read 已报名 when opened again.

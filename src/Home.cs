@@ -196,7 +196,7 @@ public class Home : YXPage
 			return;
 		}
 		
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < 4 && i < result.rows.Count; i++) {
 			StartCoroutine(DownLoadPic.GetImg(result.rows[i].img, guangGaoButtons[i].GetComponent<UITexture>()));
 		}
 		GameObject menuBar = GameObject.Find("BottomMenuBar(Clone)");
@@ -335,6 +335,9 @@ public class Home : YXPage
 	private void GuangGaoButtonsClick(GameObject button)
 	{
 		int index = guangGaoButtons.IndexOf(button);
+		if (index >= guangGaoDatas.Count) {
+			return;
+		}
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		String pageName = null;
 		GuanggaoType type = (GuanggaoType)guangGaoDatas[index].position;

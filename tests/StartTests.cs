@@ -1,3 +1,4 @@
+using Server;
 using Xunit;
 
 public class StartTests
@@ -20,9 +21,12 @@ public class StartTests
 		string more = app.Do("show");
 		Assert.Contains("星光钢琴艺术中心", more);
 		Assert.Contains("岭南", more);
-		// The next start skips the advertisement and the guide.
+		// The next start skips the advertisement and the guide; with fewer than four ad rows the tiles
+		// that have one still open their page.
+		app.Server.Store.Rows("ads").RemoveAll(a => a.Long("position") > 2);
 		app.Restart();
 		Assert.Contains("星光钢琴艺术中心", app.Do("show"));
+		Assert.Contains("VideoList(Clone)", app.Do("tap Ad0", "show"));
 	}
 
 	// A server announcing another version stops the app at the update dialog.

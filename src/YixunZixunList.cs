@@ -152,9 +152,9 @@ public class YixunZixunList : YXPage
             addList.Add(data);
         }
 
-        // The category is taken from the first row, so an empty result throws here; rows are filed
-        // under this category even if the user has switched tabs.
-        long categoryId = result.rows[0].category;
+        // The category is taken from the first row (an empty result is the current tab's); rows are
+        // filed under this category even if the user has switched tabs.
+        long categoryId = result.rows.Count > 0 ? result.rows[0].category : GetCurrmentSearchType();
         bool removeChild = false;
         if (requestDatas.ContainsKey(categoryId))
         {

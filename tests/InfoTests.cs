@@ -67,6 +67,10 @@ public class InfoTests
 		Assert.Contains("WebPage(Clone) \"" + app.Server.BaseUrl + "app/page/information/7.html 2027年钢琴考级时间公布\"", app.Do("show"));
 		app.Do("back");
 		Assert.Contains("YixunZixunList(Clone)", app.Do("show"));
+		// A category with no news shows an empty list, and the tabs still switch.
+		app.Server.Store.Rows("information").RemoveAll(i => i.Long("category") == 203);
+		Assert.DoesNotContain("【转载】赵雪", app.Do("tap Tab2", "show"));
+		Assert.Contains("\"【原创】少儿艺术教育市场持续升温\"", app.Do("tap Tab0", "show"));
 		app.Do("back");
 		app.LogIn();
 		app.Do("tap 成长记录");

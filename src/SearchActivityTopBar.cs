@@ -438,7 +438,7 @@ public class SearchActivityTopBar : MonoBehaviour {
             }
 
             //第二级没有children情况
-            if (list_childProfession[0].isLeaf == 0)
+            if (list_childProfession.Count == 0 || list_childProfession[0].isLeaf == 0)
             {
                 LevelArea2_1.SetActive(true);
                 LevelArea2_2.SetActive(false);

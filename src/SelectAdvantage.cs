@@ -218,7 +218,7 @@ public class SelectAdvantage : MonoBehaviour {
 			}
 
 			//判断第二者是是哪种菜单
-			if(list_childProfession[0].isLeaf == 0){//图片菜单
+			if(list_childProfession.Count == 0 || list_childProfession[0].isLeaf == 0){//图片菜单
 				LevelArea2_1.SetActive(true);
 				LevelArea2_2.SetActive(false);
 				LevelArea3.SetActive(false);

@@ -94,6 +94,9 @@ public class AccountTests
 		app.Do("tap BirthRow");
 		app.Do("tap SelectBrithday/Confirm");
 		app.Do("tap AdvantageRow");
+		// 音乐, then 曲艺 (no subjects of its own), then 音乐 again shows its own.
+		app.Do("tap AdvantageRow(Clone)");
+		app.Do("tap 曲艺");
 		app.Do("tap AdvantageRow(Clone)");
 		app.Do("tap AdvantageTile(Clone)");
 		app.Do("tap SelectAdvantage/Confirm");

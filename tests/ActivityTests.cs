@@ -36,8 +36,12 @@ public class ActivityTests
 		app.Do("call UIScrollView.Scroll -300");
 		Assert.Contains("周末模特小舞台第48期", app.Do("show"));
 		app.Do("tap Subject");
+		// A subject without subjects of its own (曲艺) shows none; the one before shows its own again.
 		app.Do("tap 音乐");
-		app.Do("tap " + app.Server.BaseUrl + "upload/profession/101.png");
+		app.Do("tap 曲艺");
+		app.Do("tap 音乐");
+		// 钢琴, the first tile (its picture now comes from the phone's cache).
+		app.Do("tap FilterPicture(Clone)");
 		list = app.Do("show");
 		Assert.Contains("小小钢琴家选拔赛", list);
 		Assert.DoesNotContain("全国少儿才艺大赛", list);

@@ -61,15 +61,15 @@ public class OrgConsult2 : YXPage
         {
             case 1:
                 Debug.LogError(Content.text);
-                // Adding "Content" twice throws, so a second Confirm on the same page fails here;
-                // the success callbacks swap in Button2, which routes to Confirmed.
-                need.Add("Content", Content.text);
+                // "Content" is set, not added, so a Confirm after a failed send sends again; the
+                // success callbacks swap in Button2, which routes to Confirmed.
+                need["Content"] = Content.text;
                 Http.Post<Conust_1HttpGetModel>(string.Empty, "feedbackOrg/feedbackOrgAdd.do", need, CH1SuccedCallBack, FailCallback, ErrCallback);
                 Debug.LogError("Conust_1HttpGetModel");
                 break;
             case 2:
                 Debug.LogError(Content.text);
-                need2.Add("Content", Content.text);
+                need2["Content"] = Content.text;
                 Http.Post<Conust_2HttpGetModel>(string.Empty, "feedbackPlatform/feedbackPlatfromAdd.do", need2, CH2SuccedCallBack, FailCallback, ErrCallback);
                 Debug.LogError("Conust_2HttpGetModel");
                 break;

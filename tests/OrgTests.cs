@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Server;
 using Xunit;
 
@@ -15,6 +16,18 @@ public class OrgTests
 			app.Do("tap MenuHome");
 		}
 		return app;
+	}
+
+	// Runs the commands while the server has forgotten the sessions (as when they expire), then lets it
+	// know them again; returns what the last command printed.
+	static string SessionLost(AppRun app, params string[] commands)
+	{
+		var sessions = new Dictionary<string, long>(app.Server.Store.Sessions);
+		app.Server.Store.Sessions.Clear();
+		string screen = app.Do(commands);
+		foreach (var s in sessions)
+			app.Server.Store.Sessions[s.Key] = s.Value;
+		return screen;
 	}
 
 	// Opens the first organisation's first course; returns `show`.
@@ -198,7 +211,9 @@ public class OrgTests
 		string preview = app.Do("type Input 希望增加更多书法课程", "tap Send", "show");
 		Assert.Contains("Prompt \"以下是你给艺讯的建议信息：\"", preview);
 		Assert.Contains("Content \"希望增加更多书法课程\"", preview);
-		string sent = app.Do("tap Submit", "show");
+		// A send that fails can be sent again (once its message has closed).
+		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		string sent = app.Do("wait 2", "tap Submit", "show");
 		Assert.Contains("提交成功", sent);
 		Assert.Contains("Submitted [tap] \"已提交\"", sent);
 		Assert.Contains("不可重复提交", app.Do("tap Submitted", "show"));
@@ -213,7 +228,9 @@ public class OrgTests
 		using var app = Home("13900139000", "654321");
 		Assert.Contains("输入的内容不能为空!", app.Do("call YXFrame.ToPage Org/OrgAdvice/OrgAdvice organization_id=1", "tap Send", "show"));
 		Assert.Contains("Content \"希望周末增加一节钢琴课\"", app.Do("type Input 希望周末增加一节钢琴课", "tap Send", "show"));
-		Assert.Contains("提交成功", app.Do("tap Submit", "show"));
+		// A send that fails can be sent again (once its message has closed).
+		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		Assert.Contains("提交成功", app.Do("wait 2", "tap Submit", "show"));
 		Assert.Contains("Submitted [tap]", app.Do("call YXFrame.ToPage Org/OrgConsult/OrgConsult organization_id=2", "type Input 请问芭蕾班几岁可以报名", "tap Send", "tap Submit", "show"));
 		var rows = app.Server.Store.Rows("feedbacks");
 		Assert.Contains(rows, f => f.Long("organization_id") == 1 && f.Str("content") == "希望周末增加一节钢琴课" && f.Long("person_id") == 2);

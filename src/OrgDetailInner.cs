@@ -99,6 +99,10 @@ public class OrgDetailInner : YXPage
 		SetOrg();                       //显示机构介绍，机构信息（机构名称，机构电话，机构地址等）
 		
 		// photo只在这个页面显示，所以不用全域变量做数据持久化
+		// The wall holds the school, teacher and activity photos; each shows its group.
+		photos = new List<Photo>(result.schoolPhotoList);
+		photos.AddRange(result.TeacherPhotoList);
+		photos.AddRange(result.ActivityPhotoList);
 		ShowPhotos(photos); 			 //显示机构照片墙  
 		
 		//机构地址经纬度坐标  转跳地图场景的脚本调用。

@@ -178,6 +178,10 @@ public class OrgTests
 		string org = app.Do("call YXFrame.ToPage Org/OrgDetailInner id=1", "show");
 		Assert.Contains("Label_OrgIntroduce \"星光钢琴艺术中心专注少儿艺术教育", org);
 		Assert.Contains("Label_TimePre \"90分钟/课\"", org);
+		// The photo wall shows the school, teacher and activity photos.
+		Assert.Contains("upload/org/1-g1-1.jpg", org);
+		Assert.Contains("upload/org/1-g2-2.jpg", org);
+		Assert.Contains("upload/org/1-g3-1.jpg", org);
 		Assert.Contains("Name \"少儿钢琴启蒙班\"", app.Do("tap Courses/Grid/BriefItem(Clone)", "show"));
 		string audition = app.Do("back", "tap Auditions/Grid/BriefItem(Clone)", "show");
 		Assert.Contains("Detail \"钢琴免费试听课：", audition);

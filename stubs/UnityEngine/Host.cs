@@ -236,7 +236,8 @@ namespace UnityEngine
 			int dot = what.LastIndexOf('.');
 			if (dot <= 0) { Print("error: call needs Component.Method"); return; }
 			string type = what.Substring(0, dot), method = what.Substring(dot + 1);
-			var target = Loop.ActiveObjects().SelectMany(g => g.comps.ToArray()).FirstOrDefault(c => IsNamed(c.GetType(), type));
+			// A disabled behaviour is passed over, as a user's scroll goes to the scroll view that takes it.
+			var target = Loop.ActiveObjects().SelectMany(g => g.comps.ToArray()).FirstOrDefault(c => IsNamed(c.GetType(), type) && !(c is Behaviour b && !b.enabled));
 			if (target == null) { Print("error: no active component " + type); return; }
 			var mi = target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
 				.Where(m => m.Name == method && m.GetParameters().Count(p => !p.IsOptional) <= (arg == "" ? 0 : 1) && m.GetParameters().Length >= (arg == "" ? 0 : 1)).FirstOrDefault();

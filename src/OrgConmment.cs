@@ -509,6 +509,7 @@ public class OrgConmment : YXPage
         Comment.value = string.Empty;
         commentStatus = "0";
         commentStatusChanged = true;
+        currentPage = 1;
         GetOrgComments(orgId, currType, 1, pageRows);
         CheckStatus();
     }

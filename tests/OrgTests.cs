@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -132,11 +133,17 @@ public class OrgTests
 	public void PostingAReview()
 	{
 		using var app = Home("13800138000", "123456");
+		// Enough good reviews for a second page, which a scroll loads before the user posts.
+		for (int i = 1; i <= 10; i++)
+			app.Server.Store.Add("comments", new JsonObject { ["t"] = 0, ["relationId"] = 1, ["personId"] = 3, ["content"] = "第" + i + "条：老师上课很有耐心，孩子很喜欢。",
+				["orgEnv"] = 10, ["service"] = 10, ["quality"] = 10, ["cost"] = 10, ["commentTime"] = 1780000000000L + i, ["status"] = 0 });
 		Assert.Contains("请输入15字以上内容", app.Do("tap HotOrgItem(Clone)", "tap Comment", "type Input 老师很好", "tap Send", "show"));
+		Assert.Contains("第1条", app.Do("call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300", "show"));
 		Assert.Contains("包含敏感词汇!", app.Do("type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。", "tap Send", "show"));
 		string list = app.Do("type Input 老师认真负责，孩子进步明显，值得推荐给大家。", "tap Send", "show");
 		Assert.Contains("评论成功", list);
 		Assert.Contains("Text [tap] \"老师认真负责，孩子进步明显，值得推荐给大家。\"", list);
+		Assert.DoesNotContain("第1条", list);
 		Assert.Contains("Text \"您已评论\"", list);
 		Assert.DoesNotContain("Send [tap]", list);
 		Assert.Contains("Text \"您已评论\"", app.Do("back", "tap Comment", "show"));

@@ -20,10 +20,7 @@ public class MianfeitiyanModel : ResultModel {
 	public long endTime;
 	public long click;
 	public double longitude;
-	/// <summary>
-	/// latitude is a long while longitude is a double, so fractional latitude values are cut off.
-	/// </summary>
-	public long latitude;
+	public double latitude;
 		public string orgName;
 		public Nullable<int> labelVip ;
 	}

@@ -50,6 +50,9 @@ public class MineTests
 		Assert.Contains("MainTitle \"丹青美术培训学校\"", own);
 		Assert.Contains("MainTitle \"书法小明星评选\"", own);
 		Assert.DoesNotContain("AttBtn", own);
+		// The joined trials keep the fraction of their position.
+		Assert.Contains("device: getDistance 39.92,116.36", app.Do("tap moreFree"));
+		app.Do("back");
 		Assert.Contains("growUp.do?personId=1", app.Do("tap moreGroupUp", "show"));
 		string other = app.Do("back", "tap Fans/bg", "tap 王小红", "show");
 		Assert.Contains("TopTitle(Clone) \"王小红的空间\"", other);

@@ -336,6 +336,7 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 			}
 
 			if(!this.isRequestList) {
+				this.isRequestList = true;
 				this.currmentPage ++;
 				this.RequestInterface();
 			}

@@ -103,7 +103,13 @@ public class Home : YXPage
 				searObj.transform.localPosition = new Vector3(0f, offsetY, 0f);
 				
 				searObj.GetComponent<SearchItemDataScript>().InitData(datas[i]);
-				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, DownLoadHotOrgPicSuc));
+				// A picture that comes back after the list was cleared (another city) belongs to a
+				// removed item, whose index may be taken or gone: it is dropped.
+				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, (index, text) => {
+					if (searObj != null && searObj.transform.parent == listContainer.transform) {
+						DownLoadHotOrgPicSuc(index, text);
+					}
+				}));
 				count = (int)(-offsetY + searObjHeight / 2);
 			}
 			

@@ -59,7 +59,7 @@ public class SelectAdvantage : MonoBehaviour {
 		}
 		// ShowArt runs right after the Post call, so if the list is still being fetched it
 		// searches an empty list and level 1 comes out empty; the success callback fills the list
-		// but does not redraw.
+		// and draws level 1 then.
 		ShowArt();
 	}
 
@@ -69,6 +69,7 @@ public class SelectAdvantage : MonoBehaviour {
 	void ProSuccCallback(ProfessionModel result){
 		UserAccountInformation.listProfession = result.rows;
 		list_profession = UserAccountInformation.listProfession;
+		ShowArt();
 	}
 
 	void FailCallback(string msg){

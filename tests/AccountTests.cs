@@ -134,10 +134,14 @@ public class AccountTests
 	public void EditProfile()
 	{
 		using var app = new AppRun();
+		// The home page's request for the specialities fails; the speciality picker asks again and shows them.
+		app.Server.Failing.Add("profession/appQuery.do");
 		app.ToHome();
+		app.Server.Failing.Clear();
 		app.LogIn();
 		app.Do("tap 我的信息");
 		app.Do("tap 编辑");
+		Assert.Contains("Name \"音乐\"", app.Do("tap MajorItem(Clone)", "show"));
 		app.Do("tap SexRow");
 		app.Do("tap Female");
 		app.Do("tap BirthRow");

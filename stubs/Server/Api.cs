@@ -35,7 +35,7 @@ namespace Server
 				var form = ctx.Request.HasFormContentType ? await ctx.Request.ReadFormAsync() : null;
 				lock (Server.Store)
 				{
-					var reply = handler(new Req(Server, ctx, form));
+					var reply = Server.Failing.Contains(path) ? Reply.Fail("服务器繁忙") : handler(new Req(Server, ctx, form));
 					return reply as IResult ?? Results.Text(JsonSerializer.Serialize(reply, Json), "application/json; charset=utf-8");
 				}
 			});

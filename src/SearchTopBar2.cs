@@ -134,7 +134,7 @@ public class SearchTopBar2 : MonoBehaviour
         Select(infoType);
         #region 专业数据
         // The speciality tree is cached in UserAccountInformation, so only the first bar instance
-        // requests it. Until the reply arrives, list_profession stays null.
+        // requests it. Until the reply arrives, list_profession stays null and the tab opens nothing.
         if(UserAccountInformation.listProfession==null)
 		{
 			Http.Post<ProfessionModel>(string.Empty, "profession/appQuery.do",null,ProSuccCallback,FailCallback,ErrCallback);
@@ -361,6 +361,11 @@ public class SearchTopBar2 : MonoBehaviour
 		if(isOpen)
 		{
 			setActive(false);
+			return;
+		}
+		// Until the specialities have come (or when their request failed) there is nothing to show.
+		if(list_profession==null)
+		{
 			return;
 		}
 		tabInfo=go.GetComponent<TabInfo>();

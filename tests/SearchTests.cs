@@ -95,8 +95,12 @@ public class SearchTests
 	public void SearchCoursesAndDiscountedCourses()
 	{
 		using var app = new AppRun();
+		// While the specialities cannot be had, the speciality tab opens nothing (and does not throw).
+		app.Server.Failing.Add("profession/appQuery.do");
 		app.ToHome();
-		string courses = app.Do("tap Icon", "tap 北京", "tap ChooseCourse", "show");
+		string courses = app.Do("tap Icon", "tap 北京", "tap ChooseCourse", "tap Subject", "show");
+		Assert.DoesNotContain("NullReferenceException", app.Log);
+		app.Server.Failing.Clear();
 		Assert.Contains("芭蕾基础班", courses);
 		Assert.DoesNotContain("钢琴体验特惠课", courses);
 		string band = app.Do("tap Filter", "tap P1", "tap FilterPanel/Confirm", "show");

@@ -21,6 +21,20 @@ public class InterviewPlaceList : YXPage
 
     List<OrgPlace> orgList;
     public double tempDouble;
+
+    void Update()
+    {
+        // The "加载完毕" notice hides itself once its time has run out.
+        if (this.loadingFinishedState)
+        {
+            this.loadingShowTime -= Time.deltaTime;
+            if (this.loadingShowTime <= 0)
+            {
+                this.loadingObj.SetActive(false);
+                this.loadingFinishedState = false;
+            }
+        }
+    }
     public override void OnOpen(Dictionary<string, object> data = null)
     {
         this.AddTopBarChild("TopBtnBack");
@@ -112,8 +126,8 @@ public class InterviewPlaceList : YXPage
     private void ShowLoading(LoadingStateEnum state)
     {
 
-        // The "加载完毕" notice is shown at most once per page because loadingFinishedState is never
-        // reset here.
+        // While the "加载完毕" notice shows, a second report neither restarts its time nor adds
+        // another.
         if (state == LoadingStateEnum.LoadAll && !loadingFinishedState)
         {
             if (this.loadingObj == null)
@@ -127,7 +141,7 @@ public class InterviewPlaceList : YXPage
 
             //开启消失定时器
             this.loadingFinishedState = true;
-            // Meant to hide the notice after 2 seconds.
+            // Update hides the notice after 2 seconds.
             this.loadingShowTime = 2;
         }
     }

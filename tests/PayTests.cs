@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -42,6 +43,10 @@ public class PayTests
 	public void SignUpWithAWorkAndAVenueOpensTheOrder()
 	{
 		using var app = Detail("朗诵艺术夏令营", "13900139000", "654321");
+		// More venues than the screen holds: at the list's end 加载完毕 shows, and goes after a while.
+		for (int i = 1; i <= 6; i++)
+			app.Server.Store.Add("regPlaces", new JsonObject { ["activityId"] = 6, ["NAME"] = "朗诵分会场" + i, ["addr"] = "北京市东城区东直门大街" + i + "号",
+				["longitude"] = 116.4, ["latitude"] = 39.94, ["labelVip"] = 0, ["img"] = "upload/org/8.jpg", ["distance"] = 0 });
 		app.Do("tap 我要报名");
 		Assert.Contains("请先上传作品", app.Do("tap PayAndSignUpBtn", "show"));
 		app.Do("tap UploadWorkBtn");
@@ -49,6 +54,8 @@ public class PayTests
 		Assert.NotNull(Until(app, "您还可以上传1个作品"));
 		Assert.Contains("请填写完整信息", app.Do("tap PayAndSignUpBtn", "show"));
 		Assert.Contains("七彩童年舞蹈学校", app.Do("tap SelectPlace", "show"));
+		Assert.Contains("加载完毕", app.Do("call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300", "show"));
+		Assert.DoesNotContain("加载完毕", app.Do("wait 3", "show"));
 		Assert.Contains("百灵鸟声乐学堂", app.Do("tap 百灵鸟声乐学堂", "show"));
 		string order = app.Do("tap PayAndSignUpBtn", "show");
 		Assert.Contains("订单支付", order);

@@ -158,8 +158,11 @@ public class SearchBarShort : MonoBehaviour {
 			info.isSelect=true;
 		}
 		// All other entries are deselected, so each list has at most one selection. Every entry
-		// needs an ItemInfo.
+		// needs an ItemInfo; slots left null (as Awake allows) are passed over.
 		foreach (GameObject go in list) {
+			if (go == null) {
+				continue;
+			}
 			ItemInfo item=go.GetComponent<ItemInfo>();
 			if(item!=info&&item.isSelect)
 			{
@@ -188,8 +191,8 @@ public class SearchBarShort : MonoBehaviour {
 	{
 		foreach(GameObject go in list)
 		{
-			// Inactive entries are skipped and keep their selection state.
-			if(!go.activeInHierarchy)
+			// Null slots are skipped, and inactive entries keep their selection state.
+			if(go==null||!go.activeInHierarchy)
 			{
 				continue;
 			}

@@ -103,7 +103,13 @@ public class Home : YXPage
 				searObj.transform.localPosition = new Vector3(0f, offsetY, 0f);
 				
 				searObj.GetComponent<SearchItemDataScript>().InitData(datas[i]);
-				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, DownLoadHotOrgPicSuc));
+				// A picture that comes back after the list was cleared (another city) belongs to a
+				// removed item, whose index may be taken or gone: it is dropped.
+				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, (index, text) => {
+					if (searObj != null && searObj.transform.parent == listContainer.transform) {
+						DownLoadHotOrgPicSuc(index, text);
+					}
+				}));
 				count = (int)(-offsetY + searObjHeight / 2);
 			}
 			
@@ -196,7 +202,7 @@ public class Home : YXPage
 			return;
 		}
 		
-		for (int i = 0; i < 4; i++) {
+		for (int i = 0; i < 4 && i < result.rows.Count; i++) {
 			StartCoroutine(DownLoadPic.GetImg(result.rows[i].img, guangGaoButtons[i].GetComponent<UITexture>()));
 		}
 		GameObject menuBar = GameObject.Find("BottomMenuBar(Clone)");
@@ -335,6 +341,9 @@ public class Home : YXPage
 	private void GuangGaoButtonsClick(GameObject button)
 	{
 		int index = guangGaoButtons.IndexOf(button);
+		if (index >= guangGaoDatas.Count) {
+			return;
+		}
 		Dictionary<string, object> param = new Dictionary<string, object>();
 		String pageName = null;
 		GuanggaoType type = (GuanggaoType)guangGaoDatas[index].position;

@@ -100,6 +100,9 @@ public class AccountTests
 		app.Do("tap BirthRow");
 		app.Do("tap SelectBrithday/Confirm");
 		app.Do("tap AdvantageRow");
+		// 音乐, then 曲艺 (no subjects of its own), then 音乐 again shows its own.
+		app.Do("tap AdvantageRow(Clone)");
+		app.Do("tap 曲艺");
 		app.Do("tap AdvantageRow(Clone)");
 		app.Do("tap AdvantageTile(Clone)");
 		app.Do("tap SelectAdvantage/Confirm");
@@ -140,10 +143,13 @@ public class AccountTests
 	public void EditProfile()
 	{
 		using var app = new AppRun();
+		// The home page's request for the specialities fails; the speciality picker asks again and shows them.
+		app.Server.FailNext("profession/appQuery.do");
 		app.ToHome();
 		app.LogIn();
 		app.Do("tap 我的信息");
 		app.Do("tap 编辑");
+		Assert.Contains("Name \"音乐\"", app.Do("tap MajorItem(Clone)", "show"));
 		app.Do("tap SexRow");
 		app.Do("tap Female");
 		app.Do("tap BirthRow");

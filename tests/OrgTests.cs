@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
 using Server;
 using Xunit;
 
@@ -15,6 +17,18 @@ public class OrgTests
 			app.Do("tap MenuHome");
 		}
 		return app;
+	}
+
+	// Runs the commands while the server has forgotten the sessions (as when they expire), then lets it
+	// know them again; returns what the last command printed.
+	static string SessionLost(AppRun app, params string[] commands)
+	{
+		var sessions = new Dictionary<string, long>(app.Server.Store.Sessions);
+		app.Server.Store.Sessions.Clear();
+		string screen = app.Do(commands);
+		foreach (var s in sessions)
+			app.Server.Store.Sessions[s.Key] = s.Value;
+		return screen;
 	}
 
 	// Opens the first organisation's first course; returns `show`.
@@ -71,16 +85,20 @@ public class OrgTests
 		Assert.Single(course.Split('\n'), l => l.Contains("StudentName \"李小明\""));
 	}
 
-	// Joining an organisation: 我要入园 sends a guest to the login page and back; the user then joins (type 0).
+	// Joining an organisation: 我要入园 sends a guest to the login page and back; the user, who has no birthday
+	// stored, is asked for one, picks it and then joins (type 0).
 	[Fact]
 	public void JoiningAnOrganisationStoresTheRegistration()
 	{
 		using var app = Home();
+		app.Server.Store.Find("persons", 2).Remove("birth");
 		Assert.Contains("加入机构请先登录.", app.Do("tap HotOrgItem(Clone)", "tap StudyIn", "show"));
 		string apply = app.Do("type SpriteUserNameBg 13900139000", "type LoginSpriteMimaBg 654321", "tap LoginButton", "tap StudyIn", "show");
 		Assert.Contains("TopTitle(Clone) \"学员加入\"", apply);
-		Assert.Contains("报名成功", app.Do("tap Apply", "show"));
-		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
+		Assert.Contains("请填写完整信息", app.Do("tap Apply", "show"));
+		Assert.DoesNotContain(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1);
+		Assert.Contains("报名成功", app.Do("tap BirthRow", "tap BirthChoice/Confirm", "tap Apply", "show"));
+		Assert.Contains(app.Server.Store.Rows("registrations"), r => r.Long("personId") == 2 && r.Long("type") == 0 && r.Long("relationId") == 1 && r.Long("birth") > 0);
 	}
 
 	// A trial class: the home banner opens the trial class; signing up makes it read 已报名 when opened again.
@@ -115,11 +133,17 @@ public class OrgTests
 	public void PostingAReview()
 	{
 		using var app = Home("13800138000", "123456");
+		// Enough good reviews for a second page, which a scroll loads before the user posts.
+		for (int i = 1; i <= 10; i++)
+			app.Server.Store.Add("comments", new JsonObject { ["t"] = 0, ["relationId"] = 1, ["personId"] = 3, ["content"] = "第" + i + "条：老师上课很有耐心，孩子很喜欢。",
+				["orgEnv"] = 10, ["service"] = 10, ["quality"] = 10, ["cost"] = 10, ["commentTime"] = 1780000000000L + i, ["status"] = 0 });
 		Assert.Contains("请输入15字以上内容", app.Do("tap HotOrgItem(Clone)", "tap Comment", "type Input 老师很好", "tap Send", "show"));
+		Assert.Contains("第1条", app.Do("call UIScrollView.Scroll -300", "call UIScrollView.Scroll -300", "show"));
 		Assert.Contains("包含敏感词汇!", app.Do("type Input 老师很好，不过听说附近有人赌博，希望机构注意安全。", "tap Send", "show"));
 		string list = app.Do("type Input 老师认真负责，孩子进步明显，值得推荐给大家。", "tap Send", "show");
 		Assert.Contains("评论成功", list);
 		Assert.Contains("Text [tap] \"老师认真负责，孩子进步明显，值得推荐给大家。\"", list);
+		Assert.DoesNotContain("第1条", list);
 		Assert.Contains("Text \"您已评论\"", list);
 		Assert.DoesNotContain("Send [tap]", list);
 		Assert.Contains("Text \"您已评论\"", app.Do("back", "tap Comment", "show"));
@@ -161,6 +185,10 @@ public class OrgTests
 		string org = app.Do("call YXFrame.ToPage Org/OrgDetailInner id=1", "show");
 		Assert.Contains("Label_OrgIntroduce \"星光钢琴艺术中心专注少儿艺术教育", org);
 		Assert.Contains("Label_TimePre \"90分钟/课\"", org);
+		// The photo wall shows the school, teacher and activity photos.
+		Assert.Contains("upload/org/1-g1-1.jpg", org);
+		Assert.Contains("upload/org/1-g2-2.jpg", org);
+		Assert.Contains("upload/org/1-g3-1.jpg", org);
 		Assert.Contains("Name \"少儿钢琴启蒙班\"", app.Do("tap Courses/Grid/BriefItem(Clone)", "show"));
 		string audition = app.Do("back", "tap Auditions/Grid/BriefItem(Clone)", "show");
 		Assert.Contains("Detail \"钢琴免费试听课：", audition);
@@ -194,7 +222,9 @@ public class OrgTests
 		string preview = app.Do("type Input 希望增加更多书法课程", "tap Send", "show");
 		Assert.Contains("Prompt \"以下是你给艺讯的建议信息：\"", preview);
 		Assert.Contains("Content \"希望增加更多书法课程\"", preview);
-		string sent = app.Do("tap Submit", "show");
+		// A send that fails can be sent again (once its message has closed).
+		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		string sent = app.Do("wait 2", "tap Submit", "show");
 		Assert.Contains("提交成功", sent);
 		Assert.Contains("Submitted [tap] \"已提交\"", sent);
 		Assert.Contains("不可重复提交", app.Do("tap Submitted", "show"));
@@ -209,7 +239,9 @@ public class OrgTests
 		using var app = Home("13900139000", "654321");
 		Assert.Contains("输入的内容不能为空!", app.Do("call YXFrame.ToPage Org/OrgAdvice/OrgAdvice organization_id=1", "tap Send", "show"));
 		Assert.Contains("Content \"希望周末增加一节钢琴课\"", app.Do("type Input 希望周末增加一节钢琴课", "tap Send", "show"));
-		Assert.Contains("提交成功", app.Do("tap Submit", "show"));
+		// A send that fails can be sent again (once its message has closed).
+		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		Assert.Contains("提交成功", app.Do("wait 2", "tap Submit", "show"));
 		Assert.Contains("Submitted [tap]", app.Do("call YXFrame.ToPage Org/OrgConsult/OrgConsult organization_id=2", "type Input 请问芭蕾班几岁可以报名", "tap Send", "tap Submit", "show"));
 		var rows = app.Server.Store.Rows("feedbacks");
 		Assert.Contains(rows, f => f.Long("organization_id") == 1 && f.Str("content") == "希望周末增加一节钢琴课" && f.Long("person_id") == 2);

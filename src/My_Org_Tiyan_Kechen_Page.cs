@@ -142,7 +142,7 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 			}else{
 				url = "my/colOrg.do";
 			}
-			Http.Post<OrgModel>(string.Empty, url, vars, this.OrgSuccCallback, this.FailCallback, this.ErrCallback);
+			Http.Post<OrgModel>(string.Empty, url, vars, this.OrgSuccCallback, this.RequestErrorOrFail, this.RequestErrorOrFail);
 		}else if (pageType == My_Org_Tiyan_Kechen_Page_PageTypeEnum.Kechen || this.pageType == My_Org_Tiyan_Kechen_Page_PageTypeEnum.TehuiKechen) {
 			if(this.topSelectType == Top_Select_Type.Join) {
 				url = "my/v2/joinCB.do";
@@ -154,15 +154,24 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 			}else{
 				vars.Add("type", 1);
 			}
-			Http.Post<KechenModel>(string.Empty, url, vars, this.KechenSuccCallback, this.FailCallback, this.ErrCallback);
+			Http.Post<KechenModel>(string.Empty, url, vars, this.KechenSuccCallback, this.RequestErrorOrFail, this.RequestErrorOrFail);
 		}else{
 			if(this.topSelectType == Top_Select_Type.Join) {
 				url = "my/joinOA.do";
 			}else{
 				url = "my/colOA.do";
 			}
-			Http.Post<MianfeitiyanModel>(string.Empty, url, vars, this.MianfeitiyanSuccCallback, this.FailCallback, this.ErrCallback);
+			Http.Post<MianfeitiyanModel>(string.Empty, url, vars, this.MianfeitiyanSuccCallback, this.RequestErrorOrFail, this.RequestErrorOrFail);
 		}
+	}
+
+	// A failed page shows its message; the next scroll asks for it again.
+	private void RequestErrorOrFail(string message) {
+		this.isRequestList = false;
+		if(this.currmentPage > 1) {
+			this.currmentPage --;
+		}
+		this.FailCallback(message);
 	}
 
 	private void OrgSuccCallback(OrgModel result) {

@@ -99,6 +99,13 @@ public class MineTests
 	{
 		using var app = Mine();
 		Assert.Contains("星光钢琴艺术中心", app.Do("tap MyOrg", "show"));
+		foreach (var o in app.Server.Store.Rows("organizations").ToList())
+			app.Server.Store.Add("collects", new JsonObject { ["personId"] = 1, ["relationId"] = o.Long("id"), ["type"] = 0 });
+		app.Do("tap Collect");
+		app.Server.FailNext("my/colOrg.do");
+		string oldest = app.Server.Store.Rows("organizations")[0].Str("name");
+		Assert.DoesNotContain(oldest, app.Do("call UIScrollView.Scroll -3000", "call UIScrollView.Scroll -3000", "show"));
+		Assert.Contains(oldest, app.Do("call UIScrollView.Scroll -3000", "call UIScrollView.Scroll -3000", "show"));
 		app.Server.FailNext("my/v2/colAct.do");
 		Assert.DoesNotContain("加载中", app.Do("back", "tap MyActivity", "show"));
 		string before = app.Do("tap Icon", "tap 书法", "tap Collect", "show");

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using Server;
 using Xunit;
@@ -17,18 +16,6 @@ public class OrgTests
 			app.Do("tap MenuHome");
 		}
 		return app;
-	}
-
-	// Runs the commands while the server has forgotten the sessions (as when they expire), then lets it
-	// know them again; returns what the last command printed.
-	static string SessionLost(AppRun app, params string[] commands)
-	{
-		var sessions = new Dictionary<string, long>(app.Server.Store.Sessions);
-		app.Server.Store.Sessions.Clear();
-		string screen = app.Do(commands);
-		foreach (var s in sessions)
-			app.Server.Store.Sessions[s.Key] = s.Value;
-		return screen;
 	}
 
 	// Opens the first organisation's first course; returns `show`.
@@ -223,7 +210,7 @@ public class OrgTests
 		Assert.Contains("Prompt \"以下是你给艺讯的建议信息：\"", preview);
 		Assert.Contains("Content \"希望增加更多书法课程\"", preview);
 		// A send that fails can be sent again (once its message has closed).
-		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		Assert.Contains("请先登录", app.WithoutSessions("tap Submit", "show"));
 		string sent = app.Do("wait 2", "tap Submit", "show");
 		Assert.Contains("提交成功", sent);
 		Assert.Contains("Submitted [tap] \"已提交\"", sent);
@@ -240,7 +227,7 @@ public class OrgTests
 		Assert.Contains("输入的内容不能为空!", app.Do("call YXFrame.ToPage Org/OrgAdvice/OrgAdvice organization_id=1", "tap Send", "show"));
 		Assert.Contains("Content \"希望周末增加一节钢琴课\"", app.Do("type Input 希望周末增加一节钢琴课", "tap Send", "show"));
 		// A send that fails can be sent again (once its message has closed).
-		Assert.Contains("请先登录", SessionLost(app, "tap Submit", "show"));
+		Assert.Contains("请先登录", app.WithoutSessions("tap Submit", "show"));
 		Assert.Contains("提交成功", app.Do("wait 2", "tap Submit", "show"));
 		Assert.Contains("Submitted [tap]", app.Do("call YXFrame.ToPage Org/OrgConsult/OrgConsult organization_id=2", "type Input 请问芭蕾班几岁可以报名", "tap Send", "tap Submit", "show"));
 		var rows = app.Server.Store.Rows("feedbacks");

@@ -8,9 +8,9 @@ public class FixedScrollView : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        if (GetComponent<TaldeVikScrollViewDrag>() != null)
+        if (GetComponent<YXBodyScrollViewDrag>() != null)
         {
-            Destroy(GetComponent<TaldeVikScrollViewDrag>());
+            Destroy(GetComponent<YXBodyScrollViewDrag>());
         }
         this.dragScrollView.scrollView = this.scrollView;
         this.dragScrollView.enabled = true;

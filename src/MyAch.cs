@@ -119,7 +119,7 @@ public class MyAch : YXPage {
             }
             Grid.GetComponent<UIGrid>().repositionNow = true;
             // Colliders of the new rows are registered so dragging them scrolls the page body.
-            AddTaldeVikScrollViewDrag(GetComponentsInChildren<BoxCollider>());
+            AddYXBodyScrollViewDrag(GetComponentsInChildren<BoxCollider>());
         }
         }catch(MissingReferenceException)
         {

@@ -40,7 +40,7 @@ public class OrgConmment : YXPage
     WrapC listWrapScript;
     private UIPanel panel;
     public UIScrollView bodyScrollView;
-    private TaldeVikScrollView taldevikScrollView;
+    private YXBodyScrollView yxBodyScrollView;
     private int showStartIndex;
     private float lastPanelY;
     private float panelStartY;

@@ -190,7 +190,7 @@ public class OrgDetailInner : YXPage
 		// Both reply callbacks call ReSize, so the layout is recomputed whichever reply arrives
 		// second.
 		ReSize();
-		AddTaldeVikScrollViewDrag(go.GetComponentsInChildren<BoxCollider>());   //单项选择时让body对应父类YXBodyScrollViewDrag里的scrollView滑动
+		AddYXBodyScrollViewDrag(go.GetComponentsInChildren<BoxCollider>());   //单项选择时让body对应父类YXBodyScrollViewDrag里的scrollView滑动
 	}
 	
 	/// <summary>
@@ -227,7 +227,7 @@ public class OrgDetailInner : YXPage
                                            item.GetComponent<UIWidget>().height, 0);  //重计算课程大小
 		}
 		ReSize();
-		AddTaldeVikScrollViewDrag(go.GetComponentsInChildren<BoxCollider>());   //单项选择时让body对应父类YXBodyScrollViewDrag里的scrollView滑动
+		AddYXBodyScrollViewDrag(go.GetComponentsInChildren<BoxCollider>());   //单项选择时让body对应父类YXBodyScrollViewDrag里的scrollView滑动
 	}
 	
 	//显示机构简介和相关信息

@@ -37,7 +37,7 @@ public class RightCityOnpress : MonoBehaviour
         {
             if (_RightCityLine[i].item == go)
             {
-                GameObject body = GetComponentInParent<YXPageRoot>().GetTaldeVikScript().scrollView;
+                GameObject body = GetComponentInParent<YXPageRoot>().GetYXBodyScript().scrollView;
                 SpringPanel.Begin(body, new Vector3(0, _RightCityLine[i].position, 0), 13f);
                 return;
             }

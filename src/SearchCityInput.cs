@@ -149,7 +149,7 @@ public class SearchCityInput : YXPage {
 			}
 	
 
-					AddTaldeVikScrollViewDrag(mGrid.GetComponentsInChildren<BoxCollider>());
+					AddYXBodyScrollViewDrag(mGrid.GetComponentsInChildren<BoxCollider>());
 	}
 
 	public void Restart() {
@@ -163,7 +163,7 @@ public class SearchCityInput : YXPage {
 				}
 				
 				CreateHistory();
-				AddTaldeVikScrollViewDrag(mGrid.GetComponentsInChildren<BoxCollider>());
+				AddYXBodyScrollViewDrag(mGrid.GetComponentsInChildren<BoxCollider>());
 	}
 	public void DeleteHistory(GameObject go) {
 				Debug.Log("Delete");

@@ -156,7 +156,7 @@ public class SearchCityScript : YXPage {
                     c.GetComponent<UILabel>().text = allCity[index_x][j];
                     // Items take scroll-view drag so a swipe that starts on a city still scrolls
                     // the list.
-                    AddTaldeVikScrollViewDrag(c.GetComponent<BoxCollider>());
+                    AddYXBodyScrollViewDrag(c.GetComponent<BoxCollider>());
                     // Cached for the visibility pass in Update.
                     CityListItemCache.Add(c);
                 }

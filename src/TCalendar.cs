@@ -51,10 +51,10 @@ public class TCalendar : MonoBehaviour
                 view = go.AddComponent<UIDragScrollView>();
             }
             ////添加上自己的拖动视图的脚本
-            TaldeVikScrollViewDrag viewDrag = go.GetComponent<TaldeVikScrollViewDrag>();
+            YXBodyScrollViewDrag viewDrag = go.GetComponent<YXBodyScrollViewDrag>();
             if (viewDrag == null)
             {
-                viewDrag = go.AddComponent<TaldeVikScrollViewDrag>();
+                viewDrag = go.AddComponent<YXBodyScrollViewDrag>();
             }
 
             // Every call adds 42 more cells without clearing the old ones.

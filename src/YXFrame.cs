@@ -370,7 +370,7 @@ public class YXFrame : MonoBehaviour
         {
             maskInstence = NGUITools.AddChild(this.gameObject, YXMarkNoBgPrefab);
             maskInstence.GetComponent<YXMark>().markType = markType;
-            maskInstence.AddComponent<TaldeVikScrollViewDrag>().scrollView = GetComponentInChildren<UIScrollView>().gameObject;
+            maskInstence.AddComponent<YXBodyScrollViewDrag>().scrollView = GetComponentInChildren<UIScrollView>().gameObject;
         }
         
     }

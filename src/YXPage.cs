@@ -45,7 +45,7 @@ public class YXPage : MonoBehaviour
     public void ExecuteOpen(int pageKey, string path, Dictionary<string, object> data, YXPageRoot pageRoot)
     {
         this.pageRoot = pageRoot;
-        m_ScrollView = pageRoot.GetTaldeVikScript().scrollView.GetComponent<UIScrollView>();
+        m_ScrollView = pageRoot.GetYXBodyScript().scrollView.GetComponent<UIScrollView>();
         pageRoot.InitShow(GetComponent<YXPageInfo>());
         if (PreOpen(data))
         {
@@ -137,7 +137,7 @@ public class YXPage : MonoBehaviour
     /// <summary>
     /// Lets drags that start on these colliders scroll the page body and pull out the side bars.
     /// </summary>
-    public void AddTaldeVikScrollViewDrag(params BoxCollider[] colliders)
+    public void AddYXBodyScrollViewDrag(params BoxCollider[] colliders)
     {
         for (int i = 0; i < colliders.Length; i++)
         {
@@ -148,10 +148,10 @@ public class YXPage : MonoBehaviour
                 drag = go.AddComponent<UIDragScrollView>();
             }
             drag.scrollView = m_ScrollView;
-            TaldeVikScrollViewDrag viewDrag = go.GetComponent<TaldeVikScrollViewDrag>();
+            YXBodyScrollViewDrag viewDrag = go.GetComponent<YXBodyScrollViewDrag>();
             if (viewDrag == null)
             {
-                viewDrag = go.AddComponent<TaldeVikScrollViewDrag>();
+                viewDrag = go.AddComponent<YXBodyScrollViewDrag>();
             }
             viewDrag.scrollView = m_ScrollView.gameObject;
         }

@@ -25,7 +25,7 @@ public class YXPageRoot : MonoBehaviour
 
     public void AddPage(int pageKey, string path, Dictionary<string, object> data)
     {
-        GetTaldeVikScript().AddPage(pageKey, ResourcesManager.GetPagePrefab(path), path, data, this);
+        GetYXBodyScript().AddPage(pageKey, ResourcesManager.GetPagePrefab(path), path, data, this);
     }
 
     /// <summary>
@@ -40,17 +40,17 @@ public class YXPageRoot : MonoBehaviour
         }
         YXTopbar.SetActive(!info.hideTopbar);
         info.bottombarHeight = YXBottombar.GetComponent<YXBar>().InitShow(info);
-        GetTaldeVikScript().HeightResize(info.topbarHeight);
+        GetYXBodyScript().HeightResize(info.topbarHeight);
     }
 
     public YXPageInfo GetPageInfo()
     {
-        return GetTaldeVikScript().page.GetComponent<YXPageInfo>();
+        return GetYXBodyScript().page.GetComponent<YXPageInfo>();
     }
 
-    public TaldeVik GetTaldeVikScript()
+    public YXBody GetYXBodyScript()
     {
-        return TaldeVik.GetComponent<TaldeVik>();
+        return TaldeVik.GetComponent<YXBody>();
     }
 
     public void DestroyPage()

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class TaldeVik : MonoBehaviour
+public class YXBody : MonoBehaviour
 {
     public GameObject subPageContainer;
     public GameObject scrollView;
@@ -19,7 +19,7 @@ public class TaldeVik : MonoBehaviour
     public void HeightResize(float topbarHeight)
     {
 		float height = FrameConst.screenHeight / 2 - topbarHeight;
-        this.scrollView.GetComponent<TaldeVikScrollView>().SetOffsetY(height);
+        this.scrollView.GetComponent<YXBodyScrollView>().SetOffsetY(height);
 
 
 

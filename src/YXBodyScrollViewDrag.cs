@@ -5,7 +5,7 @@ using UnityEngine;
 /// camera viewport as the frame moves, and hands the scroll view back to the page when the drag
 /// ends.
 /// </summary>
-public class TaldeVikScrollViewDrag : MonoBehaviour {
+public class YXBodyScrollViewDrag : MonoBehaviour {
     private const float dragDelayTime = 0.02f;
     public GameObject scrollView;
     private UIScrollView pageScrollView;
@@ -189,7 +189,7 @@ public class TaldeVikScrollViewDrag : MonoBehaviour {
 
     void OnDragStart()
     {
-        scrollView.GetComponent<TaldeVikScrollView>().SetDraging(true);
+        scrollView.GetComponent<YXBodyScrollView>().SetDraging(true);
         draging = true;
         startPos = UICamera.currentTouch.pos;
 
@@ -202,7 +202,7 @@ public class TaldeVikScrollViewDrag : MonoBehaviour {
     /// </summary>
     void OnDragEnd()
     {
-        scrollView.GetComponent<TaldeVikScrollView>().SetDraging(false);
+        scrollView.GetComponent<YXBodyScrollView>().SetDraging(false);
         Vector3 endPos = UICamera.currentTouch.pos;
         if (yxFrame_transfrom.localPosition.x != 0 && yxFrame_transfrom.localPosition.x != YXFrame.Instanse().pageMoveToRightX && yxFrame_transfrom.localPosition.x != YXFrame.Instanse().pageMoveToLeftX)
         {
@@ -281,7 +281,7 @@ public class TaldeVikScrollViewDrag : MonoBehaviour {
             {
                 endside = YXPage.ScrollDirection.Left;
             }
-            YXFrame.Instanse().GetCurrentYXPageRoot().GetComponent<YXPageRoot>().GetTaldeVikScript().page.GetComponent<YXPage>().FrameBodyScroll(endside);
+            YXFrame.Instanse().GetCurrentYXPageRoot().GetComponent<YXPageRoot>().GetYXBodyScript().page.GetComponent<YXPage>().FrameBodyScroll(endside);
         }
         // Page scrolling is restored only when the page allows its body to scroll.
         if (yxPage.BodyScrollviewState)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TaldeVikScrollView : MonoBehaviour 
+public class YXBodyScrollView : MonoBehaviour 
 {
 
 	public delegate void DelDragDownForRefresh();
@@ -58,7 +58,7 @@ public class TaldeVikScrollView : MonoBehaviour
 		
 		scrollBar = (UIScrollBar)gameObject.GetComponent<UIScrollView>().verticalScrollBar;
 
-		yxPage = YXFrame.Instanse().GetCurrentYXPageRoot().GetComponent<YXPageRoot>().GetTaldeVikScript().page.GetComponent<YXPage>();
+		yxPage = YXFrame.Instanse().GetCurrentYXPageRoot().GetComponent<YXPageRoot>().GetYXBodyScript().page.GetComponent<YXPage>();
 
 		initPos = panel.transform.localPosition;
 

@@ -41,7 +41,7 @@ public class MainActivity : YXPage
 
             if (data.ContainsKey("data"))
             {
-                param = ((List<HomeGuanggaoRequestModel.HomeGuanggaoItem>)data["data"]) as List<HomeGuanggaoRequestModel.HomeGuanggaoItem>;
+                param = (List<HomeGuanggaoRequestModel.HomeGuanggaoItem>)data["data"];
 
                 // The downloads are started shortly after OnOpen rather than inside it.
                 this.Invoke("DownLoadTexture", 0.02f);

@@ -358,7 +358,7 @@ public class ObletroTool{
 					break;
 				}
 			}
-			return (int)hourslv;
+			return hourslv;
 		}
 
 

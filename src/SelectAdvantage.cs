@@ -231,7 +231,7 @@ public class SelectAdvantage : MonoBehaviour {
 				LevelPanl2_1.transform.localPosition = tpos;
 
 				//创建2级菜单栏框架
-				Grid2 = NGUITools.AddChild(LevelPanl2_1,LevelGrid2).GetComponent<UIGrid>() as UIGrid;
+				Grid2 = NGUITools.AddChild(LevelPanl2_1,LevelGrid2).GetComponent<UIGrid>();
 				Grid2.transform.localPosition = new Vector3(-112f,272f,0f);
 
 				for(int i =0; i < list_childProfession.Count; ++i){
@@ -260,7 +260,7 @@ public class SelectAdvantage : MonoBehaviour {
 				LevelPanl2_2.transform.localPosition = tpos;
 				
 				//创建2级菜单栏框架
-				Grid2 = NGUITools.AddChild(LevelPanl2_2,LevelGrid3).GetComponent<UIGrid>() as UIGrid;
+				Grid2 = NGUITools.AddChild(LevelPanl2_2,LevelGrid3).GetComponent<UIGrid>();
 				Grid2.transform.localPosition = new Vector3(0f,350f,0f);
 				// The text list reuses the level-3 grid prefab but with a 70-unit row height.
 				Grid2.cellHeight = 70;
@@ -318,7 +318,7 @@ public class SelectAdvantage : MonoBehaviour {
 			
 			//创建3级菜单栏框架
 			
-			Grid3 = NGUITools.AddChild(LevelPanl3,LevelGrid3).GetComponent<UIGrid>() as UIGrid;
+			Grid3 = NGUITools.AddChild(LevelPanl3,LevelGrid3).GetComponent<UIGrid>();
 			Grid3.transform.localPosition = new Vector3(-2f,226,0f);
 
 			for(int i =0; i < list_childProfession.Count; ++i){

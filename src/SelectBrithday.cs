@@ -36,7 +36,7 @@ public class SelectBrithday : MonoBehaviour {
 
 	void Start () {
 
-		Day = NGUITools.AddChild(this.gameObject,DaySlider).GetComponent<SlideSelect>() as SlideSelect;
+		Day = NGUITools.AddChild(this.gameObject,DaySlider).GetComponent<SlideSelect>();
 		Day.MaxNum = 31;
 		Day.ItemCount = 31;
 		Day.transform.localPosition = new Vector3(429f, -228f, 0f);
@@ -84,7 +84,7 @@ public class SelectBrithday : MonoBehaviour {
 			LastDayType = NowDayType;
 			if(Day != null){				
 				GameObject.Destroy(Day.gameObject);
-				Day = NGUITools.AddChild(this.gameObject,DaySlider).GetComponent<SlideSelect>() as SlideSelect;
+				Day = NGUITools.AddChild(this.gameObject,DaySlider).GetComponent<SlideSelect>();
 			}
 
 			Day.transform.localPosition = new Vector3(429f, -228f, 0f);

@@ -237,7 +237,7 @@ public class YXFrame : MonoBehaviour
             if (!firstOpen)
             {
                 pageMap[currentPageKey].GetComponent<YXPageRoot>().DestroyPage();
-                if (pageMap.ContainsKey((int)currentPageKey - 1))
+                if (pageMap.ContainsKey(currentPageKey - 1))
                 {
                     if (pageMap[currentPageKey - 1] != null)
                     {

@@ -108,7 +108,7 @@ public class ObletroTool{
 		public static void Search(Http.HttpRequestSuccCallback<SearchRequestModel> succCallback=null,
 		                          Http.HttpRequestFailCallback failCallback=null,Http.HttpRequestErrorCallback errorCallback=null,
 		                          int? age=null, string searchType="org", int? subjectId=null, 
-		                          int? dis = null, string keyWord=null, int? price=null, int? form=null, string order=null, int page=1, int rows=50, bool useCache=true){
+		                          int? dis = null, string keyWord=null, int? price=null, int? form=null, string order=null, int page=1, int rows=searchRows, bool useCache=true){
 
 				// Only the first page shows the loading box, so loading further pages does not
 				// block the list.
@@ -292,7 +292,7 @@ public class ObletroTool{
 			功能描述: 设置文本内容.
 			输入参数：父预设，子物体名，文本，显示长度是否受限制，受限制时的最大显示长度 
 		*/
-		public static UILabel SetChildLabelText(GameObject parentPrefab, string childLabelName, string labelText, bool showAll=true, int showMaxLength = 14){
+		public static UILabel SetChildLabelText(GameObject parentPrefab, string childLabelName, string labelText, bool showAll=true, int showMaxLength = textShowMaxLength){
 
 				if (labelText == null || parentPrefab == null) {
 						return null;
@@ -323,7 +323,7 @@ public class ObletroTool{
 				return uiLabel;
 		}
 
-		public static void SetLabelText(UILabel label, string labelText, bool showAll=true, int showMaxLength = 14){
+		public static void SetLabelText(UILabel label, string labelText, bool showAll=true, int showMaxLength = textShowMaxLength){
 				if (label == null || labelText == null) {
 						return;
 				}

@@ -456,8 +456,7 @@ public class ObletroTool{
 		}
 		public static ShowBigPicturePrefab ShowBigPicture(){
 			GameObject prefab = NGUITools.AddChild(YXFrame.Instanse().gameObject,ResourcesManager.GetPagePrefab("ShowBigPicturePrefab"));
-			ShowBigPicturePrefab s = prefab.GetComponent<ShowBigPicturePrefab>();
-			return s;
+			return prefab.GetComponent<ShowBigPicturePrefab>();
 		}
 		
 }

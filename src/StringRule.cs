@@ -19,8 +19,7 @@ public abstract class StringRule
             ruleText = ruleText.Replace("\r", string.Empty);
             ruleText = ruleText.Replace("\n", string.Empty);
             ruleText = ruleText.Replace("\0", string.Empty);
-            string[] rules = ruleText.Split(',');
-            return rules;
+            return ruleText.Split(',');
         }
         return null;
     }

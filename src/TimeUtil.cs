@@ -9,11 +9,8 @@ public class TimeUtil
 	/// </summary>
 	public static long GetTimeStamp(DateTime time)
 	{
-		long timeStamp = 0;
 		DateTime startTime = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-		timeStamp = (long)(time - startTime).TotalMilliseconds;
-              
-		return timeStamp;
+		return (long)(time - startTime).TotalMilliseconds;
 	}
 
     /// <summary>
@@ -80,8 +77,7 @@ public class TimeUtil
 	{
 		// Inverse of GetTimeStamp: adds the milliseconds to the epoch expressed in local time.
 		DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime (new DateTime (1970, 1, 1));
-		DateTime dt = dtStart.AddMilliseconds (miliSecond);
-		return dt;
+		return dtStart.AddMilliseconds (miliSecond);
 	}
 
 	/// <summary>

@@ -374,7 +374,7 @@ public class UIList : MonoBehaviour
         newDataIndex = dataIndex;
         for (int i = 0; i < preRefreshObjectIndexList.Count; i++)
         {
-            int result = this.SetItemPrefabData(preRefreshObjectIndexList[i], newDataIndex);
+            this.SetItemPrefabData(preRefreshObjectIndexList[i], newDataIndex);
             SetItemPrefabTexture(preRefreshObjectIndexList[i], newDataIndex);
             newDataIndex += 1;
         }

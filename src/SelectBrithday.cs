@@ -29,7 +29,7 @@ public class SelectBrithday : MonoBehaviour {
 	private DayEnum LastDayType = DayEnum.D31;
 	private DayEnum NowDayType = DayEnum.D31;
 	
-	private Boolean isYear; //是否是闰年
+	private Boolean isLeapYear; //是否是闰年
 
 
 
@@ -49,9 +49,9 @@ public class SelectBrithday : MonoBehaviour {
 
 			//判断是否是润年
 			if(year %400 == 0 || (year%100 != 0 && year%4 == 0)){
-				isYear = true;
+				isLeapYear = true;
 			}else{
-				isYear = false;
+				isLeapYear = false;
 			}
 			Month.onFinished();
 		};
@@ -63,7 +63,7 @@ public class SelectBrithday : MonoBehaviour {
 			if(month == 1 || month == 3 || month == 5 || month == 7 || month == 8 || month == 10 || month == 12){
 				SetDay(DayEnum.D31);
 			}else if(month == 2){
-				if(isYear){
+				if(isLeapYear){
 					SetDay(DayEnum.D29);
 				}else{
 					SetDay(DayEnum.D28);

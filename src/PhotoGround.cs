@@ -249,12 +249,12 @@ public class PhotoGround : MonoBehaviour
         for (i = 0; i < textures.Count; i++)
         {
             GameObject g = NGUITools.AddChild(Grid, TextureViewPrefab);
-            UITexture texture1 = g.GetComponent<UITexture>();
-            simpleViews.Add(texture1);
-            texture1.width = 196;
-            texture1.height = 140;
+            UITexture thumbnail = g.GetComponent<UITexture>();
+            simpleViews.Add(thumbnail);
+            thumbnail.width = 196;
+            thumbnail.height = 140;
             g.transform.localPosition = new Vector3(t * 215, 0, 0);
-            texture1.mainTexture = textures[i];
+            thumbnail.mainTexture = textures[i];
             UIEventListener.Get(g).onClick = OnClickSimpleView;
             t++;
         }

@@ -8,7 +8,7 @@ using System.Text;
 
 public class DownloadText : MonoBehaviour {
 	
-	private static string s;
+	private static string configText;
 	public YXFrame yxf;
 
 	public GameObject UpdateVersion;
@@ -40,8 +40,8 @@ public class DownloadText : MonoBehaviour {
 		if (www.error == null)
         {
             msgbox.gameObject.SetActive (false);
-            s = www.text;
-	        Debug.LogWarning (s);
+            configText = www.text;
+	        Debug.LogWarning (configText);
 	        if (CallBack != null) {
 		        CallBack ();
 
@@ -82,11 +82,11 @@ public class DownloadText : MonoBehaviour {
 
     void Done()
     {
-        if (s != null && s != string.Empty)
+        if (configText != null && configText != string.Empty)
         {
             try
             {
-                ipSettings = (IpSettings)Newtonsoft.Json.JsonConvert.DeserializeObject(s, typeof(IpSettings));
+                ipSettings = (IpSettings)Newtonsoft.Json.JsonConvert.DeserializeObject(configText, typeof(IpSettings));
                 isOnce = false;
                 if (ipSettings.v != PlayerPrefs.GetString("Vision"))
                 {

@@ -8,23 +8,23 @@ public class VoteUIList : UIList
 
 	protected override int GetScreenCanShowRowCount()
 	{
-		YXPageInfo componentInParent = GetComponentInParent<YXPageInfo>();
+		YXPageInfo pageInfo = GetComponentInParent<YXPageInfo>();
 		float y = panel.transform.localPosition.y;
-		float num = FrameConst.screenHeight - componentInParent.topbarHeight - componentInParent.bottombarHeight;
+		float visibleHeight = FrameConst.screenHeight - pageInfo.topbarHeight - pageInfo.bottombarHeight;
 		// When the panel has scrolled above its start position, the offset shrinks the usable
 		// height.
 		if (y - panelStartY < 0f)
 		{
-			num = FrameConst.screenHeight - componentInParent.topbarHeight - componentInParent.bottombarHeight + (y - panelStartY);
+			visibleHeight = FrameConst.screenHeight - pageInfo.topbarHeight - pageInfo.bottombarHeight + (y - panelStartY);
 		}
 		// Rows that fit the visible height, counting one more when the leftover exceeds 15 units;
 		// e.g. 600 high with 130-unit rows gives 4 rows and 80 left, so 5.
-		int num2 = (int)num / (oneItemHeight + oneItemVDistance);
-		if (Mathf.Abs(num - (float)(num2 * (oneItemHeight + oneItemVDistance))) > 15f)
+		int rowCount = (int)visibleHeight / (oneItemHeight + oneItemVDistance);
+		if (Mathf.Abs(visibleHeight - rowCount * (oneItemHeight + oneItemVDistance)) > 15f)
 		{
-			num2++;
+			rowCount++;
 		}
-		return num2;
+		return rowCount;
 	}
 
 	private void Start()
@@ -42,51 +42,51 @@ public class VoteUIList : UIList
 	protected override void InitItemData(GameObject itemFrefab, object data)
 	{
 		info = (VoteInfo)data;
-		VotePageItem component = itemFrefab.GetComponent<VotePageItem>();
-		if (component != null)
+		VotePageItem voteItem = itemFrefab.GetComponent<VotePageItem>();
+		if (voteItem != null)
 		{
-			component.activityId = activityId;
-			component.playerId = info.playerId;
-			component.lab_name.text = info.name;
+			voteItem.activityId = activityId;
+			voteItem.playerId = info.playerId;
+			voteItem.lab_name.text = info.name;
 			// Only ranks 1 to 3 get the large highlighted style; a null or out-of-range order
 			// falls to the plain style.
-			if (info.order.HasValue && info.order > 0L && info.order < 4L)
+			if (info.order.HasValue && info.order > 0 && info.order < 4)
 			{
-				component.lab_ranking.fontSize = 48;
-				component.lab_ranking.color = new Color32(48, 171, 152, byte.MaxValue);
-				for (int i = 0; i < component.lab_ranking.transform.childCount; i++)
+				voteItem.lab_ranking.fontSize = 48;
+				voteItem.lab_ranking.color = new Color32(48, 171, 152, 255);
+				for (int i = 0; i < voteItem.lab_ranking.transform.childCount; i++)
 				{
-					component.lab_ranking.transform.GetChild(i).GetComponent<UILabel>().color = new Color32(48, 171, 152, byte.MaxValue);
+					voteItem.lab_ranking.transform.GetChild(i).GetComponent<UILabel>().color = new Color32(48, 171, 152, 255);
 
 				}
 
 			}
 			else
 			{
-				component.lab_ranking.fontSize = 24;
-				component.lab_ranking.color = new Color32(77, 77, 77, byte.MaxValue);
-				for (int i = 0; i < component.lab_ranking.transform.childCount; i++)
+				voteItem.lab_ranking.fontSize = 24;
+				voteItem.lab_ranking.color = new Color32(77, 77, 77, 255);
+				for (int i = 0; i < voteItem.lab_ranking.transform.childCount; i++)
 				{
-					component.lab_ranking.transform.GetChild(i).GetComponent<UILabel>().color = new Color32(77, 77, 77, byte.MaxValue);
+					voteItem.lab_ranking.transform.GetChild(i).GetComponent<UILabel>().color = new Color32(77, 77, 77, 255);
 				}
 			}
-			component.lab_ranking.text = info.order.ToString();
-			component.lab_voteNum.text = "票数：" + info.count;
+			voteItem.lab_ranking.text = info.order.ToString();
+			voteItem.lab_voteNum.text = "票数：" + info.count;
 			// A missing isVote counts as already voted, so the button starts disabled.
 			if (!info.isVote.HasValue)
 			{
 				info.isVote = 1;
 			}
-			component.isVote = info.isVote.Value;
-			if (component.isVote != 0)
+			voteItem.isVote = info.isVote.Value;
+			if (voteItem.isVote != 0)
 			{
-				component.btn_vote.GetComponent<BoxCollider>().enabled = false;
-				component.btn_vote.GetComponent<UISprite>().color = new Color32(82, 82, 82, 110);
+				voteItem.btn_vote.GetComponent<BoxCollider>().enabled = false;
+				voteItem.btn_vote.GetComponent<UISprite>().color = new Color32(82, 82, 82, 110);
 			}
 			else
 			{
-				component.btn_vote.GetComponent<BoxCollider>().enabled = enabled;
-				component.btn_vote.GetComponent<UISprite>().color = new Color32(255, 255, 255, byte.MaxValue);
+				voteItem.btn_vote.GetComponent<BoxCollider>().enabled = enabled;
+				voteItem.btn_vote.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
 			}
 		}
 	}

@@ -26,23 +26,23 @@ public class PictureList : UIList
     }
     protected override void InitItemData(GameObject itemFrefab, object data)
     {
-        ActivityListModel.ActivityListItemData temp = (ActivityListModel.ActivityListItemData)data;
-        ActivityPictureListItemClick component = itemFrefab.GetComponentInChildren<ActivityPictureListItemClick>();
-        component.SetId((long)temp.id.Value);
-        UITexture nSpriteSelected = itemFrefab.transform.FindChild("TextureMain").GetComponent<UITexture>();
-        if (nSpriteSelected != null)
+        ActivityListModel.ActivityListItemData activityData = (ActivityListModel.ActivityListItemData)data;
+        ActivityPictureListItemClick itemClick = itemFrefab.GetComponentInChildren<ActivityPictureListItemClick>();
+        itemClick.SetId(activityData.id.Value);
+        UITexture textureMain = itemFrefab.transform.FindChild("TextureMain").GetComponent<UITexture>();
+        if (textureMain != null)
         {
 			// Phase 2 pictures are dimmed to 40% grey, both at rest and in the pressed colour
 			// pair. A missing or other phase shows at full colour.
-			if (temp.phase != null&&temp.phase==2)
+			if (activityData.phase != null&&activityData.phase==2)
             {
-                nSpriteSelected.color = new Color(0.4f, 0.4f, 0.4f);
-                nSpriteSelected.gameObject.GetComponent<WidgetPressColor>().SetColor(new Color(0.4f, 0.4f, 0.4f), new Color(0.9f, 0.8f, 0.6f));
+                textureMain.color = new Color(0.4f, 0.4f, 0.4f);
+                textureMain.gameObject.GetComponent<WidgetPressColor>().SetColor(new Color(0.4f, 0.4f, 0.4f), new Color(0.9f, 0.8f, 0.6f));
             }
             else
             {
-                nSpriteSelected.color = new Color(1f, 1f, 1f);
-                nSpriteSelected.gameObject.GetComponent<WidgetPressColor>().SetColor(new Color(1f, 1f, 1f), new Color(0.9f, 0.8f, 0.6f));
+                textureMain.color = new Color(1f, 1f, 1f);
+                textureMain.gameObject.GetComponent<WidgetPressColor>().SetColor(new Color(1f, 1f, 1f), new Color(0.9f, 0.8f, 0.6f));
             }
         }
     }
@@ -55,10 +55,10 @@ public class PictureList : UIList
     {
         // The star and title stay hidden until the main texture is shown; AfterShowMainTexture
         // turns them back on.
-        UITexture component = itemObject.GetComponentInChildren<UITexture>();
-        if (component != null)
+        UITexture texture = itemObject.GetComponentInChildren<UITexture>();
+        if (texture != null)
         {
-            component.transform.FindChild("SpriteStar").gameObject.SetActive(false);
+            texture.transform.FindChild("SpriteStar").gameObject.SetActive(false);
         }
         // 标题不显示
         itemObject.transform.FindChild("SpriteBottomBg").gameObject.SetActive(false);
@@ -74,11 +74,11 @@ public class PictureList : UIList
         // Here itemData is the UIListItemDataStruct wrapper, not the inner model that InitItemData
         // receives.
         var labelStar = ((ActivityListModel.ActivityListItemData)((UIListItemDataStruct)itemData).data).labelStar;
-        UITexture component = itemObject.GetComponentInChildren<UITexture>();
-        if (component != null)
+        UITexture texture = itemObject.GetComponentInChildren<UITexture>();
+        if (texture != null)
         {
             // The star shows only when labelStar is 0. A null value hides it.
-            component.transform.FindChild("SpriteStar").gameObject.SetActive(labelStar!= null&&labelStar==0);
+            texture.transform.FindChild("SpriteStar").gameObject.SetActive(labelStar!= null&&labelStar==0);
         }
     }
 }

@@ -103,7 +103,7 @@ public class ActivitySignUp : YXPage
     {
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("activityId", activityId);
-        Http.Post<UserAuthorityModel>(string.Empty, "activity/role.do", data, ActDetailsSucessCallBack, FailCallback, ErrCallback);
+        Http.Post<UserAuthorityModel>(string.Empty, "activity/role.do", data, UserAuthorSucessCallBack, FailCallback, ErrCallback);
     }
 
 
@@ -111,7 +111,7 @@ public class ActivitySignUp : YXPage
     /// When the user is not registered yet (reg == 0), files already uploaded on this page reduce
     /// the quota: workNum 5 with "12,15" gives 5 - 2 = 3 left.
     /// </summary>
-    private void ActDetailsSucessCallBack(UserAuthorityModel result)
+    private void UserAuthorSucessCallBack(UserAuthorityModel result)
     {
         P.LogGreen(result.workNum);
         P.LogGreen(result.workType);

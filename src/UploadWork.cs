@@ -38,9 +38,9 @@ public class UploadWork : YXPage
 	ApplyStateEnum applyState;
 	long activityId;
 	/// <summary>
-	/// Null until the role.do reply arrives; num == null or 0 means no upload slots remain.
+	/// Null until the role.do reply arrives; workNumLeft == null or 0 means no upload slots remain.
 	/// </summary>
-	int? type, num, uploaded;
+	int? type, workNumLeft, uploaded;
 	string sn, title;
 	float? amount;
 	
@@ -83,19 +83,19 @@ public class UploadWork : YXPage
 	{
 		Dictionary<string,object> data = new Dictionary<string, object> ();
 		data.Add ("activityId", activityId);
-		Http.Post<UserAuthorityModel> (string.Empty, "activity/role.do", data, ActDetailsSucessCallBack, FailCallback, ErrCallback);	
+		Http.Post<UserAuthorityModel> (string.Empty, "activity/role.do", data, UserAuthorSucessCallBack, FailCallback, ErrCallback);	
 	}
 	
-	void ActDetailsSucessCallBack (UserAuthorityModel result)
+	void UserAuthorSucessCallBack (UserAuthorityModel result)
 	{
-		num = result.workNum;
+		workNumLeft = result.workNum;
 		type = result.workType;
 		uploaded = result.uploaded;
 		
 		// When reg is 0, works already uploaded in this session (comma-separated ids) are
 		// subtracted from the quota, e.g. workNum 5 with "12,13" leaves 3.
 		if (result.reg == 0 && !FileUploadController.Instanse ().existWorkListString.Equals (string.Empty)) {
-			num = result.workNum - FileUploadController.Instanse ().existWorkListString.Split (',').Length;
+			workNumLeft = result.workNum - FileUploadController.Instanse ().existWorkListString.Split (',').Length;
 		}
 		
 		InitPage ();
@@ -103,12 +103,12 @@ public class UploadWork : YXPage
 	
 	void InitPage ()
 	{
-		uploadPicNumLabel.text = string.Format ("您还可以上传{0}个作品", num);
-		uploadMovieNumLabel.text = string.Format ("您还可以上传{0}个作品", num);
+		uploadPicNumLabel.text = string.Format ("您还可以上传{0}个作品", workNumLeft);
+		uploadMovieNumLabel.text = string.Format ("您还可以上传{0}个作品", workNumLeft);
 		bottomBar.ShowSignUp ();
-		// Both upload buttons are disabled here, but the pickers and UploadFilel still check num
+		// Both upload buttons are disabled here, but the pickers and UploadFilel still check workNumLeft
 		// themselves.
-		if (num == null || num == 0) {
+		if (workNumLeft == null || workNumLeft == 0) {
 			bottomBar.SetGameObjectUnabel (bottomBar.uploadbtn);
 			bottomBar.SetGameObjectUnabel (bottomBar.onlyUplaodBtn);
 		}
@@ -276,7 +276,7 @@ public class UploadWork : YXPage
 	{
 		if (FileUploadController.Instanse ().httpStatus == 1) {
 			YXFrame.Instanse ().ShowMsgBox ("正在上传中，请等待上传完成然后重新选择");
-		} else if (num == null || num == 0) {
+		} else if (workNumLeft == null || workNumLeft == 0) {
 			YXFrame.Instanse ().ShowMsgBox ("上传数量已满");
 		} else {
 			ResetUploadState ();
@@ -288,7 +288,7 @@ public class UploadWork : YXPage
 	{
 		if (FileUploadController.Instanse ().httpStatus == 1) {
 			YXFrame.Instanse ().ShowMsgBox ("正在上传中，请等待上传完成然后重新选择");
-		} else if (num == null || num == 0) {
+		} else if (workNumLeft == null || workNumLeft == 0) {
 			YXFrame.Instanse ().ShowMsgBox ("上传数量已满");
 		} else {
 			ResetUploadState ();
@@ -301,7 +301,7 @@ public class UploadWork : YXPage
 	{
 		if (FileUploadController.Instanse ().httpStatus == 1) {
 			YXFrame.Instanse ().ShowMsgBox ("正在上传中，请等待上传完成然后重新选择");
-		} else if (num == null || num == 0) {
+		} else if (workNumLeft == null || workNumLeft == 0) {
 			YXFrame.Instanse ().ShowMsgBox ("上传数量已满");
 		} else {
 			ResetUploadState ();
@@ -335,7 +335,7 @@ public class UploadWork : YXPage
 			} else {
 				// The quota and chosen-file checks apply only to file uploads; text uploads skip
 				// them.
-				if (num == null || num == 0) {
+				if (workNumLeft == null || workNumLeft == 0) {
 					YXFrame.Instanse ().ShowMsgBox ("上传数量已满");
 					return;
 				}
@@ -369,7 +369,7 @@ public class UploadWork : YXPage
 			writeLog (postwww.response.Text);
 			if (result.result == 1) {
 				FileUploadController.Instanse ().resultData = result;
-				// The new id is recorded so the quota subtraction in ActDetailsSucessCallBack
+				// The new id is recorded so the quota subtraction in UserAuthorSucessCallBack
 				// counts it next time.
 				FileUploadController.Instanse ().AddWorkList (result.id.ToString ());
 				YXFrame.Instanse ().Back ();
@@ -395,10 +395,10 @@ public class UploadWork : YXPage
 	/// <summary>
 	/// Called by name from the native file picker with the chosen path.
 	/// </summary>
-	void message (string str)
+	void message (string path)
 	{
-		if (File.Exists (str)) {
-			using (FileStream file = new FileStream (str, FileMode.Open, FileAccess.Read)) {
+		if (File.Exists (path)) {
+			using (FileStream file = new FileStream (path, FileMode.Open, FileAccess.Read)) {
 				if (type == 1 || type == 2) {
 					// 31457280 bytes is 30 × 1024 × 1024, the 30M limit; it applies to video and
 					// audio only, not pictures.
@@ -408,11 +408,11 @@ public class UploadWork : YXPage
 					}
 				}
 			}
-			filePathLabel.text = str;
+			filePathLabel.text = path;
 			// The controller is reset before the new path is stored so no earlier upload state
 			// stays attached.
 			FileUploadController.Instanse ().ResetController ();
-			FileUploadController.Instanse ().filePath = str;
+			FileUploadController.Instanse ().filePath = path;
 		} else {
 			YXFrame.Instanse ().ShowMsgBox ("文件获取失败，请重新获取");
 		}
@@ -432,19 +432,19 @@ public class UploadWork : YXPage
 			Thread thread = new Thread (delegate() {
 				
 				FileStream fs = new FileStream (localPath, FileMode.Append);
-				StreamWriter aa = new StreamWriter (fs, Encoding.Default);
+				StreamWriter writer = new StreamWriter (fs, Encoding.Default);
 
-				aa.WriteLine (text);
-				aa.Close ();
+				writer.WriteLine (text);
+				writer.Close ();
 				fs.Close ();
 			});
 			thread.Start ();
 		} else {
 			Thread thread = new Thread (delegate() {
 				FileStream fs = new FileStream (localPath, FileMode.OpenOrCreate);
-				StreamWriter aa = new StreamWriter (fs, Encoding.Default);
-				aa.WriteLine (text);
-				aa.Close ();
+				StreamWriter writer = new StreamWriter (fs, Encoding.Default);
+				writer.WriteLine (text);
+				writer.Close ();
 				fs.Close ();
 			});
 			thread.Start ();

@@ -7,11 +7,11 @@ public class ActivityDetailsBottom : MonoBehaviour {
     /// <summary>
     /// 设置按钮的状态
     /// </summary>
-    /// <param name="flag"></param>
+    /// <param name="enable"></param>
     /// <param name="text"></param>
-	public void SetBtnEnable(bool flag,string text,UIEventListener.VoidDelegate clickDelegate = null){
+	public void SetBtnEnable(bool enable,string text,UIEventListener.VoidDelegate clickDelegate = null){
         // 按钮可以点击
-		if (flag){
+		if (enable){
 			applyBtn.GetComponent<BoxCollider>().enabled = true;
 			applyBtn.GetComponent<UISprite>().color = new Color32(81,210,190,255);
 			applyBtn.transform.FindChild("text").GetComponent<UILabel>().text=text;

@@ -51,10 +51,10 @@ public class PlaceItemClick : MonoBehaviour
     /// Unity calls OnPress on press and release; pressed rows take the select colour with white
     /// text, released rows restore fixed colours.
     /// </summary>
-    private void OnPress(bool flag)
+    private void OnPress(bool isPressed)
     {
 
-        if (flag)
+        if (isPressed)
         {
             ItemBG.color = info.selectColor;
             Mask.color = info.selectColor;

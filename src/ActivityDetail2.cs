@@ -270,7 +270,7 @@ public class ActivityDetail2 : YXPage
 			UIEventListener.Get (Vote).onClick = VoteBtnClick;
 		} else if (Vote != null) {
 			// Voting not allowed: the button keeps no click handler and is dimmed to alpha 160.
-			Vote.GetComponent<UISprite> ().color = new Color32 ((byte)255, (byte)255, (byte)255, (byte)160);
+			Vote.GetComponent<UISprite> ().color = new Color32 (255, 255, 255, 160);
 		}
 		if (end == 0) {
 			actDetailsBottom.SetBtnEnable (false, "已结束");

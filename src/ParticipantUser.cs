@@ -99,7 +99,7 @@ public class ParticipantUser : YXPage
         for (int i = 0; i < result.rows.Count; i++)
         {
             uiListItemDataStruct = new UIListItemDataStruct();
-            uiListItemDataStruct.img = (string)result.rows[i].img;           
+            uiListItemDataStruct.img = result.rows[i].img;           
             uiListItemDataStruct.data = result.rows[i];
             UIDatalist.Add(uiListItemDataStruct);
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Runtime.InteropServices;
 
 public class RankList : YXPage
 {
@@ -85,7 +84,7 @@ public class RankList : YXPage
 		return r;
 	}
 
-	public override void UIListRefresh ([Optional,DefaultParameterValue(LoadingStateEnum.None)]LoadingStateEnum loadingState)
+	public override void UIListRefresh (LoadingStateEnum loadingState = LoadingStateEnum.None)
 	{
 		if (loadingState == LoadingStateEnum.None) {
 			if (this.isEnd()) {
@@ -124,7 +123,7 @@ public class RankList : YXPage
 	/// 层切换前的页面数据刷新
 	/// </summary>
 	/// <param name="list">页面路径列表</param>
-	public override void UpdateInterface(System.Collections.Generic.List<string> list)
+	public override void UpdateInterface(List<string> list)
 	{
 		// Remembers that the "my" index page must refresh, and BeforeClose passes this on when the
 		// page closes.
@@ -138,9 +137,9 @@ public class RankList : YXPage
 	/// 关闭页面前，返回一个页面数组，传递页面路径给需要刷新的页面
 	/// </summary>
 	/// <returns></returns>
-	public override System.Collections.Generic.List<string> BeforeClose()
+	public override List<string> BeforeClose()
 	{
-		System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
+		List<string> list = new List<string>();
 		if (this.isReash)
 		{
 			list.Add("my/myIndex.do");

@@ -12,9 +12,9 @@ public class OppConditionSearch : YXPage
     public override void OnOpen(Dictionary<string, object> data = null)
     {
         AddTopBarChild("TopBtnBack");
-        var object03 = AddTopBarChild("TopInputSearch");
+        var inputSearch = AddTopBarChild("TopInputSearch");
         // The search bar and the popup row are pushed below the top bar by fixed offsets.
-        object03.transform.localPosition = new Vector3(0, -52, 0);
+        inputSearch.transform.localPosition = new Vector3(0, -52, 0);
         var topBlock = AddTopBarChild("TopPopupCell");
         topBlock.transform.localPosition = new Vector3(0, -140, 0);
 
@@ -31,14 +31,14 @@ public class OppConditionSearch : YXPage
         for (int i = 0; i < 5; ++i)
         {
 
-            var orgSearchCell01 = (GameObject)Instantiate(orgSearchCell, Vector3.zero, Quaternion.identity);
-            orgSearchCell01.transform.parent = gridContainer.transform;
-            orgSearchCell01.transform.localScale = Vector3.one;
-            orgSearchCell01.transform.localPosition = new Vector3(-360, -(i * 235), 0);
-            var cellBG = orgSearchCell01.transform.FindChild("BG").gameObject;
+            var searchCell = (GameObject)Instantiate(orgSearchCell, Vector3.zero, Quaternion.identity);
+            searchCell.transform.parent = gridContainer.transform;
+            searchCell.transform.localScale = Vector3.one;
+            searchCell.transform.localPosition = new Vector3(-360, -(i * 235), 0);
+            var cellBG = searchCell.transform.FindChild("BG").gameObject;
             // Tapping a cell background opens the opportunity content page.
             cellBG.AddComponent<PageJumpOnClick>().path = "Chance/Chance_Content";
-            Example(orgSearchCell01, i);
+            Example(searchCell, i);
         }
 
 

@@ -20,13 +20,13 @@ public class ActivitySignUpBottom : MonoBehaviour {
 	}
 	
 	//显示
-	public void ShowPayAndSignup (float? num)
+	public void ShowPayAndSignup (float? price)
 	{
 		// The two panels are mutually exclusive; showing one always hides the other.
 		signBtn.SetActive(false);
 		PayAndSignup.SetActive(true);
 		// A null amount formats as an empty string, giving "支付元".
-		amount.text=  string.Format("支付{0}元",num);
+		amount.text=  string.Format("支付{0}元",price);
 	}
 	
 	public void SetName(string name)

@@ -33,14 +33,14 @@ public class ActivityUploadWorkBottom : MonoBehaviour
 		}
 	}
 
-	public void ShowPayAndSignup (float? num)
+	public void ShowPayAndSignup (float? price)
 	{
 		//不显示单个报名界面
 		onlyUplaodBtn.SetActive (false);
 		//显示双报名界面
 		payAndUpload.SetActive (true);
 		
-		amount.text = string.Format ("支付{0}元", num);
+		amount.text = string.Format ("支付{0}元", price);
 		
 	}
 	

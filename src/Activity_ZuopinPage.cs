@@ -126,13 +126,13 @@ public class Activity_ZuopinPage : YXPage
     /// </summary>
 	void ChangedTypeOrChangedSortRegular()
 	{
-        var v = requestDatas[GetDataIndex(currmentSelectType)];
+        var cachedData = requestDatas[GetDataIndex(currmentSelectType)];
 
 		// A null total marks a slot not loaded (or dropped by a search); a loaded slot always has a
 		// non-null list, because it is only written on page 1.
-		if (v.Key.HasValue)//这个key是数据总数，如果有数据总数说明有数据
+		if (cachedData.Key.HasValue)//这个key是数据总数，如果有数据总数说明有数据
 		{
-			int count = v.Value.Count;
+			int count = cachedData.Value.Count;
 			// Rebuild the page counter from what is cached, rounding up: 120 cached rows give
 			// 120/50 = 2, plus 1 for the remainder, so page 3.
 			currmentPage = count / requestRows;
@@ -143,7 +143,7 @@ public class Activity_ZuopinPage : YXPage
 			}
 
 			//加载现有数据
-            ShowFirstPageData(v.Value, (int)v.Key);
+            ShowFirstPageData(cachedData.Value, (int)cachedData.Key);
 		}
 		else//没有则去请求
 		{

@@ -367,9 +367,9 @@ public class ApplyActivity : YXPage
             registration.regPlace = (long)UserAccountInformation.regPlace;
 
         }
-        var a = this.Sex.text;
+        var sexText = this.Sex.text;
         // Sex is read back from the label text, so any text other than "男" is sent as 1.
-        if (a.Equals("男"))
+        if (sexText.Equals("男"))
         {
             registration.sex = 0;
         }

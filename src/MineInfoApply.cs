@@ -155,7 +155,7 @@ public class MineInfoApply : MonoBehaviour {
 
     // Saved: the cached account fields take the form's values, the profile page shows them and the
     // form closes.
-    public void PPCallback(PersionAccountHttpPostModel list){
+    public void PPCallback(PersionAccountHttpPostModel result){
         UserAccountInformation.name = Name.text;
         UserAccountInformation.sex = (byte)(Sex.text == "男" ? 0 : 1);
         UserAccountInformation.contact = Tel.text;
@@ -166,11 +166,11 @@ public class MineInfoApply : MonoBehaviour {
         Destroy(this.gameObject);
     }
     // Not saved: the message is shown and the form stays open with what was typed.
-    public void FailCallback(string list){
-        YXFrame.Instanse().ShowMsgBox(list);
+    public void FailCallback(string message){
+        YXFrame.Instanse().ShowMsgBox(message);
     }
-    public void ErrCallback(string list){
-        YXFrame.Instanse().ShowMsgBox(list);
+    public void ErrCallback(string message){
+        YXFrame.Instanse().ShowMsgBox(message);
     }
     public void DeleteMajor(GameObject go) {
         // The last remaining row cannot be deleted.

@@ -25,10 +25,10 @@ public class MyAch : YXPage {
         AddTopBarChild("TopBtnBack");
         pwlist = new List<PracticeWeekHistory>();
     }
-    public void AchSuccCallback(PracticeWeekHistoryHttpGetModel list){
+    public void AchSuccCallback(PracticeWeekHistoryHttpGetModel result){
         try
         {
-        for(int i = 0 ; i < list.histories.Count;i++)
+        for(int i = 0 ; i < result.histories.Count;i++)
         {
             // If the page is hidden before the reply arrives, nothing is collected, and the list
             // stays empty.
@@ -37,9 +37,9 @@ public class MyAch : YXPage {
                 continue;
             }
             // Only histories that have a personId are shown.
-            if(list.histories[i].personId != null)
+            if(result.histories[i].personId != null)
             {
-                pwlist.Add(list.histories[i]);
+                pwlist.Add(result.histories[i]);
             }
 
         }

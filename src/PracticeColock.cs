@@ -147,10 +147,10 @@ public class PracticeColock : YXPage
 		EndBtn.SetActive(false);
 	}
 
-	public void STCallback(PracticeDetailGetModel list){
+	public void STCallback(PracticeDetailGetModel result){
 		isStart = true;
-		if(list!=null){
-			practice_id = list.id;
+		if(result!=null){
+			practice_id = result.id;
 
 			SelbeVexAudio.Instanse().Play(SelbeVexAudio.MusicType.Button);
 
@@ -208,9 +208,9 @@ public class PracticeColock : YXPage
 	{
 		LevelUpChicken();
 	}
-	public void ETCallback(PracticeDetailGetModel list){
-		startparticetime = JavaTimeToCSharpTime(list.startTime);
-		endparticetime = JavaTimeToCSharpTime(list.endTime);
+	public void ETCallback(PracticeDetailGetModel result){
+		startparticetime = JavaTimeToCSharpTime(result.startTime);
+		endparticetime = JavaTimeToCSharpTime(result.endTime);
  
 		index_max = durlist[today].Count;
 
@@ -536,13 +536,13 @@ public class PracticeColock : YXPage
 		Http.Post<PracticeDetailHttpGetModel>(string.Empty, "practice/dur.do", data, PDSuccCallback, FailCallback, ErrCallback);
 	}
 
-	public void PDSuccCallback(PracticeDetailHttpGetModel list){
+	public void PDSuccCallback(PracticeDetailHttpGetModel result){
 		DateTime dt;
 		// A day with no sessions only gets its date label and highlight; durlist keeps the empty
 		// list from Init.
-		if(list.rows.Count==0){
+		if(result.rows.Count==0){
 
-			dt = new DateTime(JavaTimeToCSharpTime(list.st));
+			dt = new DateTime(JavaTimeToCSharpTime(result.st));
 			
 			int dayofweek = (int)dt.DayOfWeek;
 
@@ -570,14 +570,14 @@ public class PracticeColock : YXPage
 		}
 		else{
 			List<weekst_et> tempdur = new List<weekst_et>();
-			for(int i = 0;i<list.rows.Count;i++){
+			for(int i = 0;i<result.rows.Count;i++){
 				weekst_et weektemp = new weekst_et();
-				weektemp.starttime = JavaTimeToCSharpTime(list.rows[i].startTime);
-				weektemp.endtime = JavaTimeToCSharpTime(list.rows[i].endTime);
+				weektemp.starttime = JavaTimeToCSharpTime(result.rows[i].startTime);
+				weektemp.endtime = JavaTimeToCSharpTime(result.rows[i].endTime);
 				tempdur.Add(weektemp);
 			}	
 
-			dt = new DateTime(JavaTimeToCSharpTime(list.st));
+			dt = new DateTime(JavaTimeToCSharpTime(result.st));
 			
 			int dayofweek = (int)dt.DayOfWeek;
 
@@ -586,7 +586,7 @@ public class PracticeColock : YXPage
 			}
 			Weeks[dayofweek-1].transform.Find("Day").GetComponent<UILabel>().text = dt.Day.ToString();
 
-			Debug.LogError(dayofweek+":"+list.rows.Count);
+			Debug.LogError(dayofweek+":"+result.rows.Count);
 
 			// Server rows replace any local list for that day, since responses can arrive in any
 			// order.

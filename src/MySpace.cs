@@ -37,10 +37,6 @@ public class MySpace : YXPage
     private bool isReash;
     private static Dictionary<string, int> jc;
 
-    public MySpace()
-    {
-    }
-
     public override void OnOpen(Dictionary<string, object> data = null)
     {
         this.title = base.AddTopBarChild("TopTitle").GetComponent<TopTitle>();
@@ -198,7 +194,6 @@ public class MySpace : YXPage
             this.OrgInfo.SubTitle.text = result.rows[0].addr;
             this.OrgInfo.Distance.text = ObletroTool.GetOrgDistance(result.rows[0].longitude, result.rows[0].latitude);
             this.OrgInfo.numSee.text = result.rows[0].click + "人浏览";
-            List<GameObject> vipMarks = this.OrgInfo.Mark;
             int? labelVip = result.rows[0].labelVip;
             bool isVip = false;
             // A labelVip of 0 is what turns the VIP mark on. Null or any other value hides it.
@@ -208,27 +203,24 @@ public class MySpace : YXPage
             }
             // Mark slots have fixed meanings: 0 is VIP, 1 is "has pre" (countPre > 0) and 2 is
             // "has star" (countStar > 0). The prefab needs at least three marks.
-            vipMarks[0].SetActive(isVip);
-            List<GameObject> preMarks = this.OrgInfo.Mark;
+            this.OrgInfo.Mark[0].SetActive(isVip);
             long? countPre = result.rows[0].countPre;
             bool hasPre = false;
             if (countPre != null)
             {
-                countPre = result.rows[0].countPre;
                 if ((countPre ?? 0L) > 0L)
                 {
                     hasPre = true;
                 }
             }
-            preMarks[1].SetActive(hasPre);
-            List<GameObject> starMarks = this.OrgInfo.Mark;
+            this.OrgInfo.Mark[1].SetActive(hasPre);
             long? countStar = result.rows[0].countStar;
             bool hasStar = false;
-            if ((countStar != null) && (((countStar = result.rows[0].countStar) ?? 0L) > 0L))
+            if ((countStar != null) && ((countStar ?? 0L) > 0L))
             {
                 hasStar = true;
             }
-            starMarks[2].SetActive(hasStar);
+            this.OrgInfo.Mark[2].SetActive(hasStar);
             if ((result.rows[0].img != null) && (result.rows[0].img != string.Empty))
             {
                 base.StartCoroutine(DownLoadPic.GetImg(result.rows[0].img, this.OrgInfo.Photo, null, null));
@@ -281,8 +273,7 @@ public class MySpace : YXPage
             }
             // Slot 0 is always shown on the discounted-course card, whatever the data.
             this.FreeInfo.Mark[0].SetActive(true);
-            long? click = result.rows[0].click;
-            if (click != null)
+            if (result.rows[0].click != null)
             {
                 this.FreeInfo.numSee.text = result.rows[0].click + "人浏览";
             }
@@ -306,10 +297,8 @@ public class MySpace : YXPage
     {
         if ((result.rows != null) && (result.rows.Count != 0))
         {
-            MySpaceItemInfo activityItem = this.ActivityInfo;
-            long? activityId = result.rows[0].id;
             // The activity id is nullable here, and .Value expects the server to always send it.
-            activityItem.Id = activityId.Value;
+            this.ActivityInfo.Id = result.rows[0].id.Value;
             this.ActivityInfo.MainTitle.text = result.rows[0].name;
             if ((result.rows[0].img != null) && (result.rows[0].img != string.Empty))
             {
@@ -332,9 +321,8 @@ public class MySpace : YXPage
             this.yiAge.text = result.person.yiAge + "年";
             this.fance.text = result.person.fansCount.ToString();
             this.attention.text = result.person.attentionCount.ToString();
-            long? rankValue = result.last.rank;
             // A missing rank is shown as "0" rather than left empty.
-            if (!rankValue.HasValue)
+            if (!result.last.rank.HasValue)
             {
                 this.rank.text = "0";
             }

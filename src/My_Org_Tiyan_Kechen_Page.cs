@@ -317,7 +317,7 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 			this.listScript.AddData(this.requestDatas[this.topSelectType].Value, 
 			                   this.requestDatas[this.topSelectType].Key.Value, true);
 			int ccount = this.requestDatas[this.topSelectType].Value.Count;
-			this.currmentPage = (int)(ccount / My_Org_Tiyan_Kechen_Page.requestRows);
+			this.currmentPage = ccount / My_Org_Tiyan_Kechen_Page.requestRows;
 			if((ccount % My_Org_Tiyan_Kechen_Page.requestRows) != 0) {
 				this.currmentPage++;
 			}
@@ -334,8 +334,7 @@ public class My_Org_Tiyan_Kechen_Page: YXPage, ITopTabControlClicked {
 		int total = this.requestDatas[this.topSelectType].Key.Value;
 		// Stops once loaded pages cover the total, e.g. page 2 × 50 ≥ 73; a total of 0 never
 		// counts as the end.
-		bool re = (this.currmentPage * My_Org_Tiyan_Kechen_Page.requestRows >= total) && (total>0);
-		return re;
+		return (this.currmentPage * My_Org_Tiyan_Kechen_Page.requestRows >= total) && (total>0);
 	}
 	
 	public override void UIListRefresh(LoadingStateEnum loadingState=LoadingStateEnum.None) {

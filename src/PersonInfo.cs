@@ -155,9 +155,9 @@ public class PersonInfo : YXPage
 		string sex = Sex.text;
 		// Only the exact text "男" maps to 0; any other text is sent as 1.
 		if (sex.Equals ("男")) {
-			registration.sex = (byte)0;
+			registration.sex = 0;
 		} else {
-			registration.sex = (byte)1;
+			registration.sex = 1;
 		}
 		registration.yiAge = Year.text;
 		// Birth comes from applyBirth rather than the Brithdy label, so the date picker must write

@@ -808,8 +808,7 @@ public class PracticeColock : YXPage
 		long cal = dt.Ticks;
 		// The inverse removes the same 8-hour shift.
 		DateTime dd = new DateTime(cs_time - cal - 288000000000);
-		long java_time = dd.Ticks / 10000;
-		return java_time;
+		return dd.Ticks / 10000;
 	}
 
 }

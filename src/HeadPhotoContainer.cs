@@ -27,11 +27,11 @@ public class HeadPhotoContainer : MonoBehaviour
         // stack panels.
         if (YXFrame.Instanse().selectPhotoCache == null)
         {
-            GameObject tempgo = NGUITools.AddChild(GameObject.Find("YXFrame"), SelectPhotoPrefab);
-            tempgo.name = "SelectPhoto";
-            this.selectPhotoCache = tempgo;
+            GameObject selectPhotoPanel = NGUITools.AddChild(GameObject.Find("YXFrame"), SelectPhotoPrefab);
+            selectPhotoPanel.name = "SelectPhoto";
+            this.selectPhotoCache = selectPhotoPanel;
 
-            YXFrame.Instanse().selectPhotoCache = tempgo;
+            YXFrame.Instanse().selectPhotoCache = selectPhotoPanel;
         } 
         else
         {

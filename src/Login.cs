@@ -578,11 +578,11 @@ public class Login : YXPage
                 String interfacePath = "messagePush/messagepush.do";
                 String timeOut = "7200";
 
-                string str = userId + ";" + localHost + interfacePath + ";" + timeOut;
+                string pushParam = userId + ";" + localHost + interfacePath + ";" + timeOut;
 
                 AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
                 AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                jo.Call("OnNotificationStart", str);
+                jo.Call("OnNotificationStart", pushParam);
             }
             catch
             {

@@ -91,8 +91,8 @@ public class MineInfoApply : MonoBehaviour {
         
         UIEventListener.Get(item).onClick = this.majorOption;
 
-        GameObject item1 = NGUITools.AddChild(Uigrid, YiageItem);
-        Yiages.Add(item1);
+        GameObject yiageRow = NGUITools.AddChild(Uigrid, YiageItem);
+        Yiages.Add(yiageRow);
         // The first row keeps its plain caption; later rows get their number appended, for example
         // the third row gets 3.
         if (count != 1) {
@@ -136,11 +136,11 @@ public class MineInfoApply : MonoBehaviour {
         UserAccountInformation.birth = TimeUtil.GetTimeStamp(new System.DateTime(dt.Year, dt.Month, dt.Day));
         dict.Add("birth",UserAccountInformation.birth);
         // A years-of-practice value that is not a number throws here.
-        int temp = int.Parse( Yiage.text );
+        int yiAgeYears = int.Parse( Yiage.text );
         System.DateTime dtnow = System.DateTime.Now;
         // Years of practice must be strictly less than the calendar-year age: born in 2000 and
         // checked in 2024, 23 passes and 24 is rejected.
-        if(temp>=dtnow.Year - dt.Year)
+        if(yiAgeYears>=dtnow.Year - dt.Year)
         {
             dtnow = System.DateTime.Now;
             Debug.LogError(dtnow.Year-dt.Year);

@@ -46,17 +46,17 @@ public class PinlunList_UIList : UIList
     //往Item里面赋值
     protected override void InitItemData(GameObject itemFrefab, object data)
     {
-        ActivityPinlunModel.ActivityPinLunItemData temp = (ActivityPinlunModel.ActivityPinLunItemData)data;
+        ActivityPinlunModel.ActivityPinLunItemData comment = (ActivityPinlunModel.ActivityPinLunItemData)data;
         // personId and the text fields are overwritten by every item built, so they hold the last
         // item, not the one tapped.
-        this.personId = temp.personId;
-        ObletroTool.SetChildLabelText(itemFrefab, "LabelName", temp.name);
+        this.personId = comment.personId;
+        ObletroTool.SetChildLabelText(itemFrefab, "LabelName", comment.name);
 
-        itemFrefab.transform.FindChild("LabelContent").GetComponent<PinLunLabelContentClick>().id = temp.personId;
+        itemFrefab.transform.FindChild("LabelContent").GetComponent<PinLunLabelContentClick>().id = comment.personId;
         //评论楼层数
-        string floorTime = "第" + temp.floor + "楼   发表于";
+        string floorTime = "第" + comment.floor + "楼   发表于";
         //计算时间差
-        long commentTime = temp.commentTime;
+        long commentTime = comment.commentTime;
 
         // commentTime is read as elapsed milliseconds, with 86400000 being one day and 3600000 one
         // hour. Example: 90000000 gives 1 day and 7200000 gives 2 hours. Exactly 3600000 falls
@@ -81,18 +81,18 @@ public class PinlunList_UIList : UIList
         }
 
         ObletroTool.SetChildLabelText(itemFrefab, "LabelFloorAndTime", floorTime);
-        ObletroTool.SetChildLabelText(itemFrefab, "LabelContent", temp.content, false, 27);
+        ObletroTool.SetChildLabelText(itemFrefab, "LabelContent", comment.content, false, 27);
 
         //赋值
-        this.name = temp.name;
+        this.name = comment.name;
         this.time = floorTime;
-        this.content = temp.content;
+        this.content = comment.content;
 
         //添加一个点击事件面板上添加PinLunLabelContentClick脚本
         var lable = itemFrefab.transform.FindChild("LabelContent").gameObject;
         // Each row's label script gets its own copy of the text, so a tap shows that row's
         // comment.
-        lable.GetComponent<PinLunLabelContentClick>().SetTextParam(temp.name, floorTime, temp.content);
+        lable.GetComponent<PinLunLabelContentClick>().SetTextParam(comment.name, floorTime, comment.content);
 
         UIEventListener.Get(itemFrefab.GetComponentInChildren<UITexture>().gameObject).onClick = FaceClick;
 

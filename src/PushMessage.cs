@@ -40,9 +40,9 @@ public class PushMessage : MonoBehaviour {
 			UserAccountInformation.message = new Dictionary<int, List<string>>();
 		}		
 		List<string> nowMessageList;
-		var code = UserAccountInformation.message.TryGetValue(messageType, out nowMessageList);
+		var found = UserAccountInformation.message.TryGetValue(messageType, out nowMessageList);
 		
-		if (!code){
+		if (!found){
 			nowMessageList = new List<string>();
 			nowMessageList.Add(messageContent);
 			UserAccountInformation.message.Add(messageType,nowMessageList);

@@ -5,10 +5,6 @@ public class LoginRoot : MonoBehaviour
     public GameObject loginPanel;
     private GameObject loginInstance;
 
-    public LoginRoot()
-    {
-    }
-
     // Use this for initialization
     private void Start()
     {

@@ -6,8 +6,6 @@ public class TipDialogForComment : MonoBehaviour {
     public UILabel CommentDetail;
 
     OrgCommet data;
-    public TipDialogForComment() {
-    }
 
     public void ShowCommentDetail(OrgCommet comm) {
         data=comm;

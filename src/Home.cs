@@ -59,7 +59,7 @@ public class Home : YXPage
 	{
 		float resultY = GameObject.Find("ScrollView").transform.localPosition.y;
 		YXPageInfo yxPage = this.GetComponent<YXPageInfo> ();
-		float screenHeight = (float)FrameConst.screenHeight - yxPage.topbarHeight - yxPage.bottombarHeight;
+		float screenHeight = FrameConst.screenHeight - yxPage.topbarHeight - yxPage.bottombarHeight;
 		int rows = (int)screenHeight / (searchHotOrgOneHeight + searchHotOrgOneItemDistance);
 		int moreOne = Mathf.Abs (screenHeight - rows * searchHotOrgOneHeight) > 20 ? 1 : 0;
 		rows = rows + moreOne;

@@ -643,7 +643,7 @@ public class SearchActivityTopBar : MonoBehaviour {
             {
                 info.isSelect = false;
                 info.Select.SetActive(false);
-                info.name.color = (Color32)info.unSelectColor;
+                info.name.color = info.unSelectColor;
                 break;
             }
         }
@@ -652,7 +652,7 @@ public class SearchActivityTopBar : MonoBehaviour {
         newInfo.isSelect = true;
 
         newInfo.Select.SetActive(true);
-        newInfo.name.color = (Color32)newInfo.selectColor;
+        newInfo.name.color = newInfo.selectColor;
     }
 
     void ShowArea(GameObject go)
@@ -794,7 +794,7 @@ public class SearchActivityTopBar : MonoBehaviour {
     /// </summary>
     void ChangeSelectState(ItemInfo info, List<GameObject> list)
     {
-        info.gameObject.GetComponent<UISprite>().color = (Color32)info.selectColor;
+        info.gameObject.GetComponent<UISprite>().color = info.selectColor;
         info.name.color = new Color32(255, 255, 255, 255);
         info.isSelect = true;
 
@@ -804,7 +804,7 @@ public class SearchActivityTopBar : MonoBehaviour {
             if (itemInfo != info && itemInfo.isSelect)
             {
                 itemInfo.gameObject.GetComponent<UISprite>().color = new Color32(255, 255, 255, 255);
-                itemInfo.name.color = (Color32)itemInfo.unSelectColor;
+                itemInfo.name.color = itemInfo.unSelectColor;
                 itemInfo.isSelect = false;
             }
         }

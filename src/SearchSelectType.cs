@@ -106,7 +106,7 @@ public class SearchSelectType : MonoBehaviour
     void ChangeSelectState(ItemInfo info, List<GameObject> list)
     {
         info.name.GetComponent<UISprite>().enabled = true;
-        info.name.color = (Color32)info.selectColor;
+        info.name.color = info.selectColor;
         info.isSelect = true;
 
         foreach (var item in list)
@@ -117,7 +117,7 @@ public class SearchSelectType : MonoBehaviour
                 itemInfo.name.GetComponent<UISprite>().enabled = false;
                 // Uses the clicked item's unSelectColor, so all items in a list are expected to
                 // share one.
-                itemInfo.name.color = (Color32)info.unSelectColor;
+                itemInfo.name.color = info.unSelectColor;
                 itemInfo.isSelect = false;
             }
         }

@@ -181,9 +181,8 @@ public class ApplyOrg : YXPage
         registration.contact = Phone.text;
 
         registration.name = Name.text;
-        string str = Sex.text;
 
-        if ("男".Equals(str))
+        if ("男".Equals(Sex.text))
         {
             registration.sex = 0;
         }

@@ -374,8 +374,7 @@ public class OrgConmment : YXPage
     /// </summary>
     public override bool isEnd()
     {
-        bool a = dataTotalCount != null && currentPage * defaultGameObjectCount >= dataTotalCount && dataTotalCount > 0;
-        return a;
+        return dataTotalCount != null && currentPage * defaultGameObjectCount >= dataTotalCount && dataTotalCount > 0;
     }
 
     private void UpdateResultItem(GameObject go, int wrapIndex, int realIndex)

@@ -102,9 +102,8 @@ public class SearchCityInput : YXPage {
 							mGrid = NGUITools.AddChild(this.gameObject,CityGrid).GetComponent<UIGrid>();
 							mGrid.transform.localPosition = new Vector3(0,-65,0);
 
-							string cityName = text;
 							// Duplicates are kept, so choosing the same city twice lists it twice.
-							historyCity.Add(cityName);
+							historyCity.Add(text);
 							IsRead = true;
 							
 							IsCheckInput = false;

@@ -225,7 +225,6 @@ public class SearchResult : YXPage
         for (int i = 0; i < result.rows.Count; i++)
         {
             UIListItemDataStruct itemData = new UIListItemDataStruct();
-            itemData = new UIListItemDataStruct();
             itemData.data = result.rows[i];
             itemData.img = result.rows[i].img;
             ll.Add(itemData);
@@ -416,9 +415,7 @@ public class SearchResult : YXPage
     /// </summary>
     public override bool isEnd()
     {
-        bool ret = currentPage * searchRows >= dataTotalCount && dataTotalCount > 0;
-
-        return ret;
+        return currentPage * searchRows >= dataTotalCount && dataTotalCount > 0;
     }
 
     List<string> listForUpdate = null;

@@ -146,8 +146,7 @@ public class YixunZixunList : YXPage
         List<UIListItemDataStruct> addList = new List<UIListItemDataStruct>();
         for (int i = 0; i < result.rows.Count; i++)
         {
-            UIListItemDataStruct data;
-            data = new UIListItemDataStruct();
+            UIListItemDataStruct data = new UIListItemDataStruct();
             data.data = result.rows[i];
             addList.Add(data);
         }
@@ -290,8 +289,7 @@ public class YixunZixunList : YXPage
         int dataCount = (int)requestDatas[queryType].Key;
         // Example: page 2 × 50 = 100 ≥ 95 means the end has been reached; a total of 0 never
         // counts as ended.
-        bool isE = (currmentRequestPage * requestRows >= dataCount && dataCount > 0);
-        return isE;
+        return currmentRequestPage * requestRows >= dataCount && dataCount > 0;
     }
 
     //请求下一页

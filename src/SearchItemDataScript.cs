@@ -73,8 +73,8 @@ public class SearchItemDataScript : MonoBehaviour {
         renzheng.SetActive((oneItemData.labelVip != null && oneItemData.labelVip == 0));
         // Here countPre and countStar must be positive, unlike the == 0 rule used for the course
         // and trial cards.
-        youhui.SetActive(oneItemData.countPre != null && (oneItemData.countPre != null && oneItemData.countPre > 0));
-        pinji.SetActive(oneItemData.countStar != null && (oneItemData.countStar != null && oneItemData.countStar > 0));
+        youhui.SetActive(oneItemData.countPre != null && oneItemData.countPre > 0);
+        pinji.SetActive(oneItemData.countStar != null && oneItemData.countStar > 0);
         var distance = ObletroTool.GetOrgDistance(oneItemData.longitude,oneItemData.latitude);
         SetChildLabelTextInOneItem("LabelDistance", distance, textShowMaxLength);
     }
@@ -234,9 +234,9 @@ public class SearchItemDataScript : MonoBehaviour {
         SetChildLabelTextInOneItem("LabelOrgName", orgName, 12);
         SetChildLabelTextInOneItem("LabelNumSee", numSee + "人浏览", textShowMaxLength);
         SetChildLabelTextInOneItem("LabelOrgAddress", address, textShowMaxLength);
-        renzheng.SetActive((vip != null && (vip == 0 && vip != null)));
-        youhui.SetActive((hui != null && (hui != null && hui > 0)));
-        pinji.SetActive((star != null && (star != null && star > 0)));
+        renzheng.SetActive((vip != null && vip == 0));
+        youhui.SetActive((hui != null && hui > 0));
+        pinji.SetActive((star != null && star > 0));
         // A null dist gives an empty number, so the label shows just "km".
         var distance = System.String.Format("{0:F1}", dist) + "km";
         SetChildLabelTextInOneItem("LabelDistance", distance, textShowMaxLength);
@@ -260,8 +260,8 @@ public class SearchItemDataScript : MonoBehaviour {
         // Null start or end times throw on the (long) cast.
         SetChildLabelTextInOneItem("LabelKechenTime", "体验时间:" + TimeUtil.GetDateTime((long)statTime).ToString("yyy/MM/dd") + "-" + TimeUtil.GetDateTime((long)endTime).ToString("yyy/MM/dd"), 30);
         SetChildLabelTextInOneItem("LabelNumSee", numSee + "人浏览", textShowMaxLength);
-        renzheng.SetActive((vip != null && (vip == 0 && vip != null)));
-        pinji.SetActive((star != null && (star == 0 && star != null)));
+        renzheng.SetActive((vip != null && vip == 0));
+        pinji.SetActive((star != null && star == 0));
         var distance =  System.String.Format("{0:F1}", dist)+"km";
         SetChildLabelTextInOneItem("LabelDistance", distance, textShowMaxLength);
     }
@@ -305,8 +305,8 @@ public class SearchItemDataScript : MonoBehaviour {
         }
         SetChildLabelTextInOneItem("LabelKechenPrice", priceType, textShowMaxLength);
         SetChildLabelTextInOneItem("LabelNumSee", numSee + "人浏览", textShowMaxLength);
-        renzheng.SetActive((vip != null && (vip == 0 && vip != null)));
-        youhui.SetActive((hui != null && (hui == 0 && hui != null)));
+        renzheng.SetActive((vip != null && vip == 0));
+        youhui.SetActive((hui != null && hui == 0));
         var distance = System.String.Format("{0:F1}", dist) + "km";
         SetChildLabelTextInOneItem("LabelDistance", distance, textShowMaxLength);
     }
@@ -329,7 +329,7 @@ public class SearchItemDataScript : MonoBehaviour {
         // in "...".
         SetChildLabelTextInOneItem("LabelYouhuiDescription", ObletroTool.GetPriceYouhuiDescription(discountType,discount) + "（在线报名特惠）", textShowMaxLength);
         SetChildLabelTextInOneItem("LabelNumSee",numSee + "人浏览", textShowMaxLength);
-        renzheng.SetActive((vip != null && (vip == 0 && vip != null)));
+        renzheng.SetActive((vip != null && vip == 0));
         var distance = System.String.Format("{0:F1}", dist) + "km";
         SetChildLabelTextInOneItem("LabelDistance", distance, textShowMaxLength);
     }

@@ -9,29 +9,29 @@ public class BannerFocusScript : MonoBehaviour
 
     private float marginX = 30f;
     /// <summary>
-    /// Adds num dots spaced 30 apart, only the first on, all in toggle group 1 so one is on at a
+    /// Adds count dots spaced 30 apart, only the first on, all in toggle group 1 so one is on at a
     /// time.
     /// </summary>
-    public void SeFocus(int num)
+    public void SeFocus(int count)
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < count; i++)
         {
 
-            GameObject ob = NGUITools.AddChild(focusContainer, focusPrefab);
+            GameObject dot = NGUITools.AddChild(focusContainer, focusPrefab);
             if (i == 0)
             {
-                ob.GetComponent<UIToggle>().startsActive = true;
+                dot.GetComponent<UIToggle>().startsActive = true;
             }
             else
             {
-                ob.GetComponent<UIToggle>().startsActive = false;
+                dot.GetComponent<UIToggle>().startsActive = false;
             }
-            ob.GetComponent<UIToggle>().group = 1;
-            ob.transform.localPosition = new Vector3(i * marginX, 0, 0);
-            focusList.Add(ob);
+            dot.GetComponent<UIToggle>().group = 1;
+            dot.transform.localPosition = new Vector3(i * marginX, 0, 0);
+            focusList.Add(dot);
         }
         // Centres the row: for three dots, -30*2/2 = -30, putting the middle dot at 0.
-        focusContainer.transform.localPosition = new Vector3(-marginX * (num - 1) / 2, 0, 0);
+        focusContainer.transform.localPosition = new Vector3(-marginX * (count - 1) / 2, 0, 0);
     }
     public void ChangeStatus(int index)
     {

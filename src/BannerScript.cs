@@ -7,12 +7,12 @@ public class BannerScript : MonoBehaviour
     public GameObject bannerContainer;//列表
     public GameObject bannerFocus;//焦点
     public List<GameObject> imgList = new List<GameObject>();//banner列表
-    int num = 3;
+    int focusCount = 3;
     //设定焦点
     private void SetFocous()
     {
             // The dot count is fixed at three, whatever imgList holds.
-            bannerFocus.GetComponent<BannerFocusScript>().SeFocus(3);
+            bannerFocus.GetComponent<BannerFocusScript>().SeFocus(focusCount);
             bannerContainer.GetComponent<UICenterOnChild>().onFinished = () =>
             {
                 GameObject obj = bannerContainer.GetComponent<UICenterOnChild>().centeredObject;

@@ -48,10 +48,10 @@ public class Home : YXPage
 			UIEventListener.Get(guangGaoButtons[i]).onClick = GuangGaoButtonsClick;
 		}
 		
-		GameObject gol = gameObject.transform.parent.parent.gameObject;
-		UIPanel panel = gol.GetComponent<UIPanel>();
+		GameObject scrollViewObj = gameObject.transform.parent.parent.gameObject;
+		UIPanel panel = scrollViewObj.GetComponent<UIPanel>();
 		panel.onClipMove = PanelMove;
-		panelStartY = gol.transform.localPosition.y;
+		panelStartY = scrollViewObj.transform.localPosition.y;
 		panelLastY = panelStartY;
 	}
 	
@@ -105,9 +105,9 @@ public class Home : YXPage
 				searObj.GetComponent<SearchItemDataScript>().InitData(datas[i]);
 				// A picture that comes back after the list was cleared (another city) belongs to a
 				// removed item, whose index may be taken or gone: it is dropped.
-				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, (index, text) => {
+				StartCoroutine(DownLoadPic.GetImg(datas[i].img, listContainer.transform.childCount - 1, (index, texture) => {
 					if (searObj != null && searObj.transform.parent == listContainer.transform) {
-						DownLoadHotOrgPicSuc(index, text);
+						DownLoadHotOrgPicSuc(index, texture);
 					}
 				}));
 				count = (int)(-offsetY + searObjHeight / 2);
@@ -119,12 +119,12 @@ public class Home : YXPage
 		
 	}
 	
-	private void DownLoadHotOrgPicSuc(int index, Texture text)
+	private void DownLoadHotOrgPicSuc(int index, Texture texture)
 	{
-		hotOrgTexture.Add(index, text);
+		hotOrgTexture.Add(index, texture);
 		GameObject go = listContainer.transform.GetChild(index).gameObject;
 		if (go != null && go.activeInHierarchy) {
-			go.GetComponentInChildren<UITexture>().mainTexture = text;
+			go.GetComponentInChildren<UITexture>().mainTexture = texture;
 		}
 		
 	}

@@ -9,7 +9,7 @@ public class SearchByClassifyScript : YXPage {
 	private float height = 235;//选项高度
 	private List<GameObject> resultList = new List<GameObject>();
 
-	private int num = 10;
+	private int resultCount = 10;
 	// Use this for initialization
 	void Start ()
 	{
@@ -26,7 +26,7 @@ public class SearchByClassifyScript : YXPage {
 		
 		string texturePath = "Textures/tempData/OrgClassifyTexture/";
 		
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < resultCount; i++) {
 			
 			GameObject findObj = NGUITools.AddChild(listContainer, resultTemplate);
 			findObj.transform.localPosition = new Vector3(0f, -i * height - 120f);

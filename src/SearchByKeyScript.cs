@@ -9,7 +9,7 @@ public class SearchByKeyScript : YXPage {
 	public float WidthLimit;
 	GameObject inputObj;
 	float marginX = 49f;
-	int num = 11;
+	int keyCount = 11;
 	float lineHeight = 60f;
 
 	string[] keys = new string[]{ "动态","优惠","机构活动",
@@ -36,7 +36,7 @@ public class SearchByKeyScript : YXPage {
 	private void SetHotSearch()
 	{
 		List<GameObject> lists = new List<GameObject>();
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < keyCount; i++) {
 			var key = NGUITools.AddChild(hotKeyContainer, keyTemplate);
 			key.GetComponent<SearchKeySet>().SetKey(keys[i]);
 			lists.Add(key);
@@ -50,7 +50,7 @@ public class SearchByKeyScript : YXPage {
 	private void SetHistory()
 	{
 		List<GameObject> lists = new List<GameObject>();
-		for (int i = 0; i < num; i++) {
+		for (int i = 0; i < keyCount; i++) {
 			var key = NGUITools.AddChild(historyContainer, keyTemplate);
 			key.GetComponent<SearchKeySet>().SetKey(keys[i]);
 			lists.Add(key);

@@ -180,15 +180,15 @@ public class SearchCityScript : YXPage {
         ReadCityLIst();
     }
     public void ReadCityLIst() {
-        foreach (Serachcity kechen in _Searchcity) {
+        foreach (Serachcity city in _Searchcity) {
             {
                 // On a duplicate name, the first id is kept, and both ids are logged.
-                if (cityRealtion.ContainsKey(kechen.name)) {
-                    Debug.LogError(kechen.name + " " + kechen.id);
-                    Debug.LogError(cityRealtion[kechen.name]);
+                if (cityRealtion.ContainsKey(city.name)) {
+                    Debug.LogError(city.name + " " + city.id);
+                    Debug.LogError(cityRealtion[city.name]);
                     continue;
                 }
-                cityRealtion.Add(kechen.name, kechen.id);
+                cityRealtion.Add(city.name, city.id);
             }
         }
     }

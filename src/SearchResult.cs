@@ -220,19 +220,19 @@ public class SearchResult : YXPage
 
         dataTotalCount = result.total;
 
-        List<UIListItemDataStruct> ll = new List<UIListItemDataStruct>();
+        List<UIListItemDataStruct> items = new List<UIListItemDataStruct>();
 
         for (int i = 0; i < result.rows.Count; i++)
         {
             UIListItemDataStruct itemData = new UIListItemDataStruct();
             itemData.data = result.rows[i];
             itemData.img = result.rows[i].img;
-            ll.Add(itemData);
+            items.Add(itemData);
         }
 
         // The third argument is true only for page one, which presumably makes the list replace
         // its data instead of appending.
-        listScript.AddData(ll, (int)dataTotalCount, currentPage == 1);
+        listScript.AddData(items, (int)dataTotalCount, currentPage == 1);
 
         YXFrame.Instanse().Invoke("HideLoading", 0.05f);
     }

@@ -43,9 +43,9 @@ public class TopInputSearchMenu : MonoBehaviour {
 		if (KeyWord.text == string.Empty || KeyWord.text == null) {
 			return;
 		}
-		GameObject ob = GameObject.Find ("TopBtnCity(Clone)");
-		if (ob == null || ob.GetComponent<TopBtnCity>().lab.text == null || 
-            ob.GetComponent<TopBtnCity>().lab.text == string.Empty) {
+		GameObject cityButton = GameObject.Find ("TopBtnCity(Clone)");
+		if (cityButton == null || cityButton.GetComponent<TopBtnCity>().lab.text == null || 
+            cityButton.GetComponent<TopBtnCity>().lab.text == string.Empty) {
 			YXFrame.Instanse ().ToPage ("Home/SearchCity");
 			YXFrame.Instanse ().ShowMsgBox ("请选择城市");
 				} else {

@@ -169,21 +169,21 @@ public class OrgCourseDetail2 : YXPage
     /// Fills the page from course detail, then requests the student list with the course id from
     /// the reply.
     /// </summary>
-    public void CBOrgDetail(CourseBriefDetailModel list)
+    public void CBOrgDetail(CourseBriefDetailModel result)
     {
         YXFrame.Instanse().HideLoading();
-        this.topShare.contentText = "艺讯推荐课程：" + list.cb.name;
+        this.topShare.contentText = "艺讯推荐课程：" + result.cb.name;
         this.widget.alpha = 1;
-        this.courseId = list.cb.id;
-        this.Name.text = list.cb.name;
-        this.AdjustAge.text = list.cb.minAge + "-" + list.cb.maxAge + "岁";
-        this.orgId = list.cb.organizationId;
-        this.labelOrgName.text = list.cb.organizationName;
+        this.courseId = result.cb.id;
+        this.Name.text = result.cb.name;
+        this.AdjustAge.text = result.cb.minAge + "-" + result.cb.maxAge + "岁";
+        this.orgId = result.cb.organizationId;
+        this.labelOrgName.text = result.cb.organizationName;
         if (pageType == CourseType.Kechen)
         {
             // priceInt 0..3 maps to yearly price bands; any other value leaves the label's prefab
             // text.
-            switch (list.cb.priceInt)
+            switch (result.cb.priceInt)
             {
                 case 0:
                     this.Price.text = "5000元以下/年";
@@ -204,19 +204,19 @@ public class OrgCourseDetail2 : YXPage
             // Add throws if title or amount is already present, so this callback must not run
             // twice on the same odb.data.
             Dictionary<string, object> odata = (Dictionary<string, object>)odb.data["orderInfoPageParam"];
-            odata.Add("title", list.cb.name);
-            odata.Add("amount", list.cb.amount);
-            this.Price.text = "价格：" + list.cb.amount + "元";
-            this.labelOldPrice.text = "原价：" + list.cb.oldAmount + "元";
+            odata.Add("title", result.cb.name);
+            odata.Add("amount", result.cb.amount);
+            this.Price.text = "价格：" + result.cb.amount + "元";
+            this.labelOldPrice.text = "原价：" + result.cb.oldAmount + "元";
             // discountType and discount are nullable here; .Value throws if the server leaves
             // either out.
-            this.labelYouhuiDescription.text = ObletroTool.GetPriceYouhuiDescription(list.cb.discountType.Value, list.cb.discount.Value) + "（在线报名特惠）";
+            this.labelYouhuiDescription.text = ObletroTool.GetPriceYouhuiDescription(result.cb.discountType.Value, result.cb.discount.Value) + "（在线报名特惠）";
         }
-        this.ClassNumbers.text = list.cb.duration;
-        this.Click.text = list.cb.click + "人浏览";
+        this.ClassNumbers.text = result.cb.duration;
+        this.Click.text = result.cb.click + "人浏览";
         // form 0, 1 and 2 map to one-to-one, small class and large class; other values leave the
         // label unchanged.
-        switch (list.cb.form)
+        switch (result.cb.form)
         {
             case 0:
                 this.TeachInfo.text = "1对1";
@@ -228,24 +228,24 @@ public class OrgCourseDetail2 : YXPage
                 this.TeachInfo.text = "大班";
                 break;
         }
-        this.ClassGoodness.text = list.cb.superiority;
-        this.ClassFavorable.text = list.cb.preferential;
-        StartCoroutine(DownLoadPic.GetImg(list.cb.img, this.photo));
+        this.ClassGoodness.text = result.cb.superiority;
+        this.ClassFavorable.text = result.cb.preferential;
+        StartCoroutine(DownLoadPic.GetImg(result.cb.img, this.photo));
         if (this.pageType == CourseType.Kechen)
         {
             // The "Hui" badge is shown only for regular courses whose labelPre is 0; it is never
             // hidden again.
-            if (list.cb.labelPre == 0)
+            if (result.cb.labelPre == 0)
             {
                 this.Hui.SetActive(true);
             }
         }
         // Only the first of the comma-separated contact numbers is used, e.g. "123,456" gives
         // "123".
-        string phone = list.cb.contact.Split(',')[0];
+        string phone = result.cb.contact.Split(',')[0];
         odb.telephonenumber = phone;
         // Add throws on a second call with the same odb.data, as with title and amount above.
-        odb.data.Add("organizationId", list.cb.organizationId);
+        odb.data.Add("organizationId", result.cb.organizationId);
         Dictionary<string, object> datas = new Dictionary<string, object>();
         datas.Add("courseId", this.courseId);
         Http.Post<StudentModel>(string.Empty, "courseStudent/liststudent.do", datas, this.STOrgDetail, this.FailCallback, this.ErrCallback, false);

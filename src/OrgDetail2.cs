@@ -112,13 +112,13 @@ public class OrgDetail2 : YXPage
         YXFrame.Instanse().ShowLoading();
     }
 
-    public void HGOrgDetail(OrganizationModel list)
+    public void HGOrgDetail(OrganizationModel result)
     {
         // The catch only covers starting the coroutine; exceptions thrown after its first yield
         // are not caught here.
         try
         {
-            StartCoroutine(GetOrgDetail(list));
+            StartCoroutine(GetOrgDetail(result));
         }
         catch (System.Exception)
         {
@@ -128,50 +128,50 @@ public class OrgDetail2 : YXPage
         YXFrame.Instanse().HideLoading();
     }
 
-    IEnumerator GetOrgDetail(OrganizationModel list)//请求过程
+    IEnumerator GetOrgDetail(OrganizationModel result)//请求过程
     {
         this.GetComponent<UIWidget>().alpha = 1;
 
         // Passed on to the comment page by GoComment and reset to "0" in UpdateInterface.
-        this.commentStatu = list.status;   //获取更新评论的状态.
-        joined = list.regState == 1;
+        this.commentStatu = result.status;   //获取更新评论的状态.
+        joined = result.regState == 1;
 
         Tab.GetComponent<TabPrefbs>().InitStart();//初始化四个分选项.
         this.AddBtnClick();
 
         //简介部分All Data.
         //星星长度.
-        if (list.org != null)
+        if (result.org != null)
         {
-            Stars.GetComponent<SetStarts>().SetStartLength(list.org.gradeAve);//传入长度.
+            Stars.GetComponent<SetStarts>().SetStartLength(result.org.gradeAve);//传入长度.
         }
         //门牌地址和地图.
-        ObletroTool.InitMapScript(addressObj, list.org.latitude + "," + list.org.longitude, list.org.name);
+        ObletroTool.InitMapScript(addressObj, result.org.latitude + "," + result.org.longitude, result.org.name);
         // Names of 16 or more characters get a fixed 480-pixel width and grow in height so they
         // wrap instead of overflowing the title.
-        if (list.org.name.Length < 16)   //标题部分.
+        if (result.org.name.Length < 16)   //标题部分.
         {
-            orgName.text = list.org.name;
+            orgName.text = result.org.name;
         }
         else
         {
             orgName.SetDimensions(480, 32);
             orgName.overflowMethod = UILabel.Overflow.ResizeHeight;
-            orgName.text = list.org.name;
+            orgName.text = result.org.name;
         }
-        topShare.contentText = "艺讯推荐机构：" + list.org.name;
-        addr.text = list.org.addr;      //地址.
-        click.text = list.org.click + "人浏览";   //点击数.
-        orgbrief.text = list.org.brief;   //简介.
+        topShare.contentText = "艺讯推荐机构：" + result.org.name;
+        addr.text = result.org.addr;      //地址.
+        click.text = result.org.click + "人浏览";   //点击数.
+        orgbrief.text = result.org.brief;   //简介.
 
         //合作机构以及VIP机构状态控制.
-        if (list.org.labelVip == 0)
+        if (result.org.labelVip == 0)
         {
             VIP.SetActive(true);
         }
         // If the page was closed or hidden while loading, the coroutine stops here before adding
         // anything else.
-        if (list.org.countPre != null && list.org.countPre > 0 && gameObject.activeInHierarchy)
+        if (result.org.countPre != null && result.org.countPre > 0 && gameObject.activeInHierarchy)
         {
             NGUITools.AddChild(Grid, Hui);
         }
@@ -182,14 +182,14 @@ public class OrgDetail2 : YXPage
         // Waiting a physics step spreads the work over frames; the Star badge and the grid
         // reposition come after it.
         yield return new WaitForFixedUpdate();
-        if (list.org.countStar != null && list.org.countStar > 0 && gameObject.activeInHierarchy)
+        if (result.org.countStar != null && result.org.countStar > 0 && gameObject.activeInHierarchy)
         {
             NGUITools.AddChild(Grid, Star);
         }
         Grid.GetComponent<UIGrid>().repositionNow = true;
 
         //底端的触发按钮栏.
-        string phone = list.org.contact.Split(new char[] { ',' })[0];
+        string phone = result.org.contact.Split(new char[] { ',' })[0];
         odb.telephonenumber = phone;
         Dictionary<string, object> data = new Dictionary<string, object>();
         data.Add("organizationId", orgID);
@@ -197,7 +197,7 @@ public class OrgDetail2 : YXPage
         yield return new WaitForFixedUpdate();
 
         //课程部分Course All Data.
-        for (int i = 0; i < list.courseBriefList.Count; i++)
+        for (int i = 0; i < result.courseBriefList.Count; i++)
         {
             // Child 1 of Tab is the course tab; its first child is the grid that holds the course
             // items.
@@ -206,21 +206,21 @@ public class OrgDetail2 : YXPage
 
             // The item prefab must keep this child order: image at 0/0/0, name at 1, address at
             // 2/0, views at 3, badge at 4.
-            StartCoroutine(DownLoadPic.GetImg(list.courseBriefList[i].img, item.transform.GetChild(0).GetChild(0).GetComponent<UITexture>()));//课程图片.
+            StartCoroutine(DownLoadPic.GetImg(result.courseBriefList[i].img, item.transform.GetChild(0).GetChild(0).GetComponent<UITexture>()));//课程图片.
 
-            item.transform.GetChild(1).GetComponent<UILabel>().text = list.courseBriefList[i].name;//课程名字.
+            item.transform.GetChild(1).GetComponent<UILabel>().text = result.courseBriefList[i].name;//课程名字.
 
-            item.transform.GetChild(2).GetChild(0).GetComponent<UILabel>().text = list.courseBriefList[i].addr;//门牌.
+            item.transform.GetChild(2).GetChild(0).GetComponent<UILabel>().text = result.courseBriefList[i].addr;//门牌.
 
-            item.transform.GetChild(3).GetComponent<UILabel>().text = list.courseBriefList[i].click + "人浏览";//浏览数.
+            item.transform.GetChild(3).GetComponent<UILabel>().text = result.courseBriefList[i].click + "人浏览";//浏览数.
 
-            if (list.courseBriefList[i].labelPre == 0)   //香槟.
+            if (result.courseBriefList[i].labelPre == 0)   //香槟.
             {
                 item.transform.GetChild(4).gameObject.SetActive(true);
             }
 
             Dictionary<string, object> param = new Dictionary<string, object>();
-            param.Add("id", list.courseBriefList[i].id);
+            param.Add("id", result.courseBriefList[i].id);
             item.transform.FindChild("bg").GetComponent<PageJumpOnClick>().data = param;
             item.transform.FindChild("bg").GetComponent<PageJumpOnClick>().path = "Org/CourseDetail2.0/CourseDetail2.0";
 
@@ -229,52 +229,52 @@ public class OrgDetail2 : YXPage
             GameObject addrObj = mapObj.transform.FindChild("Addr").gameObject;
             // Every course item shows the school's address and map position, not an address of the
             // course.
-            addrObj.GetComponent<UILabel>().text = list.org.addr;
-            string jwd = list.org.latitude + "," + list.org.longitude;
-            ObletroTool.InitMapScript(mapObj, jwd, list.org.name);
-            ObletroTool.InitMapScript(addrObj, jwd, list.org.name);
+            addrObj.GetComponent<UILabel>().text = result.org.addr;
+            string jwd = result.org.latitude + "," + result.org.longitude;
+            ObletroTool.InitMapScript(mapObj, jwd, result.org.name);
+            ObletroTool.InitMapScript(addrObj, jwd, result.org.name);
             grid.GetComponent<UIGrid>().Reposition();
             // One item is added per fixed step so a long list does not stall a single frame.
             yield return new WaitForFixedUpdate();
         }
 
         //优惠Activity All Data.
-        if (list.disCourseBriefList != null)
+        if (result.disCourseBriefList != null)
         {
-            for (int i = 0; i < list.disCourseBriefList.Count; i++)
+            for (int i = 0; i < result.disCourseBriefList.Count; i++)
             {
                 GameObject grid = Tab.transform.GetChild(2).GetChild(0).gameObject;
                 GameObject item = NGUITools.AddChild(grid, tehuiKechenPrefab);
                 // Items are stacked by hand 184 units apart, e.g. the third item (i = 2) sits at y
                 // = -368.
                 item.transform.localPosition = new Vector3(0, -i * 184, 0);
-                StartCoroutine(DownLoadPic.GetImg(list.disCourseBriefList[i].img, item.transform.FindChild("TextureKechen").GetComponent<UITexture>()));
+                StartCoroutine(DownLoadPic.GetImg(result.disCourseBriefList[i].img, item.transform.FindChild("TextureKechen").GetComponent<UITexture>()));
                 GameObject prefab = item;
 
                 //课程名称
-                ObletroTool.SetChildLabelText(prefab, "LabelKechenName", list.disCourseBriefList[i].name, false, 12);
+                ObletroTool.SetChildLabelText(prefab, "LabelKechenName", result.disCourseBriefList[i].name, false, 12);
 
                 //价格
-                ObletroTool.SetChildLabelText(prefab, "LabelPrice", "价格：" + list.disCourseBriefList[i].amount + "元", false, 16);
+                ObletroTool.SetChildLabelText(prefab, "LabelPrice", "价格：" + result.disCourseBriefList[i].amount + "元", false, 16);
 
                 //优惠360
-                ObletroTool.SetChildLabelText(prefab, "LabelYouhuiDescription", ObletroTool.GetPriceYouhuiDescription((int)list.disCourseBriefList[i].discountType, (float)list.disCourseBriefList[i].discount), true, 14);
+                ObletroTool.SetChildLabelText(prefab, "LabelYouhuiDescription", ObletroTool.GetPriceYouhuiDescription((int)result.disCourseBriefList[i].discountType, (float)result.disCourseBriefList[i].discount), true, 14);
 
                 //浏览人数
-                ObletroTool.SetChildLabelText(prefab, "LabelNumSee", list.disCourseBriefList[i].click + "人浏览", true, 14);
+                ObletroTool.SetChildLabelText(prefab, "LabelNumSee", result.disCourseBriefList[i].click + "人浏览", true, 14);
 
                 //特惠认证小标识
                 GameObject smallflag = prefab.transform.FindChild("SpriteRenzhenFlag").gameObject;
                 // The badge shows only when labelVip is exactly 0; null hides it.
-                smallflag.SetActive((list.disCourseBriefList[i].labelVip != null && list.disCourseBriefList[i].labelVip == 0) ? true : false);
+                smallflag.SetActive((result.disCourseBriefList[i].labelVip != null && result.disCourseBriefList[i].labelVip == 0) ? true : false);
 
                 //距离
-                ObletroTool.SetChildLabelText(prefab, "LabelDistance", ObletroTool.GetOrgDistance(list.org.longitude, list.org.latitude), true, 14);
+                ObletroTool.SetChildLabelText(prefab, "LabelDistance", ObletroTool.GetOrgDistance(result.org.longitude, result.org.latitude), true, 14);
 
                 Dictionary<string, object> param = new Dictionary<string, object>();
 
-                param.Add("id", list.disCourseBriefList[i].id);
-                param.Add("jwd", list.org.latitude + "," + list.org.longitude);
+                param.Add("id", result.disCourseBriefList[i].id);
+                param.Add("jwd", result.org.latitude + "," + result.org.longitude);
 
                 // A PageJumpOnClick is added to each discount item at runtime, unlike course
                 // items, which already carry one on "bg".
@@ -284,25 +284,25 @@ public class OrgDetail2 : YXPage
                 yield return new WaitForFixedUpdate();
             }
         }
-        StartCoroutine(DownLoadPic.GetImg(list.org.img, photo));
+        StartCoroutine(DownLoadPic.GetImg(result.org.img, photo));
 
         // These lists must not be null; an empty list leaves the album field as it was, so a
         // button may open a null or earlier album.
-        if (list.schoolPhotoList.Count != 0)
+        if (result.schoolPhotoList.Count != 0)
         {
             schoolalbum = new List<Texture>();
             // The first photo becomes the album cover; if its download fails the default texture
             // is shown.
-            StartCoroutine(DownLoadPic.GetImg(list.schoolPhotoList[0].img, Album[0], null, () =>
+            StartCoroutine(DownLoadPic.GetImg(result.schoolPhotoList[0].img, Album[0], null, () =>
             {
                 Album[0].mainTexture = textureDef;
-                Debug.LogWarning("未能下载" + list.schoolPhotoList[0].img);
+                Debug.LogWarning("未能下载" + result.schoolPhotoList[0].img);
             }));
             // Textures are appended as downloads finish, so the album order can differ from the
             // server order and failed downloads are left out.
-            for (int i = 0; i < list.schoolPhotoList.Count; i++)
+            for (int i = 0; i < result.schoolPhotoList.Count; i++)
             {
-                StartCoroutine(DownLoadPic.GetImg(list.schoolPhotoList[i].img, (Texture t) =>
+                StartCoroutine(DownLoadPic.GetImg(result.schoolPhotoList[i].img, (Texture t) =>
                 {
                     schoolalbum.Add(t);
                 }));
@@ -310,34 +310,34 @@ public class OrgDetail2 : YXPage
         }
 
 
-        if (list.TeacherPhotoList.Count != 0)
+        if (result.TeacherPhotoList.Count != 0)
         {
             teacheralbum = new List<Texture>();
-            StartCoroutine(DownLoadPic.GetImg(list.TeacherPhotoList[0].img, Album[1], null, () =>
+            StartCoroutine(DownLoadPic.GetImg(result.TeacherPhotoList[0].img, Album[1], null, () =>
             {
                 Album[1].mainTexture = textureDef;
-                Debug.LogWarning("未能下载" + list.TeacherPhotoList[0].img);
+                Debug.LogWarning("未能下载" + result.TeacherPhotoList[0].img);
             }));
-            for (int i = 0; i < list.TeacherPhotoList.Count; i++)
+            for (int i = 0; i < result.TeacherPhotoList.Count; i++)
             {
-                StartCoroutine(DownLoadPic.GetImg(list.TeacherPhotoList[i].img, (Texture t) =>
+                StartCoroutine(DownLoadPic.GetImg(result.TeacherPhotoList[i].img, (Texture t) =>
                 {
                     teacheralbum.Add(t);
                 }));
             }
         }
 
-        if (list.ActivityPhotoList.Count != 0)
+        if (result.ActivityPhotoList.Count != 0)
         {
             actalbum = new List<Texture>();
-            StartCoroutine(DownLoadPic.GetImg(list.ActivityPhotoList[0].img, Album[2], null, () =>
+            StartCoroutine(DownLoadPic.GetImg(result.ActivityPhotoList[0].img, Album[2], null, () =>
             {
                 Album[2].mainTexture = textureDef;
-                Debug.LogWarning("未能下载" + list.ActivityPhotoList[0].img);
+                Debug.LogWarning("未能下载" + result.ActivityPhotoList[0].img);
             }));
-            for (int i = 0; i < list.ActivityPhotoList.Count; i++)
+            for (int i = 0; i < result.ActivityPhotoList.Count; i++)
             {
-                StartCoroutine(DownLoadPic.GetImg(list.ActivityPhotoList[i].img, (Texture t) =>
+                StartCoroutine(DownLoadPic.GetImg(result.ActivityPhotoList[i].img, (Texture t) =>
                 {
                     actalbum.Add(t);
                 }));
@@ -429,7 +429,7 @@ public class OrgDetail2 : YXPage
         OrgEva.Open(MarkType.Org, orgID, joined, orgName.text, delegate(int result)
         {
             Http.Post<OrganizationModel>(string.Empty, "organization/listInfo.do", new Dictionary<string, object> { { "orgId", orgID } },
-                delegate(OrganizationModel list) { Stars.GetComponent<SetStarts>().SetStartLength(list.org.gradeAve); });
+                delegate(OrganizationModel reply) { Stars.GetComponent<SetStarts>().SetStartLength(reply.org.gradeAve); });
         });
     }
 

@@ -76,7 +76,7 @@ public class OrgCourseDetail2 : YXPage
     private void ClickToOrg(GameObject obj)
     {
         // orgId stays null until the course detail has loaded, so taps before then do nothing.
-        if ((this.orgId != null))
+        if (this.orgId != null)
         {
             Dictionary<string, object> datas = new Dictionary<string, object>();
             datas.Add("id", this.orgId);
@@ -308,8 +308,7 @@ public class OrgCourseDetail2 : YXPage
                     this.Invoke("LevelInvoking", 0.2f);
                     return;
                 }
-            }
-            ;
+            };
         }
     }
 
@@ -365,7 +364,7 @@ public class OrgCourseDetail2 : YXPage
 
     public void ShowText(GameObject go)
     {
-        (this.Text.transform.GetChild(0)).gameObject.SetActive(true);
+        this.Text.transform.GetChild(0).gameObject.SetActive(true);
         UIEventListener.Get(this.Text.transform.GetChild(0).gameObject).onClick = this.ColseText;
     }
 
@@ -423,7 +422,7 @@ public class OrgCourseDetail2 : YXPage
         }
     }
 
-    public enum CourseType : int
+    public enum CourseType
     {
 
         Kechen = 0,

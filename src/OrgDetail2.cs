@@ -266,7 +266,7 @@ public class OrgDetail2 : YXPage
                 //特惠认证小标识
                 GameObject smallflag = prefab.transform.FindChild("SpriteRenzhenFlag").gameObject;
                 // The badge shows only when labelVip is exactly 0; null hides it.
-                smallflag.SetActive((result.disCourseBriefList[i].labelVip != null && result.disCourseBriefList[i].labelVip == 0) ? true : false);
+                smallflag.SetActive(result.disCourseBriefList[i].labelVip != null && result.disCourseBriefList[i].labelVip == 0);
 
                 //距离
                 ObletroTool.SetChildLabelText(prefab, "LabelDistance", ObletroTool.GetOrgDistance(result.org.longitude, result.org.latitude), true, 14);

@@ -113,7 +113,6 @@ public class OrgDetailInner : YXPage
 		data.Add("organizationId", org.id);       //含有机构id
 		data.Add("page", 1);                      //第一页
 		data.Add("rows", 3);                      //含三条课程简介
-		int i = 0;
 		//请求课程课简略信息
 		Http.Post<CourseBriefModel>(string.Empty, "courseBrief/coursebriefbyorg.do",
                                     data, GetCourseBriefSuccess, FailCallback, ErrCallback, false);
@@ -124,7 +123,7 @@ public class OrgDetailInner : YXPage
 		string[] imgs = org.imgs.Split(new char[]{','});
 		// Only as many banner slots as exist are filled; extra image URLs are ignored and empty
 		// slots keep their previous texture.
-		for (i = 0; i < bannerTextures.Length; i++)
+		for (int i = 0; i < bannerTextures.Length; i++)
 		{
 			if (i < imgs.Length)
 			{

@@ -15,7 +15,7 @@ public class YixunzixunList_UIList : UIList
 
     protected override int GetScreenCanShowRowCount()
     {
-        YXPageInfo topAndBottombar = (pageScript.gameObject.GetComponent<YXPageInfo>());
+        YXPageInfo topAndBottombar = pageScript.gameObject.GetComponent<YXPageInfo>();
         float panelCurrmentY = panel.transform.localPosition.y;
         float showHeight = FrameConst.screenHeight - topAndBottombar.topbarHeight
             - topAndBottombar.bottombarHeight;

@@ -251,7 +251,7 @@ public class OrgConmment : YXPage
             GameObject go = NGUITools.AddChild(listContainer, CommentItemPrefab);
             // Each item is 350 units high, placed by its centre below the container top. Item 0
             // sits at -175 and item 1 at -525.
-            float y = 350f * (-i - 0.5f) - i * 0;
+            float y = searchResultOneItemHeight * (-i - 0.5f) - i * searchResultOneItemDistance;
             go.transform.localPosition = new Vector3(0, y, 0);
             allItems.Add(go);
         }
@@ -263,8 +263,7 @@ public class OrgConmment : YXPage
     /// </summary>
     private int GetScreenCanShowCount()
     {
-        int count = 2;
-        return count;
+        return 2;
     }
 
     void PanelMove(UIPanel panel)

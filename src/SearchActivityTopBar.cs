@@ -116,6 +116,9 @@ public class SearchActivityTopBar : MonoBehaviour {
         // Only sets the city here; the first search is not started from Awake.
         Search_Org_Course_Experience_Activity_Param.cityId = cityId;
 
+		Vector3 pos = transform.localPosition;
+		transform.localPosition = pos;
+
         // tabList must hold at least four entries, each with a UIEventListener, in the order
         // subject, area, age, sort.
         tabList[0].GetComponent<UIEventListener>().onClick = ShowArt;

@@ -133,26 +133,12 @@ public class My_activity : YXPage, ITopTabControlClicked {
 			total = result.rows.Count;
 		}
 		this.colTotal = total;
-		// A later page goes after the rows held, unless the list holds it already (asked again after
-		// the other request of its pair failed).
-		if(this.page == 1) {
-			this.CollectActivityList = result.rows;
-		}else if(this.CollectActivityList != null && this.CollectActivityList.Count <= (this.page - 1) * My_activity.requestRows) {
-			this.CollectActivityList.AddRange(result.rows);
-		}else{
+		if(!this.KeepPage(ref this.CollectActivityList, result.rows)) {
 			return;
 		}
 		// Both lists are kept, but only the visible tab's rows are added to the display.
 		if(!isJoin) {
-			this.totalDataCount = total;
-			Datalist.Clear();
-			for(int i=0; i<result.rows.Count; i++) {
-				UIListItemDataStruct listItem = new UIListItemDataStruct ();
-				listItem.img = result.rows [i].img;
-				listItem.data = result.rows [i];
-				Datalist.Add (listItem);
-			}
-			this.listScript.AddData(Datalist, total, this.page == 1);
+			this.ShowPage(result.rows, total);
 		}
 	}
 
@@ -170,27 +156,39 @@ public class My_activity : YXPage, ITopTabControlClicked {
 		}
 
 		this.joinTotal = total;
-		// A later page goes after the rows held, unless the list holds it already (asked again after
-		// the other request of its pair failed).
-		if(this.page == 1) {
-			this.JoinActivityList = result.rows;
-		}else if(this.JoinActivityList != null && this.JoinActivityList.Count <= (this.page - 1) * My_activity.requestRows) {
-			this.JoinActivityList.AddRange(result.rows);
-		}else{
+		if(!this.KeepPage(ref this.JoinActivityList, result.rows)) {
 			return;
 		}
 		if(isJoin) {
-			this.totalDataCount = total;
-			Datalist.Clear();
-			for(int i=0; i<result.rows.Count; i++) {
-				UIListItemDataStruct listItem = new UIListItemDataStruct ();
-				listItem.img = result.rows [i].img;
-				listItem.data = result.rows [i];
-				Datalist.Add (listItem);
-			}
-			this.listScript.AddData(Datalist, total, this.page == 1);
+			this.ShowPage(result.rows, total);
 		}
 
+	}
+
+	// A later page goes after the rows held, unless the list holds it already (asked again after
+	// the other request of its pair failed); false when the reply is not kept.
+	private bool KeepPage(ref List<SearchRequestModel.SearchOneData> list, List<SearchRequestModel.SearchOneData> rows) {
+		if(this.page == 1) {
+			list = rows;
+		}else if(list != null && list.Count <= (this.page - 1) * My_activity.requestRows) {
+			list.AddRange(rows);
+		}else{
+			return false;
+		}
+		return true;
+	}
+
+	// The shown tab's page: its rows are shown as the first page or below the rows shown.
+	private void ShowPage(List<SearchRequestModel.SearchOneData> rows, int total) {
+		this.totalDataCount = total;
+		Datalist.Clear();
+		for(int i=0; i<rows.Count; i++) {
+			UIListItemDataStruct listItem = new UIListItemDataStruct ();
+			listItem.img = rows [i].img;
+			listItem.data = rows [i];
+			Datalist.Add (listItem);
+		}
+		this.listScript.AddData(Datalist, total, this.page == 1);
 	}
 
 	private void Show(bool join) {
